@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace DefineStruct {
+    public class MonsterPoolObject {
+        public bool bUseFlag;
+        public GameObject mObject;
+    }
+}

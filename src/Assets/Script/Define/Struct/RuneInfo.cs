@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace DefineStruct {
+    public class RuneInfo {
+        public int nRuneLevel;
+        public int nRuneValue;
+    }
+}

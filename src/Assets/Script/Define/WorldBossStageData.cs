@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace DefineStruct {
+    public class WorldBossStageData {
+        public long nBestScore;
+        public int nBestStep;
+        public bool bStageClearFlag;
+    }
+}

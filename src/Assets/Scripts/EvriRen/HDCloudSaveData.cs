@@ -1,0 +1,17 @@
+using UnityEngine;
+
+
+namespace EvriRen
+{
+    public enum CloudSaveResult
+    {
+        SaveSuccess,
+        SaveFailed,
+        StillWorking,
+        LoadSuccess,
+        LoadFailed,
+        LessPlayTime,
+        NotCompatible
+    }
+
+}

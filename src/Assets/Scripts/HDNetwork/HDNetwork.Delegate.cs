@@ -1,0 +1,6 @@
+using UnityEngine;
+
+namespace HDNetwork
+{
+    public delegate void NetworkCallBack(bool bResult);
+}// : HDNetwork

@@ -1,0 +1,11 @@
+namespace Spine
+{
+public enum AttachmentType
+{
+	Region,
+	Boundingbox,
+	Mesh,
+	Linkedmesh,
+	Path
+}
+}

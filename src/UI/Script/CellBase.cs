@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class CellBase : MonoBehaviour 
+{
+	public virtual void UpdateData(int refreshType) {}
+}
