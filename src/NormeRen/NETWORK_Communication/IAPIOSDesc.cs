@@ -1,5 +1,5 @@
 using DefineStruct;
-using Purchaser;
+using static Purchaser;
 
 public class IAPIOSDesc : Purchaser.IAPProductDesc
 {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using LitJson;
-using VoBase;
 
 public partial class DataManager:MonoBehaviour {
 

@@ -4,12 +4,10 @@ using System;
 using System.Text;
 using DormeBex;
 using HDSound;
-using HDInternal;
 using HDTextLanguage;
 using EvriRen;
 using SA.Common.Models;
 using SA.Common.Pattern;
-using JALRINIX.Core;
 using UnityEngine.UI;
 using HDSocial;
 

@@ -1,14 +1,10 @@
 using UnityEngine;
 using DormeBex;
-using HDEnhancement;
 using Model;
 using DefineEnum;
 using DefineStruct;
-using DefineFunction;
 using UnityEngine.UI;
 using DG.Tweening;
-using ActionAdapter;
-using Renravo.Monetization.Main;
 
 namespace HDStore
 {
