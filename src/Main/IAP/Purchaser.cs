@@ -80,6 +80,7 @@ public class Purchaser : MonoBehaviour, IStoreListener
 					DontDestroyOnLoad(container);
 					_instance = container.AddComponent<Purchaser>();
 				}
+				_instance.InitializePurchasing();
 			}
 			return _instance;
 		}
