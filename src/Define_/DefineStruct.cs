@@ -4,6 +4,9 @@ using System.Collections.Generic;
 
 namespace DefineStruct
 {
+    public class AchievementInfo { public int nIndex; public DefineEnum.AchievementRewardType eRewardType; public DefineEnum.AchievementType eType; public int nOrder, nRewardCount;
+                                   public string strName, strText; public long nRewardConditionCount, nRewardConditionCountMax; public bool bCompleteFlag; }
+
     public struct AchievementTitleInfo { public int nIndex, nNeedAchievementCount; public string strText; }
 
     public struct ArtifactGrade { public float mStartValue, mAccValue; public int mMaxLevel; public string mSpriteName; }
@@ -22,6 +25,13 @@ namespace DefineStruct
     public struct ConquerorUpgradeInfo { public DefineEnum.ConquerorType eConquerorType; public int nConquerorLevel, nNeedConquerorPoint; 
         public float nConquerorAbility, nConquerorCoolTime; }
 
+    // 상수
+    public static class Constants { public const int MAX_FAIRY_COUNT = 4; }  // 요정 능력 수 (FairyAbilityType)
+
+    public class couponObject { public string strCouponText; }
+
+    public class DropItemInfo { public int nIndex; public string strItemName, strItemText; public int nItemCount; }
+
     public struct EffectInfo { public GameObject EffectObject; public Animator EffectAnimator; }
 
     public struct EquipmentData { public int nIndex, nType, nTypeIndex, nGrade, nAbilityValue; public string nImageIndex; public int nMaterialsIndex, nMaterialNeedCount, nStrengthStep; public string strName; }
@@ -32,15 +42,26 @@ namespace DefineStruct
 
     public struct EquipmentOffsetData { public DefineEnum.EquipmentType nType; public string strEquipIamgeName; public Vector2 Offset; public float fSize; }
 
+    public class FairyInfo { public int nIndex; public DefineEnum.FairyType nFairyType; public int nFairyIndex, nFairySkillType; public string strName, strSkillComment; public int nFairyPrice;
+                             public DefineEnum.FairyState ePurchaseState; }
+
     public struct FairyLevelData { public int nIndex; public DefineEnum.FairyType nFairyType; public int nFairySkillType, nFairyLevel, nFairyPrice, nFairyAbility; }
 
+    public class FairyLevelInfo { public DefineEnum.FairyType nFiaryType; public int nFiarySkillType, nFairyNowLevel; }
+
     public struct FairyTip { public int nIndex; public string strTextCode; }
+
+    public class GPAchievementInfo { public int nIndex; public DefineEnum.AchievementType eType; public string strCode, striOSCode; public int nRewardCondition; public bool bCompleteFlag; }
+
+    public class HeroSkillData { public int nIndex, nSkillLevel, nSkillUpCost, nSkillCoolTime; public float fSkillAbility; public int nSkillUnlockType, nUnlockCount; public bool bSkillUnlockStateFlag; }
 
     public struct HeroSkillInfo { public int nSkillIndex; public string strSkillName, strSkillText, strSkillNextText; public int nSkillType; public string strSkillUnlockText; public int nSkillUnlockType, nSkillUnlockCondition; }
 
     public struct HeroSkillUpgradeInfo { public int nIndex, nSkillIndex, nSkillLevel, nSkillUpCost; public float nSkillAbility; public int nSkillCoolTime; }
 
     public struct HeroStat { public int nIndex, nLevel, nAtt, nSwordEnergyAtt; public float fAttSpeed, fCoolTime; public int nHp, nDef; public float nCtPower; public int nCtPercent, nDex, nHeal; public string strComment; }
+
+    public class HudleRewardData { public int nWaveIndex; public bool bCompleteFlag; public List<HudleRewardInfo> RewardInfo; }
 
     public struct HudleRewardInfo { public int nIndex; public DefineEnum.HudleRewardType eRewardType; public int eRewardValue; }
 
@@ -54,10 +75,16 @@ namespace DefineStruct
 
     public struct PackageProductInfo { public int nPackageIndex; public DefineEnum.PackageProductType eProductType; public int eProductValue; }
 
+    public class PlayRewardData { public int nIndex, nPlayTime; public DefineEnum.PlayRewardType eRewardType; public int nRewardCount; public bool bRewardCompleteFlag; }
+
     public struct RuneData { public int nCost; public float fAbillity; }
+
+    public class SkillUsedInfo { public DefineEnum.SkillUseDataSaveState eNowUsedState; public int nWaitTime; public bool bSkillUseFlag; }
 
     public struct SpecialMissionInfo { public DefineEnum.SpecialMissionType eMissionType; public int nMissionCompleteValue; 
                                        public DefineEnum.SpecialMissionRewardType eMissionRewardType; public int nMissionRewardValue; }
+
+    public class StoreBuffData { public float fTime; public bool bUseFlag; }
 
     public struct StoreBuffInfo { public int nIndex; public DefineEnum.BuffBuyType nType; public int nPrice, nTime;
                                   public string strBuffName, strBuffText; 
@@ -67,6 +94,9 @@ namespace DefineStruct
     public struct StoreCashInfo { public int nIndex, nCashBase, nRewardMagicStone, nBonusMagicStone; public float fPriceToiOS; public int nPriceToAndroid; public float fPriceToAndroidUS; }
 
     public struct StorePackageInfo { public DefineEnum.StorePackageType eType; public string Name, Comment; }
+
+    public class StoryInfo { public int nIndex; public int[] nWantedIndex; public int nWantedMaxCount, nWantedNowCount, nBonusGold, nScenarioIndex, nWorldIndex, nPortrait;
+                             public bool bCompleteFlag, bStoryScenePlayFlag; public string strTitleText, strText, strQuestText, strProgression; }
 
     public struct StoryStepData { public int nScenarioIndex; public string strImageName; public int nPositionY; }
 
