@@ -612,7 +612,8 @@ namespace DefineEnum
         Escape,
         Attack,
         Heal,
-        Max
+        Max,
+        LAST = Max,
     }
 
     // SecValue 의 키 씨앗
@@ -800,5 +801,12 @@ namespace DefineEnum
 
         Max,
     }//! UniqueSkillType
+
+    // 재사용 셀 UpdateData(int refreshType) 의 갱신 종류 (정복자 셀)
+    public enum ViewRefreshType
+    {
+        ConquerorRefresh,
+        RankRefresh,
+    }
 
 }//! : DefineEnum { public enum { }
