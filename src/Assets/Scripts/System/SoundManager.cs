@@ -136,7 +136,7 @@ namespace HDSound
 				}
 	}
 
-	public void PlaySound(eSound soundIndex, bool loop, float volume=0.5f, float pitch=1f)
+	public void PlaySound(eSound soundIndex, bool loop = false, float volume=0.5f, float pitch=1f)
 	{
 		if (!DataManager.instance.m_bSoundFlag)
 						return;

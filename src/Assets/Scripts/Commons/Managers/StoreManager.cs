@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.Purchasing;
 using DormeBex;
 using Model;
 using DefineEnum;
