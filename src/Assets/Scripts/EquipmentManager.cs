@@ -2,7 +2,8 @@ using UnityEngine;
 using System.Collections.Generic;
 using Spine.Unity;
 
-// Dresses the hero's skeleton in the equipment that the save holds: one attachment per equipment type.
+// Keeps the equipment the hero wears (one sprite per equipment type) and shows it on the hero's skeleton: the slot
+// of each type takes the equipment's alpha (the skeleton data here has no attachments to swap).
 public class EquipmentManager
 {
 	private static EquipmentManager _instance = null;
@@ -59,7 +60,6 @@ public class EquipmentManager
 		Spine.Slot slot = m_HeroAnimation.skeleton.FindSlot(SlotNames[t]);
 		if (slot == null)
 			return;
-		m_HeroAnimation.skeleton.SetAttachment(SlotNames[t], info.strSpriteName);
 		slot.a = info.color != default(Color) ? info.color.a * info.fAlpha : info.fAlpha;
 	}
 }
