@@ -7,6 +7,205 @@ using SA.Common.Pattern;
 using EvriRen;
 
 public partial class DataManager : MonoBehaviour {
+    private static DataManager _instance = null;
+    public static DataManager instance {
+        get {
+            if (_instance == null) {
+                _instance = FindObjectOfType(typeof(DataManager)) as DataManager;
+                if (_instance == null) {
+                    GameObject container = new GameObject("DataManager");
+                    DontDestroyOnLoad(container);
+                    _instance = container.AddComponent<DataManager>();
+                }
+            }
+            return _instance;
+        }
+    }
+
+    // Secured values (SecValueInitialize creates them), each read and written through its plain name.
+    public SecValueFloat fLocalTime; public float LocalTime { get { return fLocalTime.Value; } set { fLocalTime.Value = value; } }
+    public SecValueFloat fPlayRewardTime; public float PlayRewardTime { get { return fPlayRewardTime.Value; } set { fPlayRewardTime.Value = value; } }
+    public SecValueInt64 nTotalPlayLongTime; public long TotalPlayLongTime { get { return nTotalPlayLongTime.Value; } set { nTotalPlayLongTime.Value = value; } }
+    public SecValueInt32 nNowWave; public int m_nNowWave { get { return nNowWave.Value; } set { nNowWave.Value = value; } }
+    public SecValueInt32 nLastPlayWave; public int m_nLastPlayWave { get { return nLastPlayWave.Value; } set { nLastPlayWave.Value = value; } }
+    public SecValueInt32 nMonsterKillScore; public int m_nMonsterKillScore { get { return nMonsterKillScore.Value; } set { nMonsterKillScore.Value = value; } }
+    public SecValueInt64 fIDMonsterKillScore; public long m_fIDMonsterKillScore { get { return fIDMonsterKillScore.Value; } set { fIDMonsterKillScore.Value = value; } }
+    public SecValueFloat fIDFloatMonsterKillScore; public float m_fIDFloatMonsterKillScore { get { return fIDFloatMonsterKillScore.Value; } set { fIDFloatMonsterKillScore.Value = value; } }
+    public SecValueInt32 nMonsterCreatedIndex; public int m_nMonsterCreatedIndex { get { return nMonsterCreatedIndex.Value; } set { nMonsterCreatedIndex.Value = value; } }
+    public SecValueInt32 nMonsterAddCreatedCount; public int m_nMonsterAddCreatedCount { get { return nMonsterAddCreatedCount.Value; } set { nMonsterAddCreatedCount.Value = value; } }
+    public SecValueInt32 nWaveInMaxMonsterCount; public int m_nWaveInMaxMonsterCount { get { return nWaveInMaxMonsterCount.Value; } set { nWaveInMaxMonsterCount.Value = value; } }
+    public SecValueInt32 nWaveinDieMonsterCount; public int m_nWaveinDieMonsterCount { get { return nWaveinDieMonsterCount.Value; } set { nWaveinDieMonsterCount.Value = value; } }
+    public SecValueInt32 nWaveInMaxGoldCount; public int m_nWaveInMaxGoldCount { get { return nWaveInMaxGoldCount.Value; } set { nWaveInMaxGoldCount.Value = value; } }
+    public SecValueInt32 nWaveInMinGoldCount; public int m_nWaveInMinGoldCount { get { return nWaveInMinGoldCount.Value; } set { nWaveInMinGoldCount.Value = value; } }
+    public SecValueInt32 nDeathAfterLiveCount; public int m_nDeathAfterLiveCount { get { return nDeathAfterLiveCount.Value; } set { nDeathAfterLiveCount.Value = value; } }
+    public SecValueInt32 nTouchHealCount; public int m_nTouchHealCount { get { return nTouchHealCount.Value; } set { nTouchHealCount.Value = value; } }
+    public SecValueInt32 nDeathCount; public int m_nDeathCount { get { return nDeathCount.Value; } set { nDeathCount.Value = value; } }
+    public SecValueInt32 nSkillUseCount; public int m_nSkillUseCount { get { return nSkillUseCount.Value; } set { nSkillUseCount.Value = value; } }
+    public SecValueInt32 nCharacterUpgradeCount; public int m_nCharacterUpgradeCount { get { return nCharacterUpgradeCount.Value; } set { nCharacterUpgradeCount.Value = value; } }
+    public SecValueInt32 nSkillUpgradeCount; public int m_nSkillUpgradeCount { get { return nSkillUpgradeCount.Value; } set { nSkillUpgradeCount.Value = value; } }
+    public SecValueInt32 nArtifactBuyFreeCount; public int ArtifactBuyFreeCount { get { return nArtifactBuyFreeCount.Value; } set { nArtifactBuyFreeCount.Value = value; } }
+    public SecValueInt32 nArtifactBestBuyFreeCount; public int ArtifactBestBuyFreeCount { get { return nArtifactBestBuyFreeCount.Value; } set { nArtifactBestBuyFreeCount.Value = value; } }
+    public SecValueInt32 nMonsterKillCount; public int m_nMonsterKillCount { get { return nMonsterKillCount.Value; } set { nMonsterKillCount.Value = value; } }
+    public SecValueInt32 nGetItemCount; public int m_nGetItemCount { get { return nGetItemCount.Value; } set { nGetItemCount.Value = value; } }
+    public SecValueInt32 nTreasureBoxGetCount; public int m_nTreasureBoxGetCount { get { return nTreasureBoxGetCount.Value; } set { nTreasureBoxGetCount.Value = value; } }
+    public SecValueInt32 nWatchAdCount; public int m_nWatchAdCount { get { return nWatchAdCount.Value; } set { nWatchAdCount.Value = value; } }
+    public SecValueInt32 nEquipmentUpgradeCount; public int m_nEquipmentUpgradeCount { get { return nEquipmentUpgradeCount.Value; } set { nEquipmentUpgradeCount.Value = value; } }
+    public SecValueInt32 nAchievementCompleteCount; public int m_nAchievementCompleteCount { get { return nAchievementCompleteCount.Value; } set { nAchievementCompleteCount.Value = value; } }
+    public SecValueFloat fStoryGoldBonus; public float m_fStoryGoldBonus { get { return fStoryGoldBonus.Value; } set { fStoryGoldBonus.Value = value; } }
+    public SecValueFloat fGameSpeed; public float GameSpeed { get { return fGameSpeed.Value; } set { fGameSpeed.Value = value; } }
+    public SecValueFloat fGameSpeedBackup; public float GameSpeedBackup { get { return fGameSpeedBackup.Value; } set { fGameSpeedBackup.Value = value; } }
+    public SecValueInt32 nPosionUseMagicGold; public int PosionUseMagicGold { get { return nPosionUseMagicGold.Value; } set { nPosionUseMagicGold.Value = value; } }
+    public SecValueInt32 nBossTicket; public int BossTicket { get { return nBossTicket.Value; } set { nBossTicket.Value = value; } }
+    public SecValueInt32 nBossStageStep; public int BossStageStep { get { return nBossStageStep.Value; } set { nBossStageStep.Value = value; } }
+    public SecValueInt64 nBossStageScore; public long BossStageScore { get { return nBossStageScore.Value; } set { nBossStageScore.Value = value; } }
+    public SecValueInt64 nNormalStageScore; public long NormalStageScore { get { return nNormalStageScore.Value; } set { nNormalStageScore.Value = value; } }
+    public SecValueInt32 nHeroAttLevel; public int m_nHeroAttLevel { get { return nHeroAttLevel.Value; } set { nHeroAttLevel.Value = value; } }
+    public SecValueInt32 nHeroSwordLevel; public int m_nHeroSwordLevel { get { return nHeroSwordLevel.Value; } set { nHeroSwordLevel.Value = value; } }
+    public SecValueInt32 nHeroHpLevel; public int m_nHeroHpLevel { get { return nHeroHpLevel.Value; } set { nHeroHpLevel.Value = value; } }
+    public SecValueInt32 nHeroDefLevel; public int m_nHeroDefLevel { get { return nHeroDefLevel.Value; } set { nHeroDefLevel.Value = value; } }
+    public SecValueInt32 nHeroCriticalLevel; public int m_nHeroCriticalLevel { get { return nHeroCriticalLevel.Value; } set { nHeroCriticalLevel.Value = value; } }
+    public SecValueInt32 nHeroRecoveryLevel; public int m_nHeroRecoveryLevel { get { return nHeroRecoveryLevel.Value; } set { nHeroRecoveryLevel.Value = value; } }
+    public SecValueInt64 nGold; public long m_nGold { get { return nGold.Value; } set { nGold.Value = value; } }
+    public SecValueInt32 nMagicStone; public int m_nMagicStone { get { return nMagicStone.Value; } set { nMagicStone.Value = value; } }
+    public SecValueInt64 nBlackGold; public long BlackGold { get { return nBlackGold.Value; } set { nBlackGold.Value = value; } }
+    public SecValueInt32 nTotalLevel; public int m_nTotalLevel { get { return nTotalLevel.Value; } set { nTotalLevel.Value = value; } }
+    public SecValueInt64 nAccGold; public long m_nAccGold { get { return nAccGold.Value; } set { nAccGold.Value = value; } }
+    public SecValueInt32 nAccMagicStone; public int m_nAccMagicStone { get { return nAccMagicStone.Value; } set { nAccMagicStone.Value = value; } }
+    public SecValueInt32 nBuyAccMagicStone; public int m_nBuyAccMagicStone { get { return nBuyAccMagicStone.Value; } set { nBuyAccMagicStone.Value = value; } }
+    public SecValueInt32 nFreeRevivalCount; public int m_nFreeRevivalCount { get { return nFreeRevivalCount.Value; } set { nFreeRevivalCount.Value = value; } }
+    public SecValueFloat nCreateTicketTime; public float CreateTicketTime { get { return nCreateTicketTime.Value; } set { nCreateTicketTime.Value = value; } }
+    public SecValueFloat nCreateWeapon1EquipTime; public float CreateWeapon1EquipTime { get { return nCreateWeapon1EquipTime.Value; } set { nCreateWeapon1EquipTime.Value = value; } }
+    public SecValueFloat nCreateWeapon2EquipTime; public float CreateWeapon2EquipTime { get { return nCreateWeapon2EquipTime.Value; } set { nCreateWeapon2EquipTime.Value = value; } }
+    public SecValueFloat nCreateArmorEquipTime; public float CreateArmorEquipTime { get { return nCreateArmorEquipTime.Value; } set { nCreateArmorEquipTime.Value = value; } }
+    public SecValueFloat nCreateHelmetEquipTime; public float CreateHelmetEquipTime { get { return nCreateHelmetEquipTime.Value; } set { nCreateHelmetEquipTime.Value = value; } }
+    public SecValueFloat nCreateTreasureTime; public float CreateTreasureTime { get { return nCreateTreasureTime.Value; } set { nCreateTreasureTime.Value = value; } }
+    public SecValueInt64 nConquerorPoint; public long ConquerorPoint { get { return nConquerorPoint.Value; } set { nConquerorPoint.Value = value; } }
+    public SecValueInt64 nAccConquerorPoint; public long AccConquerorPoint { get { return nAccConquerorPoint.Value; } set { nAccConquerorPoint.Value = value; } }
+    public SecValueInt32 nGambleCount; public int GambleCount { get { return nGambleCount.Value; } set { nGambleCount.Value = value; } }
+    public SecValueFloat[] fFairyAttacker = new SecValueFloat[(int)DefineStruct.Constants.MAX_FAIRY_COUNT], fFairyHeal = new SecValueFloat[(int)DefineStruct.Constants.MAX_FAIRY_COUNT];
+    float FairyAttacker(DefineEnum.FairyAbilityType type) { return fFairyAttacker[(int)type].Value; }
+    void FairyAttacker(DefineEnum.FairyAbilityType type, float value) { fFairyAttacker[(int)type].Value = value; }
+    void addFairyAttacker(DefineEnum.FairyAbilityType type, float value) { fFairyAttacker[(int)type].Value += value; }
+    float FairyHealer(DefineEnum.FairyAbilityType type) { return fFairyHeal[(int)type].Value; }
+    void FairyHealer(DefineEnum.FairyAbilityType type, float value) { fFairyHeal[(int)type].Value = value; }
+    void addFairyHealer(DefineEnum.FairyAbilityType type, float value) { fFairyHeal[(int)type].Value += value; }
+
+    // Tables, saved lists and object pools (Awake and the Read*Data methods create them).
+    public DateTime ServerRealTime;
+    public DefineStruct.MonsterPoolObject[] MonsterPoolArray;
+    public DefineStruct.StoreBuffData[] m_vStoreBuffData;
+    public Dictionary<DefineEnum.AchievementConditionType, DefineStruct.AchievementInfo> m_vAchievementData;
+    public Dictionary<DefineEnum.ArtifactType, DefineStruct.ArtifactAbilityData> mArtifactAbilityList;
+    public Dictionary<DefineEnum.ArtifactType, DefineStruct.ArtifactData> mArtifactDataList;
+    public Dictionary<DefineEnum.ArtifactType, DefineStruct.ArtifactGradeInfo> mArtifactInfoList;
+    public Dictionary<DefineEnum.ConquerorType, DefineStruct.ConquerorData> m_vConquerorDataList;
+    public Dictionary<DefineEnum.ConquerorType, DefineStruct.ConquerorUpgradeChild> m_vConquerorUpgradeList;
+    public Dictionary<DefineEnum.EquipmentType, int> m_vEquipStorage;
+    public Dictionary<DefineEnum.MonsterMissileShapeType, HDStorageObject> vMonsterMissileStorage;
+    public Dictionary<DefineEnum.RuneType, DefineStruct.RuneInfo> m_vRuneInfoList;
+    public Dictionary<DefineEnum.UniqueSkillType, HDStorageObject> vUniqueSkillStorage;
+    public Dictionary<int, DefineStruct.RuneData> m_vRuneAttackDataList, m_vRuneCriticalDataList, m_vRuneEscapeDataList, m_vRuneHealDataList, m_vRuneSpeedDataList;
+    public Dictionary<int, DefineStruct.SkillUsedInfo> vInfiniteSkillUsedInfo, vSkillUsedInfo;
+    public Dictionary<int, DefineStruct.SpecialMissionInfo> m_vSpecialMissionList;
+    public Dictionary<int, DefineStruct.WorldBossStageData> vWorldBossStageData;
+    public Dictionary<int, int> mArtifactStorageList, m_vMonsterDeathCountData;
+    public Dictionary<int, string> vCouponUseData;
+    public List<BlackGoldObject> vBlackGoldStorage;
+    public List<ConquerorObject> vConquerorCoinStorage;
+    public List<DefineStruct.AchievementInfo> vAchievementInfo;
+    public List<DefineStruct.AchievementTitleInfo> vAchievementTitleInfo;
+    public List<DefineStruct.CharacterUpgradeGold> vCharacterUpgradeData;
+    public List<DefineStruct.ConquerorInfo> m_vConquerorInfoList;
+    public List<DefineStruct.DropItemInfo> m_vHeroItemData, vDropItemInfo;
+    public List<DefineStruct.EquipmentData> vEquipmentData;
+    public List<DefineStruct.EquipmentOffsetData> vEquipOffsetArmorData, vEquipOffsetHeadData, vEquipOffsetHelmetData, vEquipOffsetWeaponData;
+    public List<DefineStruct.FairyInfo> vAttackerFairyInfo, vHealerFairyInfo;
+    public List<DefineStruct.FairyLevelData> vFairyLevelData;
+    public List<DefineStruct.FairyLevelInfo> vFairyLevelInfo;
+    public List<DefineStruct.FairyTip> vFairyTipInfo;
+    public List<DefineStruct.GPAchievementInfo> vGPAchievementInfo;
+    public List<DefineStruct.HeroSkillData> m_vHeroSkillData;
+    public List<DefineStruct.HeroSkillInfo> vHeroSkillInfo;
+    public List<DefineStruct.HeroSkillUpgradeInfo> vHeroSkillUpgradeInfo;
+    public List<DefineStruct.HeroStat> vHeroStat;
+    public List<DefineStruct.HudleRewardData> vHudleRewardData;
+    public List<DefineStruct.HudleRewardInfo> vHudleRewardInfo;
+    public List<DefineStruct.MonsterStat> vMonsterStat;
+    public List<DefineStruct.PackageProductData> vPackageProductData;
+    public List<DefineStruct.PackageProductInfo> vPackageProductInfo;
+    public List<DefineStruct.PlayRewardData> m_vPlayRewardData;
+    public List<DefineStruct.StoreBuffInfo> vStoreBuffInfo;
+    public List<DefineStruct.StoreCashInfo> vStoreCashInfo;
+    public List<DefineStruct.StorePackageInfo> vStorePackageList;
+    public List<DefineStruct.StoryInfo> m_vStoryData, vStoryInfo;
+    public List<DefineStruct.StoryStepData> m_vStoryStepList;
+    public List<DefineStruct.UseArtifactData> mArtifactSlotDataList;
+    public List<DefineStruct.WaveData> vGameWaveData, vWaveData;
+    public List<DefineStruct.WorldBossMonsterInfo> vWorldBossMonsterInfo;
+    public List<DefineStruct.couponObject> vCouponLocalData;
+    public List<GameObject> vBonusCoinStorage, vBonusMissileStorage, vCoinStorage, vNGUICoinStorage;
+    public List<HeroObject> HeroManager;
+    public List<ItemObject> m_vItemObjectList;
+    public List<MonsterObject> MonsterAttackList, MonsterManager;
+    public List<RuneObject> m_vRuneObjectList;
+    public List<SwordEnegy> vSwordMissile;
+    public List<TicketObject> m_vTicketObjectList;
+
+    // Scene objects that GameMain hands over, and the state of play.
+    [System.NonSerialized] public GameMain GM;
+    [System.NonSerialized] public Transform CoinParent;
+    [System.NonSerialized] public UIReuseGrid SkillGrid, StoryGrid;
+    public CommonHeader CH;
+    public UILabel[] CountUILabel = new UILabel[3];
+    public GameObject[] NewButtonObject = new GameObject[6];
+    public GameObject[] CharacterCellObjects = new GameObject[6];
+    public Vector2[] HeroCurrentPosition = new Vector2[4];
+    public float[] MonsterZlayer = new float[5];
+    public float[] FairyTipTime = new float[15];
+    public int[] SkillUpgradeMax = new int[(int)DefineEnum.SkillType.Max];
+    public int[] m_vStoreBuffAddData = new int[5];
+    public bool[] m_vStoreBuffActiveFlag = new bool[5];
+    public DateTime[] AdLimitTimeDate = new DateTime[5];
+    public bool[] m_bTutorialProgress = new bool[(int)DefineEnum.TutorialType.NextStage + 1];
+    public DefineEnum.GameMode eGameMode;
+    public DefineEnum.GameState m_eGameState;
+    public DefineEnum.GameResultType m_eGameResultType;
+    public DefineEnum.GameTouchState m_eGameTouchState;
+    public DefineEnum.GameTouchType m_eGameTouchType;
+    public DefineEnum.ActiveTabType m_eActiveTabType;
+    public DefineEnum.StoreBuffType m_eNowBuffType;
+    public DefineEnum.HDCountryCode m_eCountryCode;
+    public DefineEnum.NextEnum eNextState;
+    public DefineEnum.ArtifactType ChangeChoiceArtifactType;
+    public DefineEnum.ArtifactGradeType ChangeChoiceArtifactGradeType;
+    public AchievementTitleDelegate AchievementTitleCallback;
+    public SkillButtonDelegate SkillButtonRefreshCallback;
+    public WaveButtonDelegate WaveButtonCallback;
+    public SuperAttackSkillDelegate SuperAttackSkillCallback;
+    public SpecialMissionDelegate SpecialMissionCallback;
+    public string UniqueID, mCountryCode, m_strToken, marketURL;
+    public string GoldFormat = "{0:#,##0}", buffStringFormat = "+{0}분";
+    string strCouponPassword = "HeroAssassinSaveData";
+    byte[] saltBytes = new byte[] { 72, 101, 114, 111, 65, 115, 115, 97 };
+    public long PerfectClearHP, mInfiniteBestScore, m_nBuyEquipCost;
+    public float ArtifactSaleTime, TotalPlayTime, PackagePopupActiveTimeCycle, SuperAttackKnifeSize, ThrowingKnifeSize;
+    public float m_fWaveStartTime, m_fFiaryTipOpenTime, fStoryNewButtonTime;
+    public int mHighRevivalWave, mRevivalCount, BossStageIndex, NowUpStageCount, NowPlayRewardIndex, WaveTestValue, mFairySuperAttack;
+    public int mBestRanking, mNowRanking, mInfiniteBestRanking, mInfiniteNowRanking, mInfiniteMonsterKillCount;
+    public int mConquerorBestRanking, mConquerorNowRanking, mConquerorPrevRanking;
+    public int nNowMissionIndex, nNowMissionCompleteValue, nReviewPopupActiveCount, m_nFairyTipOrderIndex, SaveBackupDataCount, BuffPopupDepth;
+    public int CoinNowIndex, BonusCoinNowIndex, NGUICoinNowIndex, BlackGoldIndex, ConquerorCoinIndex, SwordMissileNowIndex, BonusMissileNowIndex;
+    public int MonsterPoolIndex, MonsterAttackNumber;
+    public bool m_bSoundFlag, m_bBGMFlag, m_bPushNotificationFlag, m_bFirstPlayFlag, m_bPaidVersionFlag, m_bHideFlag, m_bGamePause;
+    public bool m_bStoryShowFlag, m_bHeroRevivalFlag, m_bBackupFileLoadFlag, m_bNowSavingFlag, m_bPlayRewardWaitingFlag, m_bMarketGoFlag;
+    public bool m_bAttackButtonFlag, m_bHealButtonFlag, m_bChangeCharacterStatRefreshFlag, m_bEquipCharacterStatRefreshFlag, m_bEquipStatRefreshFlag;
+    public bool NotSaveFlag, LoadDataFileCompleteFlag, savingflag, loadingflag, PurchaseFlag, PrebookFlag, PrebookNetworkFlag, bSignFlag;
+    public bool bReviewPopupCompleteFlag, bReviewPopupBackgroundFlag, mTodayRewardFlag, mCouponPopupTodayRewardUseFlag, ComebackRewardFlag;
+    public bool AdPlayFlag, AdmobLoadedFlag, GoldBuyCompleteFlag, StoreCellRefresh, CompleteMessageFlag, CompleteSpecialMission50Flag, AchievementPopFlag;
+    public bool ArtifactSaleFlag, ArtifactChangeFlag, ArtifactPopupRefreshFlag, AutoCharacterStatUpgradeFlag, AutoSkillCheckFlag;
+    public bool PerfectClearFlag, BossClearFlag, GameLoseTreasureBoxFlag, DoubleAttackFlag, SuperAttackDevilFlag, GaugeOnOffFlag, MissileDirection;
+    public bool PlayRewardAllCompleteFlag, PlayRewardGetFlag;
+
     void Awake() {
         SecValueInitialize();
         CH = CommonHeader.GetInstance();
