@@ -184,7 +184,7 @@ public partial class DataManager : MonoBehaviour {
     public SuperAttackSkillDelegate SuperAttackSkillCallback;
     public SpecialMissionDelegate SpecialMissionCallback;
     public string UniqueID, mCountryCode, m_strToken, marketURL;
-    public string GoldFormat = "{0:#,##0}", buffStringFormat = "+{0}분";
+    public string GoldFormat = CommonHeader.GoldFormat, buffStringFormat = "+{0}분";
     string strCouponPassword = "HeroAssassinSaveData";
     byte[] saltBytes = new byte[] { 72, 101, 114, 111, 65, 115, 115, 97 };
     public long PerfectClearHP, mInfiniteBestScore, m_nBuyEquipCost;
@@ -658,7 +658,7 @@ public partial class DataManager : MonoBehaviour {
 
             SetNewButtonActive(DefineEnum.GameNewButtonUIType.ACHIEVEMENT, GetIsPossibleAchievementReward());
             bool tIsPossible = isUpgradePossible();
-            for (int i = 0; i < (int)DefineEnum.RuneType.LAST; ++i) {
+            for (int i = 0; i < (int)DefineEnum.RuneType.Max; ++i) {
                 if (isPossibleRuneLevelup((DefineEnum.RuneType)i)) {
                     tIsPossible = true;
                     break;
@@ -718,7 +718,7 @@ public partial class DataManager : MonoBehaviour {
 
             SetNewButtonActive(DefineEnum.GameNewButtonUIType.ACHIEVEMENT, GetIsPossibleAchievementReward());
             bool tIsPossible2 = isUpgradePossible();
-            for (int i = 0; i < (int)DefineEnum.RuneType.LAST; ++i) {
+            for (int i = 0; i < (int)DefineEnum.RuneType.Max; ++i) {
                 if (isPossibleRuneLevelup((DefineEnum.RuneType)i)) {
                     tIsPossible2 = true;
                     break;

@@ -11,15 +11,15 @@ public partial class DataManager:MonoBehaviour {
 		switch(index % 17)
 		{
 		case 0:
-			return vMonsterStat[vMonsterStat.Count-1].nAtt - (long)(vMonsterStat[vMonsterStat.Count-2].nAtt * CommonHeader.MonsterAttackRepeatValue1);
+			return vMonsterStat[vMonsterStat.Count-1].nAtt - (long)(vMonsterStat[vMonsterStat.Count-2].nAtt * CH.MonsterAttackRepeatValue1);
 		case 5:
 		case 10:
-			return vMonsterStat[vMonsterStat.Count-1].nAtt + (long)(vMonsterStat[vMonsterStat.Count-1].nAtt * CommonHeader.MonsterAttackRepeatValue6_11);
+			return vMonsterStat[vMonsterStat.Count-1].nAtt + (long)(vMonsterStat[vMonsterStat.Count-1].nAtt * CH.MonsterAttackRepeatValue6_11);
 		case 15:
 		case 16:
-			return vMonsterStat[vMonsterStat.Count-1].nAtt + (long)(vMonsterStat[vMonsterStat.Count-1].nAtt * CommonHeader.MonsterAttackRepeatValue16_17);
+			return vMonsterStat[vMonsterStat.Count-1].nAtt + (long)(vMonsterStat[vMonsterStat.Count-1].nAtt * CH.MonsterAttackRepeatValue16_17);
 		default:
-			return vMonsterStat[vMonsterStat.Count-1].nAtt + (long)(vMonsterStat[vMonsterStat.Count-1].nAtt * CommonHeader.MonsterAttackRepeatValueOther);
+			return vMonsterStat[vMonsterStat.Count-1].nAtt + (long)(vMonsterStat[vMonsterStat.Count-1].nAtt * CH.MonsterAttackRepeatValueOther);
 		}
 	}
 
