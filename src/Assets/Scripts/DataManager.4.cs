@@ -139,7 +139,8 @@ public partial class DataManager : MonoBehaviour
         System.IO.MemoryStream memoryStream = new MemoryStream(Input);
         System.Security.Cryptography.CryptoStream cryptoStream = new CryptoStream(memoryStream, Decryptor, CryptoStreamMode.Read);
         byte[] PlainBytes = new byte[Input.Length];
-        int DecryptedCount = cryptoStream.Read(PlainBytes, 0, PlainBytes.Length);
+        int DecryptedCount = 0, nRead; // .NET may return a block at a time: read to the end
+        while ((nRead = cryptoStream.Read(PlainBytes, DecryptedCount, PlainBytes.Length - DecryptedCount)) > 0) DecryptedCount += nRead;
         memoryStream.Close();
         cryptoStream.Close();
         return PlainBytes;
