@@ -854,7 +854,7 @@ public class EffectManager : MonoBehaviour
         StartCoroutine(DamageText(temp, 0.6f));
     }
 
-    public void HudEffect(DefineEnum.EffectType type, Transform parent, int Damage, bool Critical=false)
+    public void HudEffect(DefineEnum.EffectType type, Transform parent, int Damage = 0, bool Critical=false)
     {
         switch (type)
         {
