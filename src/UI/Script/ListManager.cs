@@ -53,6 +53,8 @@ public class ListManager
 		case ListViewType.CombatFairyTab:
 		case ListViewType.SurvivalFairyTab:
 			return 1;
+		case ListViewType.ConquerorRefresh:
+			return (int)ViewRefreshType.ConquerorRefresh;
 		default:
 			return 0;
 		}
