@@ -188,8 +188,12 @@ public class Util : MonoBehaviour
 	private IEnumerator WaitAfter(float seconds, Action callback)
 	{
 		yield return new WaitForSeconds(seconds);
-		if (callback != null)
-			callback();
+		if (callback == null)
+			yield break;
+		// No call back into an object destroyed meanwhile (a monster gone before its freeze ends).
+		if (callback.Target is UnityEngine.Object && (UnityEngine.Object)callback.Target == null)
+			yield break;
+		callback();
 	}
 
 	// A device id of this installation, made once and kept.
