@@ -4846,6 +4846,19 @@ public partial class GameMain : MonoBehaviour
         }
     }
 
+	// On a tab change, once BannerPopupCreateTime seconds of play have passed since the last one, the promotion banner
+	// pops up, its two faces in turn.
+	void BannerProcess()
+	{
+		if (PopupCreateTime < CommonHeader.BannerPopupCreateTime)
+			return;
+		PopupCreateTime = 0f;
+		GameObject bannerPopup = DormeBex.PopupManager.instance.CreatePopup(DefineEnum.PopupType.BannerPopup, DefineEnum.PopupAddType.Overlap);
+		if (bannerPopup != null && BannerPopupIndex % 2 == 1)
+			bannerPopup.GetComponent<BannerPopup>().zombieSetting();
+		BannerPopupIndex++;
+	}
+
 	public void ClickConnetReward()
 	{
 		if(DataManager.instance.mTodayRewardFlag)
