@@ -47,7 +47,15 @@ namespace UnityEngine
         public static void LogError(object message) { Write("Error: ", message); }
         public static void LogError(object message, Object context) { Write("Error: ", message); }
         public static void LogErrorFormat(string format, params object[] args) { Write("Error: ", string.Format(format, args)); }
-        public static void LogException(Exception e) { Write("Exception: ", e.GetType().FullName + ": " + e.Message + "\n" + e.StackTrace); }
+        public static void LogException(Exception e)
+        {
+            // the game's frames only: cut where the engine's reflection call begins
+            string st = e.StackTrace ?? "";
+            int cut = st.IndexOf("   at InvokeStub_", StringComparison.Ordinal);
+            if (cut < 0) cut = st.IndexOf("   at System.Reflection.", StringComparison.Ordinal);
+            if (cut > 0) st = st.Substring(0, cut).TrimEnd();
+            Write("Exception: ", e.GetType().FullName + ": " + e.Message + "\n" + st);
+        }
         public static void LogException(Exception e, Object context) { LogException(e); }
         public static void Assert(bool condition) { if (!condition) Write("Error: ", "Assertion failed"); }
         public static void Assert(bool condition, object message) { if (!condition) Write("Error: ", "Assertion failed: " + message); }
@@ -92,6 +100,44 @@ namespace UnityEngine
         public static Touch GetTouch(int index) { throw new ArgumentOutOfRangeException("index"); }
         public static bool anyKeyDown { get { return current.Count > 0; } }
         public static bool multiTouchEnabled { get; set; }
+    }
+
+    // Layers: Unity's built-in names, then each new name gets the next free user layer (8...) on first use.
+    public struct LayerMask
+    {
+        static readonly List<string> names = new List<string> { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "" };
+        public int value;
+        public static implicit operator int(LayerMask m) { return m.value; }
+        public static implicit operator LayerMask(int v) { return new LayerMask { value = v }; }
+        public static int NameToLayer(string layerName)
+        {
+            if (string.IsNullOrEmpty(layerName)) return -1;
+            int i = names.IndexOf(layerName);
+            if (i >= 0) return i;
+            if (names.Count >= 32) return -1;
+            names.Add(layerName);
+            return names.Count - 1;
+        }
+        public static string LayerToName(int layer) { return layer >= 0 && layer < names.Count ? names[layer] : ""; }
+        public static int GetMask(params string[] layerNames)
+        {
+            int m = 0;
+            foreach (string n in layerNames) { int l = NameToLayer(n); if (l >= 0) m |= 1 << l; }
+            return m;
+        }
+    }
+
+    // JSON of the public (and [SerializeField]) fields, as Unity's JsonUtility reads and writes it.
+    public static class JsonUtility
+    {
+        static readonly System.Text.Json.JsonSerializerOptions opts = new System.Text.Json.JsonSerializerOptions { IncludeFields = true };
+        public static T FromJson<T>(string json) { return System.Text.Json.JsonSerializer.Deserialize<T>(json, opts); }
+        public static object FromJson(string json, Type type) { return System.Text.Json.JsonSerializer.Deserialize(json, type, opts); }
+        public static string ToJson(object obj) { return ToJson(obj, false); }
+        public static string ToJson(object obj, bool prettyPrint)
+        {
+            return System.Text.Json.JsonSerializer.Serialize(obj, obj.GetType(), new System.Text.Json.JsonSerializerOptions { IncludeFields = true, WriteIndented = prettyPrint });
+        }
     }
 
     [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }

@@ -259,6 +259,7 @@ namespace UnityEngine
                 var n = (Component)Activator.CreateInstance(c.GetType(), true);
                 n.m_go = go;
                 if (c is Behaviour) ((Behaviour)n).m_enabled = ((Behaviour)c).m_enabled;
+                n.m_filled = c.m_filled;
                 go.m_components.Add(n);
                 map[c] = n;
                 pairs.Add(new KeyValuePair<Component, Component>(c, n));
@@ -343,7 +344,9 @@ namespace UnityEngine
         const int FillDepth = 4;
         internal static void Fill(Component c, int depth)
         {
-            if (depth > FillDepth || c.m_destroyed) return;
+            if (c.m_filled || c.m_destroyed) return;
+            c.m_filled = true;
+            if (depth > FillDepth) return;
             for (Type t = c.GetType(); t != null && t.Assembly != standIns; t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(Inst))
                 {

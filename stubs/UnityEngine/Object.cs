@@ -77,7 +77,7 @@ namespace UnityEngine
     public class Component : Object
     {
         internal GameObject m_go;
-        internal bool m_awoken, m_enableCalled, m_started;
+        internal bool m_awoken, m_enableCalled, m_started, m_filled;
 
         public GameObject gameObject { get { return m_go; } }
         public Transform transform { get { return (object)m_go == null ? null : m_go.m_transform; } }

@@ -175,7 +175,7 @@ namespace UnityEngine
     // The plain-text prefab: one line per object, `Child/Path: TypeName member=value member=value ...`.
     //  - empty path (line starts with ':') is the root, named after the file; missing parents along a path are created;
     //    a line with only `Child/Path:` just creates the object.
-    //  - TypeName: `GameObject` (members: active, tag, layer, name), `Transform` (localPosition, localScale,
+    //  - TypeName: `GameObject` (members: active, tag, layer (number or name), name), `Transform` (localPosition, localScale,
     //    localEulerAngles...), or a component type (simple or full name; added once, later lines on it add values).
     //  - member: a field or property (private too). value: number, true/false, enum name, "quoted string" (\n, \"),
     //    vectors/colours as 1,2,3; arrays/lists with ';' between elements (or ',' for non-vector elements);
@@ -295,7 +295,7 @@ namespace UnityEngine
             {
                 if (member == "active") { go.m_activeSelf = bool.Parse(value); return; }
                 if (member == "tag") { go.tag = value; return; }
-                if (member == "layer") { go.layer = int.Parse(value, CultureInfo.InvariantCulture); return; }
+                if (member == "layer") { int l; go.layer = int.TryParse(value, out l) ? l : LayerMask.NameToLayer(value); return; }
                 if (member == "name") { go.m_name = value; return; }
             }
             const BindingFlags all = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
