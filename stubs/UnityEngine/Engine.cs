@@ -376,13 +376,25 @@ namespace UnityEngine
                     }
                 }
         }
+        // A manager that keeps itself in a static field/property of its own type (instance, Instance...) is never
+        // blanked: a blank would take the place of the scene's one (a prefab can't point at a scene object in Unity).
+        static readonly Dictionary<Type, bool> singletons = new Dictionary<Type, bool>();
+        static bool IsSingleton(Type type)
+        {
+            bool r;
+            if (singletons.TryGetValue(type, out r)) return r;
+            const BindingFlags st = BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.FlattenHierarchy;
+            foreach (FieldInfo f in type.GetFields(st)) if (f.FieldType == type) r = true;
+            foreach (PropertyInfo p in type.GetProperties(st)) if (p.PropertyType == type) r = true;
+            return singletons[type] = r;
+        }
         static bool IsList(Type t) { return t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>); }
 
         static object Blank(Type type, string name, Component owner, int depth)
         {
             if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
             {
-                if (type.IsAbstract || type.IsInterface) return null;
+                if (type.IsAbstract || type.IsInterface || IsSingleton(type)) return null;
                 var go = new GameObject(name);
                 go.m_transform.SetParent(owner.m_go.m_transform, false);
                 go.layer = owner.m_go.layer;

@@ -55,10 +55,7 @@ namespace UnityEngine
         internal bool m_done;
         public bool isDone { get { return m_done; } }
         public float progress { get { return m_done ? 1f : 0.9f; } }
-        public bool allowSceneActivation { get; set; } = true;
-        public int priority { get; set; }
-        public event Action<AsyncOperation> completed;
-        internal void Finish() { m_done = true; if (completed != null) completed(this); }
+        internal void Finish() { m_done = true; }
     }
 
     public sealed class Coroutine : YieldInstruction
