@@ -39,6 +39,7 @@ namespace UnityEngine
                     if (need != null && (object)go.GetComponent(need) == null && !need.IsAbstract) AddComponent(go, need);
             var c = (Component)Activator.CreateInstance(type, true);
             c.m_go = go;
+            c.m_filled = Live(go);   // runtime AddComponent: no fill (nor in its clones)
             go.m_components.Add(c);
             if (Live(go) && go.m_activeState) Wake(c);
             return c;

@@ -116,8 +116,9 @@ namespace UnityEngine
         // Advances the coroutine until it yields something to wait for (or ends).
         static void Step(Coroutine c)
         {
-            while (!c.m_done)
+            for (int guard = 0; !c.m_done; guard++)
             {
+                if (guard > 100000) { c.m_wait = null; c.m_resumeFrame = Time.frameCount + 1; return; }   // no spinning within a frame
                 IEnumerator top = c.m_stack[c.m_stack.Count - 1];
                 bool more;
                 try { more = top.MoveNext(); }
