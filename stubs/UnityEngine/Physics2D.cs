@@ -10,6 +10,19 @@ namespace UnityEngine
 {
     public enum ForceMode2D { Force, Impulse }
 
+    // 3D colliders: only held (NGUI buttons keep a BoxCollider for touch); they take no part in the 2D simulation.
+    public class Collider : Component
+    {
+        public bool enabled = true;
+        public bool isTrigger;
+    }
+
+    public class BoxCollider : Collider
+    {
+        public Vector3 center;
+        public Vector3 size = new Vector3(1f, 1f, 1f);
+    }
+
     public class Collider2D : Behaviour
     {
         public Collider2D() { Physics2D.Touch(); }

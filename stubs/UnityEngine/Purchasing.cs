@@ -134,7 +134,16 @@ namespace UnityEngine.Purchasing
     public class Product
     {
         public ProductDefinition definition { get; private set; }
-        public ProductMetadata metadata { get; internal set; }
+        // The stand-in's price of the product at the time of asking.
+        public ProductMetadata metadata
+        {
+            get
+            {
+                decimal price = StandInBilling.Price(definition.id);
+                return new ProductMetadata("$" + price.ToString("0.00", CultureInfo.InvariantCulture), definition.id,
+                    "price of the billing stand-in", "USD", price);
+            }
+        }
         public bool availableToPurchase { get { return true; } }
         public string transactionID { get; internal set; }
         public string receipt { get; internal set; }
@@ -143,9 +152,6 @@ namespace UnityEngine.Purchasing
         internal Product(ProductDefinition definition)
         {
             this.definition = definition;
-            decimal price = StandInBilling.Price(definition.id);
-            metadata = new ProductMetadata("$" + price.ToString("0.00", CultureInfo.InvariantCulture), definition.id,
-                "price of the billing stand-in", "USD", price);
         }
     }
 

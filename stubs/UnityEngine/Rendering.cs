@@ -91,6 +91,7 @@ namespace UnityEngine
         public bool isPlaying { get; private set; }
         public bool isStopped { get { return !isPlaying; } }
         public float playbackSpeed = 1f;
+        public Color startColor = Color.white;
 
         public void Play(bool withChildren = true) { isPlaying = true; }
         public void Stop(bool withChildren = true) { isPlaying = false; }
