@@ -185,20 +185,25 @@ namespace UnityEngine
     {
         static readonly Dictionary<string, Type> types = new Dictionary<string, Type>();
 
+        // A type by full or simple name, from the game and the stand-ins (not the framework's assemblies).
         internal static Type FindType(string name)
         {
             Type t;
             if (types.TryGetValue(name, out t)) return t;
             foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
             {
-                if (a.IsDynamic) continue;
+                string an = a.GetName().Name;
+                if (a.IsDynamic || an.StartsWith("System") || an.StartsWith("Microsoft") || an == "netstandard" || an == "mscorlib") continue;
                 Type[] all;
                 try { all = a.GetTypes(); } catch (ReflectionTypeLoadException e) { all = e.Types; }
                 foreach (Type x in all)
-                    if (x != null && (x.FullName == name || (t == null && x.Name == name))) { t = x; if (x.FullName == name) break; }
-                if (t != null && t.FullName == name) break;
+                {
+                    if (x == null) continue;
+                    if (x.FullName == name) { types[name] = x; return x; }
+                    if (t == null && x.Name == name) t = x;
+                }
             }
-            types[name] = t;
+            if (t != null) types[name] = t;
             return t;
         }
 
