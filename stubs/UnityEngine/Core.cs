@@ -53,6 +53,7 @@ namespace UnityEngine
             string st = e.StackTrace ?? "";
             int cut = st.IndexOf("   at InvokeStub_", StringComparison.Ordinal);
             if (cut < 0) cut = st.IndexOf("   at System.Reflection.", StringComparison.Ordinal);
+            if (cut < 0) cut = st.IndexOf("   at UnityEngine.Coroutines.", StringComparison.Ordinal);
             if (cut > 0) st = st.Substring(0, cut).TrimEnd();
             Write("Exception: ", e.GetType().FullName + ": " + e.Message + "\n" + st);
         }

@@ -281,13 +281,13 @@ namespace UnityEngine
             for (Type t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(Inst))
                 {
-                    if (f.IsLiteral || f.IsNotSerialized || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
+                    if (f.IsLiteral || (f.Attributes & FieldAttributes.NotSerialized) != 0 || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
                     if (t.Assembly == standIns || IsSerialized(f)) yield return f;
                 }
         }
         internal static bool IsSerialized(FieldInfo f)
         {
-            return !f.IsStatic && !f.IsInitOnly && !f.IsLiteral && !f.IsNotSerialized
+            return !f.IsStatic && !f.IsInitOnly && !f.IsLiteral && !(f.Attributes & FieldAttributes.NotSerialized) != 0
                 && (f.IsPublic || f.IsDefined(typeof(SerializeField), true));
         }
 
@@ -531,7 +531,14 @@ namespace UnityEngine
             }
         }
 
+        internal static bool inFrame;
         internal static void Frame()
+        {
+            inFrame = true;
+            try { FrameSteps(); }
+            finally { inFrame = false; }
+        }
+        static void FrameSteps()
         {
             Input.BeginFrame();
             foreach (Component c in Running())

@@ -38,6 +38,19 @@ namespace UnityEngine
         public static string ActiveScene { get { return Engine.activeScene; } }
         // Every live GameObject of the scene (inactive ones too), in creation order.
         public static List<GameObject> AllObjects() { return Engine.SceneObjects(); }
+        // The object at "Root/Child/..." (a root's name, then children's names), inactive ones too; null if none.
+        public static GameObject Find(string path)
+        {
+            string[] parts = path.Trim('/').Split(new[] { '/' }, 2);
+            foreach (GameObject go in Engine.SceneObjects())
+            {
+                if ((object)go.transform.parent != null || go.name != parts[0]) continue;
+                if (parts.Length == 1) return go;
+                Transform t = go.transform.Find(parts[1]);
+                if ((object)t != null) return t.gameObject;
+            }
+            return null;
+        }
         // Sends OnApplicationPause(paused) / OnApplicationQuit to every MonoBehaviour of the active objects.
         public static void SendApplicationPause(bool paused) { Engine.SendToAll("OnApplicationPause", paused); }
         public static void SendApplicationQuit() { Engine.SendToAll("OnApplicationQuit", null); }

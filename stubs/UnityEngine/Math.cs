@@ -312,7 +312,7 @@ namespace UnityEngine
     public static class Random
     {
         internal static System.Random rng = new System.Random(12345);
-        public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
+        public static int Range(int min, int max) { return max == min ? min : max > min ? rng.Next(min, max) : rng.Next(max + 1, min + 1); }
         public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
         public static float value { get { return (float)rng.NextDouble(); } }
         public static void InitState(int seed) { rng = new System.Random(seed); }

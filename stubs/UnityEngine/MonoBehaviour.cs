@@ -133,7 +133,7 @@ namespace UnityEngine
                 object y = top.Current;
                 if (y is IEnumerator && !(y is CustomYieldInstruction)) { c.m_stack.Add((IEnumerator)y); continue; }
                 c.m_wait = y;
-                c.m_resumeFrame = Time.frameCount + 1;
+                c.m_resumeFrame = Time.frameCount + (Engine.inFrame ? 1 : 0);
                 if (y is WaitForSeconds) c.m_resumeTime = Time.s_time + ((WaitForSeconds)y).m_seconds - 1e-6;
                 return;
             }
