@@ -281,13 +281,13 @@ namespace UnityEngine
             for (Type t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(Inst))
                 {
-                    if (f.IsLiteral || (f.Attributes & FieldAttributes.NotSerialized) != 0 || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
+                    if (f.IsLiteral || f.IsDefined(typeof(NonSerializedAttribute), false) || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
                     if (t.Assembly == standIns || IsSerialized(f)) yield return f;
                 }
         }
         internal static bool IsSerialized(FieldInfo f)
         {
-            return !f.IsStatic && !f.IsInitOnly && !f.IsLiteral && !(f.Attributes & FieldAttributes.NotSerialized) != 0
+            return !f.IsStatic && !f.IsInitOnly && !f.IsLiteral && !f.IsDefined(typeof(NonSerializedAttribute), false)
                 && (f.IsPublic || f.IsDefined(typeof(SerializeField), true));
         }
 
