@@ -312,6 +312,7 @@ namespace UnityEngine
             if (v is Array)
             {
                 var a = (Array)v;
+                if (a.Rank != 1) return false;
                 Array n = Array.CreateInstance(type.GetElementType(), a.Length);
                 for (int i = 0; i < a.Length; i++) { object e; if (TryCopy(a.GetValue(i), map, depth + 1, out e)) n.SetValue(e, i); }
                 result = n;
@@ -352,30 +353,35 @@ namespace UnityEngine
                 foreach (FieldInfo f in t.GetFields(Inst))
                 {
                     if (!IsSerialized(f) || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
-                    Type ft = f.FieldType;
-                    object v = f.GetValue(c);
-                    if (v == null)
-                    {
-                        if (ft == typeof(string)) f.SetValue(c, "");
-                        else if (ft.IsArray) f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0));
-                        else if (IsList(ft)) f.SetValue(c, Activator.CreateInstance(ft));
-                        else if (typeof(Object).IsAssignableFrom(ft)) { object b = Blank(ft, f.Name, c, depth); if (b != null) f.SetValue(c, b); }
-                        else if (ft.IsClass && !ft.IsAbstract && ft.IsDefined(typeof(SerializableAttribute), false) && ft.GetConstructor(Type.EmptyTypes) != null)
-                            f.SetValue(c, Activator.CreateInstance(ft));
-                    }
-                    else if (v is Array && typeof(Object).IsAssignableFrom(ft.GetElementType()))
-                    {
-                        var a = (Array)v;
-                        for (int i = 0; i < a.Length; i++)
-                            if (a.GetValue(i) == null) a.SetValue(Blank(ft.GetElementType(), f.Name + "_" + i, c, depth), i);
-                    }
-                    else if (IsList(ft) && typeof(Object).IsAssignableFrom(ft.GetGenericArguments()[0]))
-                    {
-                        var l = (IList)v;
-                        for (int i = 0; i < l.Count; i++)
-                            if (l[i] == null) l[i] = Blank(ft.GetGenericArguments()[0], f.Name + "_" + i, c, depth);
-                    }
+                    try { FillField(c, f, depth); }
+                    catch (Exception e) { Debug.LogWarning("fill " + c.GetType().Name + "." + f.Name + ": " + e.Message); }
                 }
+        }
+        static void FillField(Component c, FieldInfo f, int depth)
+        {
+            Type ft = f.FieldType;
+            object v = f.GetValue(c);
+            if (v == null)
+            {
+                if (ft == typeof(string)) f.SetValue(c, "");
+                else if (ft.IsArray && ft.GetArrayRank() == 1) f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0));
+                else if (IsList(ft)) f.SetValue(c, Activator.CreateInstance(ft));
+                else if (typeof(Object).IsAssignableFrom(ft)) { object b = Blank(ft, f.Name, c, depth); if (b != null) f.SetValue(c, b); }
+                else if (ft.IsClass && !ft.IsAbstract && ft.IsDefined(typeof(SerializableAttribute), false) && ft.GetConstructor(Type.EmptyTypes) != null)
+                    f.SetValue(c, Activator.CreateInstance(ft));
+            }
+            else if (v is Array && ((Array)v).Rank == 1 && typeof(Object).IsAssignableFrom(ft.GetElementType()))
+            {
+                var a = (Array)v;
+                for (int i = 0; i < a.Length; i++)
+                    if (a.GetValue(i) == null) a.SetValue(Blank(ft.GetElementType(), f.Name + "_" + i, c, depth), i);
+            }
+            else if (IsList(ft) && typeof(Object).IsAssignableFrom(ft.GetGenericArguments()[0]))
+            {
+                var l = (IList)v;
+                for (int i = 0; i < l.Count; i++)
+                    if (l[i] == null) l[i] = Blank(ft.GetGenericArguments()[0], f.Name + "_" + i, c, depth);
+            }
         }
         // A manager that keeps itself in a static field/property of its own type (instance, Instance...) is never
         // blanked: a blank would take the place of the scene's one (a prefab can't point at a scene object in Unity).
