@@ -61,7 +61,7 @@ namespace UnityEngine
 
         static Application()
         {
-            EngineHost.Resetting += () => { quitRequested = false; lastOpenedURL = null; targetFrameRate = -1; };
+            EngineHost.Resetting += () => { quitRequested = false; lastOpenedURL = null; targetFrameRate = -1; systemLanguage = SystemLanguage.English; };
         }
     }
 
