@@ -11,7 +11,8 @@ namespace UnityEngine
         internal static int s_frame;
         static float s_scale = 1f;
         public static float timeScale { get { return s_scale; } set { s_scale = Math.Max(0f, value); } }
-        public static float deltaTime { get { return EngineHost.FrameSeconds * s_scale; } }
+        internal static bool s_inFixed;
+        public static float deltaTime { get { return s_inFixed ? fixedDeltaTime : EngineHost.FrameSeconds * s_scale; } }
         public static float smoothDeltaTime { get { return deltaTime; } }
         public static float unscaledDeltaTime { get { return EngineHost.FrameSeconds; } }
         public static float time { get { return (float)s_time; } }

@@ -253,7 +253,7 @@ namespace UnityEngine
             map[src] = go;
             map[src.m_transform] = go.m_transform;
             Transform s = src.m_transform, t = go.m_transform;
-            t.localPosition = s.localPosition; t.localRotation = s.localRotation; t.localScale = s.localScale;
+            t.CopyLocal(s);
             foreach (Component c in src.m_components)
             {
                 if (c is Transform || c.m_destroyed) continue;
@@ -296,7 +296,8 @@ namespace UnityEngine
             foreach (FieldInfo f in CopiedFields(src.GetType()))
             {
                 object v;
-                if (TryCopy(f.GetValue(src), map, 0, out v)) f.SetValue(dst, v);
+                try { if (TryCopy(f.GetValue(src), map, 0, out v)) f.SetValue(dst, v); }
+                catch (Exception e) { Debug.LogWarning("Instantiate " + src.GetType().Name + "." + f.Name + ": " + e.Message); }
             }
         }
 
@@ -325,7 +326,7 @@ namespace UnityEngine
                 result = l;
                 return true;
             }
-            if (type.IsDefined(typeof(SerializableAttribute), false) && !typeof(Delegate).IsAssignableFrom(type))
+            if (type.IsDefined(typeof(SerializableAttribute), false) && !typeof(Delegate).IsAssignableFrom(type) && type.Assembly != typeof(object).Assembly)
             {
                 if (map.TryGetValue(v, out m)) { result = m; return true; }
                 object n = RuntimeHelpers.GetUninitializedObject(type);
@@ -553,7 +554,9 @@ namespace UnityEngine
             while (fixedAccum >= Time.fixedDeltaTime - 1e-6 && Time.fixedDeltaTime > 0)
             {
                 fixedAccum -= Time.fixedDeltaTime;
-                Phase(l => l.FixedUpdate);
+                Time.s_inFixed = true;
+                try { Phase(l => l.FixedUpdate); }
+                finally { Time.s_inFixed = false; }
             }
             Phase(l => l.Update);
             Coroutines.Run(false);

@@ -23,6 +23,8 @@ namespace UnityEngine
             set { m_euler = value; m_eulerValid = true; m_rot = Quaternion.Euler(value); }
         }
 
+        internal void CopyLocal(Transform o) { m_pos = o.m_pos; m_rot = o.m_rot; m_scale = o.m_scale; m_euler = o.m_euler; m_eulerValid = o.m_eulerValid; }
+
         public Vector3 position
         {
             get { return (object)m_parent == null ? m_pos : m_parent.TransformPoint(m_pos); }
