@@ -4,7 +4,8 @@
 A .tsv's first line names its columns as TYPE:name, TYPE one of
   i  int32     h  int16     l  int64     f  float32     b  byte
   s  string (int16 byte length, then UTF-8 bytes)
-Every other line is a row. A .bytes file is an int32 row count, then the rows, little-endian.
+Every other line is a row; a cell holding just " repeats the cell to its left (the Text table's
+language columns). A .bytes file is an int32 row count, then the rows, little-endian.
 Lines starting with # are comments. Run: python3 data/make_tables.py
 """
 import glob, os, struct
@@ -27,6 +28,10 @@ def main():
         lines = [l.rstrip('\n') for l in open(path, encoding='utf-8') if l.strip() and not l.startswith('#')]
         kinds = [c.split(':', 1)[0] for c in lines[0].split('\t')]
         rows = [l.split('\t') for l in lines[1:]]
+        for row in rows:
+            for c in range(1, len(row)):
+                if row[c] == '"':
+                    row[c] = row[c - 1]
         out = bytearray(struct.pack('<i', len(rows)))
         for n, row in enumerate(rows):
             if len(row) != len(kinds):
