@@ -411,7 +411,7 @@ namespace DefineEnum
     // 몬스터 표 한 레벨(1000 웨이브)의 몬스터 수: Monster 표는 LAST 개
     public enum MONSTER_TYPE
     {
-        LAST = 40,
+        LAST = 170,
     }
 
     // 몬스터 미사일 모양: vMonsterMissileStorage 는 EmptyObject 앞까지 만든다
