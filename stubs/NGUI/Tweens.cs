@@ -109,7 +109,7 @@ public abstract class UITweener : MonoBehaviour
             else if (mFactor < 0f) { mFactor = -mFactor; mFactor -= Mathf.Floor(mFactor); mAmountPerDelta = 1f; }
         }
 
-        if (style == Style.Once && (duration <= 0f || mFactor > 1f || mFactor < 0f))
+        if (style == Style.Once && (duration <= 0f || (mAmountPerDelta > 0f ? mFactor >= 1f : mFactor <= 0f)))
         {
             mFactor = Mathf.Clamp01(mFactor);
             Sample(mFactor, true);
@@ -132,7 +132,7 @@ public abstract class UITweener : MonoBehaviour
     public void PlayForward() { Play(true); }
     public void PlayReverse() { Play(false); }
 
-    public void Play(bool forward)
+    public void Play(bool forward = true)
     {
         mAmountPerDelta = forward ? 1f : -1f;
         enabled = true;
