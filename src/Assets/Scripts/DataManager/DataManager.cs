@@ -312,14 +312,14 @@ public partial class DataManager : MonoBehaviour {
             case DefineEnum.GameMode.Single:
                 for (int i = 0; i < GM.SkillButtonObject.Length; i++)
                 {
-                    if (GM.SkillButtonObject[i].isActiveAndEnabled && !isSkillUsed((DefineEnum.SkillType)i) && m_vHeroSkillData[i].bSkillUnlockStateFlag && vSkillUsedInfo[i].eNowUsedState == DefineEnum.SkillUsedState.Ready)
+                    if (GM.SkillButtonObject[i].isActiveAndEnabled && !isSkillUsed((DefineEnum.SkillType)i) && m_vHeroSkillData[i].bSkillUnlockStateFlag && vSkillUsedInfo[i].eNowUsedState == DefineEnum.SkillUseDataSaveState.NotUse)
                         return true;
                 }
                 break;
             case DefineEnum.GameMode.InfiniteDungeon:
                 for (int i = 0; i < GM.IDSkillButtonObject.Length; i++)
                 {
-                    if (GM.IDSkillButtonObject[i].isActiveAndEnabled && !isSkillUsed((DefineEnum.SkillType)i) && m_vHeroSkillData[i].bSkillUnlockStateFlag && vInfiniteSkillUsedInfo[i].eNowUsedState == DefineEnum.SkillUsedState.Ready)
+                    if (GM.IDSkillButtonObject[i].isActiveAndEnabled && !isSkillUsed((DefineEnum.SkillType)i) && m_vHeroSkillData[i].bSkillUnlockStateFlag && vInfiniteSkillUsedInfo[i].eNowUsedState == DefineEnum.SkillUseDataSaveState.NotUse)
                         return true;
                 }
                 break;
