@@ -1,0 +1,322 @@
+// The host program (not part of the game): builds the scenes Logo, Title and Main in code, with the root objects and
+// components that each scene's code looks up and starts with, as the Unity scene files did; starts Logo, runs frames
+// and reads commands from standard input (README "Start the game"). Game and NGUI types are named by string, so the host
+// builds whatever part of src/ is in the build; a serialized field that no line here sets is filled blank by the engine
+// stand-in.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Object = UnityEngine.Object;
+
+public static class Scenes
+{
+    public static void Register()
+    {
+        EngineHost.RegisterScene("Logo", LogoScene);
+        EngineHost.RegisterScene("Title", TitleScene);
+        EngineHost.RegisterScene("Main", MainScene);
+    }
+
+    static void LogoScene()
+    {
+        Obj("LogoManager: LogoManager");
+    }
+
+    static void TitleScene()
+    {
+        Popups();
+        // TitleManager shows StartButton (its ButtonCollider) once signed in; a tap on it calls TouchNextScene.
+        Component tm = Get(Obj("HUD: TitleManager"), "TitleManager");
+        GameObject start = Obj("StartButton: UIButton UISprite");
+        Set(tm, "ButtonCollider", start);
+        Click(start, tm, "TouchNextScene");
+        Field(tm, "LoadinSprite", "UISprite").SetActive(false);
+    }
+
+    static void MainScene()
+    {
+        Popups();
+        Obj("DamageEffectPanel: UIPanel");   // EffectManager finds these two by name
+        Obj("ParticleParent");
+        Component bm = Get(Obj("Background: BackgroundManager"), "BackgroundManager");
+        GameObject[] layers = Field(bm, "BackgroundObject", "SpriteRenderer", 6);   // six scrolling layers, three fields
+        Set(bm, "BackgroundTransform", layers);
+        Set(bm, "BackgroundObjectRenderer", layers);
+
+        GameObject hud = Obj("HUD: GameMain");
+        Component gm = Get(hud, "GameMain");
+        Set(gm, "BM", bm);
+        // Arrays the code indexes: GameNewButtonUIType (6), SkillType (10), StoreBuffType (5), WaveLockLimit (14), ...
+        Len(gm, "NewButton", 6);
+        Len(gm, "SkillButtonObject", 10); Len(gm, "IDSkillButtonObject", 10);
+        foreach (string f in new[] { "BuffButton", "BuffButtonLabel", "BuffButtonTimeLabel", "InfiniteButtonLabels",
+                                     "InfiniteBuffButtonTimeLabels", "BuffAddPopup", "BuffAddPopupLabel" }) Len(gm, f, 5);
+        Len(gm, "WaveLimitLockObject", 14); Len(gm, "LockObjects", 12);
+        foreach (string f in new[] { "LeftTouchLabel", "RightTouchLabel", "LeftTouchObject", "RightTouchObject" }) Len(gm, f, 2);
+        // Objects whose sprite size the code reads (GetComponent<UISprite>()) or whose tween it plays.
+        Field(gm, "LoadingTweenPos", "UISprite", 2);
+        foreach (string f in new[] { "LoadingPage", "LoadingPageBackground", "LoadingPageSprite", "StageRankingNavigatorTP",
+                                     "InfiniteNewRecordNavigatorTP", "AchievementPop" }) Field(gm, f, "UISprite");
+        Field(gm, "RebornSprite", "TweenAlpha");
+
+        // The tutorial: a speech bubble template (UISprite, five arrows) and the places it points at.
+        Component tut = Get(Obj("TutorialManager: TutorialManager"), "TutorialManager");
+        GameObject templates = Obj("Templates");
+        templates.SetActive(false);
+        GameObject bubble = Obj("TutorialObject: TutorialObject UISprite", templates);
+        Set(tut, "m_tObject", bubble);
+        Field(Get(bubble, "TutorialObject"), "Arrow", "UISprite", 5);
+        foreach (string f in new[] { "Wave", "AutoNext", "LeftTouch", "RightTouch", "SkillUseTab", "StoryTab", "CharacterTab",
+                                     "EquipTab", "GameTouch", "LeftHealButton", "RightAttackButton", "Weapon" }) Field(tut, f, "UISprite");
+    }
+
+    // The popup layer that PopupManager.PopupSetting finds by name.
+    static void Popups()
+    {
+        Obj("PopupParent: UIPanel");
+        Obj("TouchBlocking");
+        Obj("PopupBackground: UISprite");
+    }
+
+    // ---- small helpers: "Name: Type Type" objects, fields set by name ----
+    static readonly Dictionary<string, Type> types = new Dictionary<string, Type>();
+
+    public static Type TypeOf(string name)
+    {
+        Type t;
+        if (types.TryGetValue(name, out t)) return t;
+        foreach (Assembly a in new[] { typeof(GameObject).Assembly, Assembly.Load("Game") })
+            foreach (Type x in a.GetTypes())
+                if ((x.Name == name || x.FullName == name) && (t == null || x.FullName == name || typeof(Component).IsAssignableFrom(x))) t = x;
+        if (t == null) Debug.LogWarning("host: no type " + name + " in the build");
+        return types[name] = t;
+    }
+
+    public static GameObject Obj(string spec, GameObject parent = null)
+    {
+        string[] p = spec.Split(new[] { ':' }, 2);
+        var go = new GameObject(p[0].Trim());
+        if (parent != null) go.transform.SetParent(parent.transform, false);
+        if (p.Length > 1)
+            foreach (string tn in p[1].Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                Type t = TypeOf(tn);
+                if (t != null && go.GetComponent(t) == null) go.AddComponent(t);
+            }
+        return go;
+    }
+
+    public static Component Get(GameObject go, string type)
+    {
+        Type t = TypeOf(type);
+        return t == null ? null : go.GetComponent(t);
+    }
+
+    static FieldInfo FieldOf(object owner, string name)
+    {
+        FieldInfo f = owner == null ? null : owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+        if (f == null && owner != null) Debug.LogWarning("host: no field " + owner.GetType().Name + "." + name);
+        return f;
+    }
+
+    // What a field of that type holds of the object: the object, its transform, or its component of that type.
+    static object As(GameObject go, Type t)
+    {
+        if (go == null || t == typeof(GameObject)) return go;
+        return go.GetComponent(t);
+    }
+
+    // owner.field = value; a GameObject (or array of them) is turned into the field's type.
+    public static void Set(object owner, string field, object value)
+    {
+        FieldInfo f = FieldOf(owner, field);
+        if (f == null) return;
+        var gos = value as GameObject[];
+        if (gos != null && f.FieldType.IsArray)
+        {
+            Array a = Array.CreateInstance(f.FieldType.GetElementType(), gos.Length);
+            for (int i = 0; i < gos.Length; i++) a.SetValue(As(gos[i], f.FieldType.GetElementType()), i);
+            value = a;
+        }
+        else if (value is GameObject) value = As((GameObject)value, f.FieldType);
+        else if (value is Component && !f.FieldType.IsInstanceOfType(value)) value = As(((Component)value).gameObject, f.FieldType);
+        f.SetValue(owner, value);
+    }
+
+    // An array field of n entries, each filled blank by the engine stand-in.
+    public static void Len(object owner, string field, int n)
+    {
+        FieldInfo f = FieldOf(owner, field);
+        if (f != null) f.SetValue(owner, Array.CreateInstance(f.FieldType.GetElementType(), n));
+    }
+
+    // owner.field = a new child named after the field with the field's component and the extra ones the code gets from
+    // it; n >= 0: an array of n such children. Returns the objects.
+    public static GameObject[] Field(Component owner, string field, string extra, int n)
+    {
+        FieldInfo f = FieldOf(owner, field);
+        if (f == null) return new GameObject[0];
+        Type t = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
+        string comps = (typeof(Component).IsAssignableFrom(t) ? t.FullName : "") + " " + extra;
+        var gos = new GameObject[Math.Max(n, 1)];
+        for (int i = 0; i < gos.Length; i++) gos[i] = Obj((n < 0 ? field : field + "_" + i) + ":" + comps, owner.gameObject);
+        if (n < 0) Set(owner, field, gos[0]); else Set(owner, field, gos);
+        return gos;
+    }
+    public static GameObject Field(Component owner, string field, string extra) { return Field(owner, field, extra, -1)[0]; }
+
+    // A button's onClick calling target.method, as the scene's inspector set it.
+    static void Click(GameObject button, Component target, string method)
+    {
+        Component b = Get(button, "UIButton");
+        Type ed = TypeOf("EventDelegate");
+        if (b == null || ed == null || target == null) return;
+        var list = (System.Collections.IList)b.GetType().GetField("onClick").GetValue(b);
+        list.Add(Activator.CreateInstance(ed, target, method));
+    }
+}
+
+public static class Program
+{
+    public static int Main()
+    {
+        Run(Console.In, Console.Out);
+        return 0;
+    }
+
+    // Starts the game (Logo, then its first seconds) and runs the commands; at the end of input it quits.
+    public static void Run(TextReader input, TextWriter output)
+    {
+        Start();
+        string line;
+        while ((line = input.ReadLine()) != null)
+            if (!Command(line, output)) break;
+        Quit();
+    }
+
+    public static void Start()
+    {
+        Scenes.Register();
+        EngineHost.LoadFirstScene("Logo");
+        EngineHost.Run(3f);
+    }
+
+    // The game's end as Android has it: paused, then quit (the game saves).
+    public static void Quit()
+    {
+        EngineHost.SendApplicationPause(true);
+        EngineHost.SendApplicationQuit();
+        PlayerPrefs.Save();
+    }
+
+    // One command line; false for `quit`.
+    public static bool Command(string line, TextWriter o)
+    {
+        string[] w = line.Trim().Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+        if (w.Length == 0 || w[0].StartsWith("#")) return true;
+        try
+        {
+            switch (w[0])
+            {
+                case "quit": return false;
+                case "run": EngineHost.Run(float.Parse(w[1], CultureInfo.InvariantCulture)); break;
+                case "tap":
+                    GameObject go = GameObject.Find(Rest(w));
+                    object tapped = go == null ? null : Scenes.TypeOf("UICamera").GetMethod("Tap").Invoke(null, new object[] { go });
+                    if (!true.Equals(tapped)) o.WriteLine("tap: " + Rest(w) + (go == null ? " not found" : " not tappable"));
+                    break;
+                case "call": Call(w[1], w.Length > 2 ? w[2] : "", o); break;
+                case "label":
+                    string[] lt = Rest(w).Split(new[] { ' ' }, 2);
+                    GameObject lo = GameObject.Find(lt[0]);
+                    Component label = lo == null ? null : lo.GetComponent(Scenes.TypeOf("UILabel"));
+                    if (label == null) o.WriteLine("label: " + lt[0] + " has no UILabel");
+                    else label.GetType().GetProperty("text").SetValue(label, lt.Length > 1 ? lt[1] : "");
+                    break;
+                case "key":
+                    if (w.Length > 1 && w[1] == "escape") EngineHost.PressKey(KeyCode.Escape);
+                    else o.WriteLine("key: only `key escape`");
+                    break;
+                case "answer": Scenes.TypeOf("NativeDialogAnswer").GetField("Next").SetValue(null, int.Parse(w[1])); break;
+                case "show": Show(o); break;
+                default: o.WriteLine("commands: run S | tap PATH | call TYPE METHOD [ARGS] | label PATH TEXT | key escape | answer N | show | quit"); break;
+            }
+        }
+        catch (Exception e)
+        {
+            if (e is TargetInvocationException && e.InnerException != null) e = e.InnerException;
+            o.WriteLine(w[0] + ": " + e.GetType().Name + ": " + e.Message);
+            if (!(e is FormatException || e is IndexOutOfRangeException)) o.WriteLine(e.StackTrace);
+        }
+        o.Flush();
+        return true;
+    }
+
+    static string Rest(string[] w) { return w.Length < 2 ? "" : w.Length == 2 ? w[1] : w[1] + " " + w[2]; }
+
+    // `call TYPE METHOD [ARGS]`: the method on the active component of that type, the words parsed to its parameters.
+    static void Call(string type, string rest, TextWriter o)
+    {
+        string[] p = rest.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+        if (p.Length == 0) { o.WriteLine("call TYPE METHOD [ARGS]"); return; }
+        Type t = Scenes.TypeOf(type);
+        Object target = t == null ? null : Object.FindObjectOfType(t);
+        if (target == null) { o.WriteLine("call: no active " + type); return; }
+        int n = p.Length - 1;
+        for (Type x = t; x != null; x = x.BaseType)
+            foreach (MethodInfo m in x.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+            {
+                ParameterInfo[] ps = m.GetParameters();
+                if (m.Name != p[0] || ps.Length < n || (ps.Length > n && !ps[n].IsOptional)) continue;
+                var args = new object[ps.Length];
+                for (int i = 0; i < ps.Length; i++) args[i] = i < n ? Parse(p[i + 1], ps[i].ParameterType) : ps[i].DefaultValue;
+                object r = m.Invoke(target, args);
+                if (m.ReturnType != typeof(void) && !(r is System.Collections.IEnumerator)) o.WriteLine("call: " + r);
+                return;
+            }
+        o.WriteLine("call: no method " + type + "." + p[0] + " with " + n + " argument(s)");
+    }
+
+    static object Parse(string s, Type t)
+    {
+        if (t.IsEnum) return Enum.Parse(t, s, true);
+        return Convert.ChangeType(s, t, CultureInfo.InvariantCulture);
+    }
+
+    // The active popups (children of PopupParent) and the text of every active UILabel under them and under the HUD.
+    public static void Show(TextWriter o)
+    {
+        o.WriteLine("-- " + EngineHost.ActiveScene + " at " + Time.time.ToString("0.0", CultureInfo.InvariantCulture) + " s");
+        GameObject pp = GameObject.Find("PopupParent");
+        if (pp != null)
+            foreach (Transform c in pp.transform)
+                if (c.gameObject.activeInHierarchy) { o.WriteLine("popup " + c.name); Labels(c.gameObject, o); }
+        GameObject hud = GameObject.Find("HUD");
+        if (hud != null) { o.WriteLine("HUD"); Labels(hud, o); }
+    }
+
+    public static List<string> LabelTexts(GameObject root)
+    {
+        var l = new List<string>();
+        Type lt = Scenes.TypeOf("UILabel");
+        if (root == null || lt == null) return l;
+        PropertyInfo text = lt.GetProperty("text");
+        foreach (Component c in root.GetComponentsInChildren(lt))
+        {
+            string s = (string)text.GetValue(c);
+            if (string.IsNullOrEmpty(s)) continue;
+            string path = c.name;
+            for (Transform t = c.transform.parent; t != null && t != root.transform; t = t.parent) path = t.name + "/" + path;
+            l.Add(path + ": " + s.Replace("\n", "\\n"));
+        }
+        return l;
+    }
+
+    static void Labels(GameObject root, TextWriter o)
+    {
+        foreach (string s in LabelTexts(root)) o.WriteLine("  " + s);
+    }
+}
