@@ -384,7 +384,7 @@ namespace UnityEngine
                     if (l[i] == null) l[i] = Blank(ft.GetGenericArguments()[0], f.Name + "_" + i, c, depth);
             }
         }
-        // A manager that keeps itself in a static field/property of its own type (instance, Instance...) is never
+        // A game manager that keeps itself in a static field/property of its own type (instance, Instance...) is never
         // blanked: a blank would take the place of the scene's one (a prefab can't point at a scene object in Unity).
         static readonly Dictionary<Type, bool> singletons = new Dictionary<Type, bool>();
         static bool IsSingleton(Type type)
@@ -402,7 +402,7 @@ namespace UnityEngine
         {
             if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
             {
-                if (type.IsAbstract || type.IsInterface || IsSingleton(type)) return null;
+                if (type.IsAbstract || type.IsInterface || (type.Assembly != standIns && IsSingleton(type))) return null;
                 var go = new GameObject(name);
                 go.m_transform.SetParent(owner.m_go.m_transform, false);
                 go.layer = owner.m_go.layer;
