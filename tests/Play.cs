@@ -1,0 +1,34 @@
+using System;
+using System.IO;
+using UnityEngine;
+
+// Starts the game as a player does (README "Start the game"): the host's scenes, Logo -> Title -> StartButton -> Main,
+// on a fresh data folder; then the host's commands, each returning what it printed.
+static class Play
+{
+    public static string DataDir;
+
+    public static void ToMain(string server = null, string ntp = null, string dataDir = null)
+    {
+        DataDir = dataDir ?? Path.Combine(Path.GetTempPath(), "heroassassin-test-" + Guid.NewGuid().ToString("N"));
+        Environment.SetEnvironmentVariable("GAME_DATA_DIR", DataDir);
+        Environment.SetEnvironmentVariable("GAME_SERVER", server);
+        Environment.SetEnvironmentVariable("GAME_NTP", ntp);
+        EngineHost.Reset();
+        Program.Start();
+        EngineHost.Run(6f);
+        Do("tap StartButton");
+        EngineHost.Run(8f);
+        Assert("Main", EngineHost.ActiveScene);
+    }
+
+    // One host command (`run S`, `tap PATH`, `call TYPE METHOD ARGS`, `label PATH TEXT`, `key escape`, `show` ...).
+    public static string Do(string command)
+    {
+        var o = new StringWriter();
+        Program.Command(command, o);
+        return o.ToString();
+    }
+
+    static void Assert(string expected, string actual) { Xunit.Assert.Equal(expected, actual); }
+}
