@@ -183,7 +183,7 @@ public partial class DataManager : MonoBehaviour {
     public WaveButtonDelegate WaveButtonCallback;
     public SuperAttackSkillDelegate SuperAttackSkillCallback;
     public SpecialMissionDelegate SpecialMissionCallback;
-    public string UniqueID, mCountryCode, m_strToken, marketURL;
+    public string UniqueID = "", mCountryCode = "", m_strToken = "", marketURL = "";  // "" as Unity serializes them
     public string GoldFormat = CommonHeader.GoldFormat, buffStringFormat = "+{0}분";
     string strCouponPassword = "HeroAssassinSaveData";
     byte[] saltBytes = new byte[] { 72, 101, 114, 111, 65, 115, 115, 97 };
