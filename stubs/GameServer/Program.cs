@@ -12,7 +12,7 @@ using System.Text.Json;
 using System.Text.Json.Nodes;
 using System.Threading;
 
-static class GameServer
+public static class GameServer
 {
     // The lowest AppVersion that sign/sign accepts; older clients are sent to the market.
     const int MinAppVersion = 18;
@@ -37,18 +37,28 @@ static class GameServer
 
     static void Main(string[] args)
     {
-        int port = args.Length > 0 ? int.Parse(args[0]) : 8800;
-        new Thread(() => Sntp(port)) { IsBackground = true }.Start();
+        Start(args.Length > 0 ? int.Parse(args[0]) : 8800);
+        Thread.Sleep(Timeout.Infinite);
+    }
+
+    // Serves on background threads (the tests start it in their own process this way).
+    public static void Start(int port)
+    {
+        var udp = new UdpClient(new IPEndPoint(IPAddress.Loopback, port));
+        new Thread(() => Sntp(udp)) { IsBackground = true }.Start();
         var listener = new HttpListener();
         listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
         listener.Start();
         Console.WriteLine("GameServer stand-in: http://127.0.0.1:" + port + "/ and SNTP udp 127.0.0.1:" + port);
-        while (true)
+        new Thread(() =>
         {
-            HttpListenerContext ctx = listener.GetContext();
-            try { Handle(ctx); }
-            catch (Exception e) { Console.WriteLine("error: " + e.Message); Reply(ctx, 500, "{\"result\":-1}"); }
-        }
+            while (true)
+            {
+                HttpListenerContext ctx = listener.GetContext();
+                try { Handle(ctx); }
+                catch (Exception e) { Console.WriteLine("error: " + e.Message); Reply(ctx, 500, "{\"result\":-1}"); }
+            }
+        }) { IsBackground = true }.Start();
     }
 
     static void Handle(HttpListenerContext ctx)
@@ -150,9 +160,8 @@ static class GameServer
     }
 
     // SNTP (RFC 4330): answers each 48-byte request with the server's clock.
-    static void Sntp(int port)
+    static void Sntp(UdpClient udp)
     {
-        var udp = new UdpClient(new IPEndPoint(IPAddress.Loopback, port));
         while (true)
         {
             IPEndPoint from = null;
