@@ -51,7 +51,8 @@ public static class Scenes
         Set(gm, "BM", bm);
         // Arrays the code indexes: GameNewButtonUIType (6), SkillType (10), StoreBuffType (5), WaveLockLimit (14), ...
         Len(gm, "NewButton", 6);
-        Len(gm, "SkillButtonObject", 10); Len(gm, "IDSkillButtonObject", 10);
+        foreach (string f in new[] { "SkillButtonObject", "IDSkillButtonObject" })        // SkillType: 10 skills
+            foreach (GameObject b in Field(gm, f, "", 10)) Field(Get(b, "SkillButton"), "SkillButtonSprite", "UIButton");
         foreach (string f in new[] { "BuffButton", "BuffButtonLabel", "BuffButtonTimeLabel", "InfiniteButtonLabels",
                                      "InfiniteBuffButtonTimeLabels", "BuffAddPopup", "BuffAddPopupLabel" }) Len(gm, f, 5);
         Len(gm, "WaveLimitLockObject", 14); Len(gm, "LockObjects", 12);
@@ -61,16 +62,72 @@ public static class Scenes
         foreach (string f in new[] { "LoadingPage", "LoadingPageBackground", "LoadingPageSprite", "StageRankingNavigatorTP",
                                      "InfiniteNewRecordNavigatorTP", "AchievementPop" }) Field(gm, f, "UISprite");
         Field(gm, "RebornSprite", "TweenAlpha");
+        // Objects that two fields meet: a button and its sprite, an object and its skeleton animation.
+        foreach (string f in new[] { "HealButton", "AttackButton", "BossStageButton" }) Set(gm, f, Field(gm, f + "Sprite", "UIButton"));
+        Set(gm, "AutoCheckSpriteButton", Field(gm, "AutoCheckSprite", "UIButton"));
+        foreach (string f in new[] { "StoreToggleObject", "CharcterToggleObject", "AchievementToggleObject" }) Field(gm, f, "");
+        foreach (string f in new[] { "AttackerFairy", "HealerFairy", "FlowHero" })
+            Set(gm, f + (f == "FlowHero" ? "SAnimation" : "Animation"), Field(gm, f, "SkeletonAnimation"));
 
-        // The tutorial: a speech bubble template (UISprite, five arrows) and the places it points at.
+        Set(gm, "heroSpeechBubble", Resources.Load("Prefab/Object/HeroSpeechBubble"));
+
+        // The tabs, off until GameMain.Awake turns them on (after the tables and the save are read); TabObjects[0],
+        // the character tab, is the one shown first. Each list: a panel with its scroll view and the cell prefab.
+        Component ct = Tab(hud, "CharacterTab: CharacterTabScript");
+        Field(ct, "CellPanel", "UIScrollView");
+        Set(ct, "CellObject", Resources.Load("Prefab/Cell/CharacterCellObject"));
+        Set(ct, "PetObject", Resources.Load("Prefab/Cell/PetCellObject"));
+        Component st = Tab(hud, "SkillTab: SkillTabScript");
+        Field(st, "ScrollPanel", "UIScrollView");
+        Set(st, "CellObject", Resources.Load("Prefab/Cell/SkillCellObject"));
+        Component et = Tab(hud, "EquipmentTab: EquipCharacterScript");
+        Field(et, "CellPanel", "UIScrollView");
+        Set(et, "CellObject", Resources.Load("Prefab/Cell/EquipCellObject"));
+        GameObject ew = Field(et, "EquipInfoObject", "UISprite");   // EquipWindow: on when the list is made
+        Set(et, "EquipWindow", ew);
+        ew.SetActive(false);
+        foreach (string f in new[] { "EquipLabel", "EquipSprite", "EquipWindowSprite", "ParentParticles", "SparklesParticles",
+                                     "EquipTitleLabel", "EquipEffect" }) Len(Get(ew, "EquipWindow"), f, 4);   // EquipmentType: 4
+        Component story = Tab(hud, "StoryTab: StoryTabScript");
+        Set(gm, "StoryTabObject", story);
+        Set(gm, "StoryGrid", Grid(story, "UIScrollView", "Prefab/Cell/StoryCellObject"));
+        Component store = Tab(hud, "StoreTab: StoreTabScript");
+        Set(gm, "StoreTabObject", store);
+        GameObject storeGrid = Grid(store, "UIReuseScrollView", "Prefab/Cell/StoreCellObject");
+        Set(gm, "StoreScrollGrid", storeGrid);
+        Set(gm, "StoreScrollView", storeGrid.transform.parent.gameObject);
+        Component at = Tab(hud, "AchievementTab: AchievementTabScript");
+        Field(at, "CellPanel", "UIScrollView");
+        Field(at, "AchievementTitleObject", "UISprite");
+        Component rt = Tab(hud, "RevivalTab: RevivalTabScript");
+        Field(rt, "CellPanel", "UIScrollView");
+        Field(rt, "RevivalPointInfoCell", "UISprite");
+        Set(rt, "CellObject", Resources.Load("Prefab/Cell/RevivalCellObject"));
+        Set(gm, "TabObjects", new[] { ct.gameObject, st.gameObject, et.gameObject, story.gameObject, store.gameObject, at.gameObject, rt.gameObject });
+
+        // The tutorial: the speech bubble prefab and the places it points at.
         Component tut = Get(Obj("TutorialManager: TutorialManager"), "TutorialManager");
-        GameObject templates = Obj("Templates");
-        templates.SetActive(false);
-        GameObject bubble = Obj("TutorialObject: TutorialObject UISprite", templates);
-        Set(tut, "m_tObject", bubble);
-        Field(Get(bubble, "TutorialObject"), "Arrow", "UISprite", 5);
+        Set(tut, "m_tObject", Resources.Load("Prefab/Object/TutorialObject"));
         foreach (string f in new[] { "Wave", "AutoNext", "LeftTouch", "RightTouch", "SkillUseTab", "StoryTab", "CharacterTab",
                                      "EquipTab", "GameTouch", "LeftHealButton", "RightAttackButton", "Weapon" }) Field(tut, f, "UISprite");
+    }
+
+    // A tab: an inactive child of the HUD with its script.
+    static Component Tab(GameObject hud, string spec)
+    {
+        GameObject go = Obj(spec, hud);
+        go.SetActive(false);
+        return Get(go, spec.Substring(spec.IndexOf(':') + 1).Trim());
+    }
+
+    // A recycling list of a tab: its ScrollPanel (UIPanel and scroll view) holding the ScrollGrid with its cell prefab.
+    static GameObject Grid(Component tab, string scrollView, string cell)
+    {
+        GameObject panel = Field(tab, "ScrollPanel", scrollView);
+        GameObject grid = Obj("ScrollGrid: UIReuseGrid", panel);
+        Set(tab, "ScrollGrid", grid);
+        Set(Get(grid, "UIReuseGrid"), "m_cellPrefab", Resources.Load(cell));
+        return grid;
     }
 
     // The popup layer that PopupManager.PopupSetting finds by name.
