@@ -41,6 +41,7 @@ public static class Scenes
         Popups();
         Obj("DamageEffectPanel: UIPanel");   // EffectManager finds these two by name
         Obj("ParticleParent");
+        Obj("HDLogger: HDLogger");           // keeps itself in HDLogger.Instance on Awake
         Component bm = Get(Obj("Background: BackgroundManager"), "BackgroundManager");
         GameObject[] layers = Field(bm, "BackgroundObject", "SpriteRenderer", 6);   // six scrolling layers, three fields
         Set(bm, "BackgroundTransform", layers);
