@@ -10,7 +10,8 @@ using Xunit;
 public class StartTests
 {
     // The start as a player has it, through the host's scene builders, on a fresh data folder and no network:
-    // Logo -> Title -> (StartButton) -> Main, whose HUD shows the wave and the texts of the shipped Text table.
+    // Logo -> Title -> (StartButton) -> Main, whose HUD shows the wave, the welcome gold, the texts of the Text table
+    // and the hero's upgrade costs of the Hero_Upgrade table.
     [Fact]
     public void StartReachesMainWithTheHudFromTheTables()
     {
@@ -19,36 +20,41 @@ public class StartTests
         Environment.SetEnvironmentVariable("GAME_NTP", null);
         EngineHost.Reset();
         Program.Start();                       // registers the scenes, loads Logo, runs 3 s
-        EngineHost.Run(6f);                    // Title: sign-in fails without network, the StartButton shows
+        EngineHost.Run(6f);                    // Title: no sign-in without network; the StartButton shows after 5 s
         var log = new StringWriter();
         Program.Command("tap StartButton", log);
         Assert.Equal("", log.ToString());
-        EngineHost.Run(8f);                    // 3 s to the load, then Main's loading page
+        EngineHost.Run(8f);                    // 3 s to the load, then Main's loading page (2.5 s)
         Assert.Equal("Main", EngineHost.ActiveScene);
 
         List<string> hud = Program.LabelTexts(GameObject.Find("HUD"));
-        Dictionary<string, string> text = EnglishTexts();
+        Dictionary<string, string> text = new Dictionary<string, string>();
+        foreach (Dictionary<string, string> row in Table("Text")) text[row["key"]] = row["US"];
         Assert.Contains("m_WaveCountLabel: 1", hud);
+        Assert.Contains("m_GoldCountLabel: " + string.Format(CommonHeader.GoldFormat, 50000), hud);   // the welcome gold
         Assert.Contains("CharacterTitleLabel: " + text["TabText_Character"], hud);
         Assert.Contains("TabSkillLockLabel: " + string.Format(text["Common_WaveOpen"], 9), hud);
+        string attackCost = string.Format(CommonHeader.GoldFormat, long.Parse(Table("Hero_Upgrade")[0]["nAttValue"]));
+        Assert.Contains(hud, s => s.StartsWith("CharacterTab/") && s.EndsWith("UpgradeButtonLabel: " + attackCost));
     }
 
-    // data/Text.tsv, the source of Data/Text.bytes: key -> English (US column).
-    static Dictionary<string, string> EnglishTexts()
+    // data/NAME.tsv, the source of Data/NAME.bytes: its rows, column name (type prefix off) -> cell; `"` repeats the left cell.
+    static List<Dictionary<string, string>> Table(string name)
     {
         string dir = AppContext.BaseDirectory;
-        while (dir != null && !File.Exists(Path.Combine(dir, "data", "Text.tsv"))) dir = Path.GetDirectoryName(dir.TrimEnd(Path.DirectorySeparatorChar));
-        var d = new Dictionary<string, string>();
-        int us = -1;
-        foreach (string line in File.ReadAllLines(Path.Combine(dir, "data", "Text.tsv")))
+        while (dir != null && !File.Exists(Path.Combine(dir, "data", name + ".tsv"))) dir = Path.GetDirectoryName(dir.TrimEnd(Path.DirectorySeparatorChar));
+        var rows = new List<Dictionary<string, string>>();
+        string[] head = null;
+        foreach (string line in File.ReadAllLines(Path.Combine(dir, "data", name + ".tsv")))
         {
+            if (line.StartsWith("#") || line.Trim().Length == 0) continue;
             string[] c = line.Split('\t');
-            if (line.StartsWith("#") || c.Length < 4) continue;
-            if (us < 0) { us = Array.IndexOf(c, "s:US"); continue; }
-            int i = us;
-            while (c[i] == "\"") i--;          // " repeats the column to its left
-            d[c[1]] = c[i];
+            if (head == null) { head = c; continue; }
+            var row = new Dictionary<string, string>();
+            for (int i = 0; i < head.Length && i < c.Length; i++)
+                row[head[i].Substring(head[i].IndexOf(':') + 1)] = c[i] == "\"" && i > 0 ? row[head[i - 1].Substring(head[i - 1].IndexOf(':') + 1)] : c[i];
+            rows.Add(row);
         }
-        return d;
+        return rows;
     }
 }
