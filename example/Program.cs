@@ -291,7 +291,7 @@ public static class Program
                     string[] lt = Rest(w).Split(new[] { ' ' }, 2);
                     GameObject lo = GameObject.Find(lt[0]);
                     Component label = lo == null ? null : lo.GetComponent(Scenes.TypeOf("UILabel"));
-                    if (label == null) o.WriteLine("label: " + lt[0] + " has no UILabel");
+                    if (label == null) o.WriteLine("label: no active " + lt[0] + " with a UILabel");
                     else label.GetType().GetProperty("text").SetValue(label, lt.Length > 1 ? lt[1] : "");
                     break;
                 case "key":
@@ -299,8 +299,8 @@ public static class Program
                     else o.WriteLine("key: only `key escape`");
                     break;
                 case "answer": Scenes.TypeOf("NativeDialogAnswer").GetField("Next").SetValue(null, int.Parse(w[1])); break;
-                case "show": Show(o); break;
-                default: o.WriteLine("commands: run S | tap PATH | call TYPE METHOD [ARGS] | label PATH TEXT | key escape | answer N | show | quit"); break;
+                case "show": Show(o, Rest(w)); break;
+                default: o.WriteLine("commands: run S | tap PATH | call TYPE METHOD [ARGS] | label PATH TEXT | key escape | answer N | show [FILTER] | quit"); break;
             }
         }
         catch (Exception e)
@@ -344,16 +344,17 @@ public static class Program
         return Convert.ChangeType(s, t, CultureInfo.InvariantCulture);
     }
 
-    // The active popups (children of PopupParent) and the text of every active UILabel under them and under the HUD.
-    public static void Show(TextWriter o)
+    // The active popups (children of PopupParent) and the text of every active UILabel under them and under the HUD
+    // (only the lines holding `filter`, when given).
+    public static void Show(TextWriter o, string filter = "")
     {
         o.WriteLine("-- " + EngineHost.ActiveScene + " at " + Time.time.ToString("0.0", CultureInfo.InvariantCulture) + " s");
         GameObject pp = GameObject.Find("PopupParent");
         if (pp != null)
             foreach (Transform c in pp.transform)
-                if (c.gameObject.activeInHierarchy) { o.WriteLine("popup " + c.name); Labels(c.gameObject, o); }
+                if (c.gameObject.activeInHierarchy) { o.WriteLine("popup " + c.name); Labels(c.gameObject, o, filter); }
         GameObject hud = GameObject.Find("HUD");
-        if (hud != null) { o.WriteLine("HUD"); Labels(hud, o); }
+        if (hud != null) { o.WriteLine("HUD"); Labels(hud, o, filter); }
     }
 
     public static List<string> LabelTexts(GameObject root)
@@ -373,8 +374,8 @@ public static class Program
         return l;
     }
 
-    static void Labels(GameObject root, TextWriter o)
+    static void Labels(GameObject root, TextWriter o, string filter)
     {
-        foreach (string s in LabelTexts(root)) o.WriteLine("  " + s);
+        foreach (string s in LabelTexts(root)) if (s.Contains(filter)) o.WriteLine("  " + s);
     }
 }
