@@ -71,6 +71,9 @@ public static class Scenes
             Set(gm, f + (f == "FlowHero" ? "SAnimation" : "Animation"), Field(gm, f, "SkeletonAnimation"));
 
         Set(gm, "heroSpeechBubble", Resources.Load("Prefab/Object/HeroSpeechBubble"));
+        // The wave buttons: "Challenge wave N" (shown at the start: the wave begins when tapped) and "Retry".
+        Click(Field(gm, "AutoButton", "UIButton UISprite"), gm, "ClickReTryWaveButton");
+        Click(Field(gm, "ReTryButton", "UIButton UISprite"), gm, "ReTryButtonProcess");
 
         // The tabs, off until GameMain.Awake turns them on (after the tables and the save are read); TabObjects[0],
         // the character tab, is the one shown first. Each list: a panel with its scroll view and the cell prefab.
