@@ -285,14 +285,14 @@ public static class Program
                 case "quit": return false;
                 case "run": EngineHost.Run(float.Parse(w[1], CultureInfo.InvariantCulture)); break;
                 case "tap":
-                    GameObject go = GameObject.Find(Rest(w));
+                    GameObject go = Find(Rest(w));
                     object tapped = go == null ? null : Scenes.TypeOf("UICamera").GetMethod("Tap").Invoke(null, new object[] { go });
                     if (!true.Equals(tapped)) o.WriteLine("tap: " + Rest(w) + (go == null ? " not found" : " not tappable"));
                     break;
                 case "call": Call(w[1], w.Length > 2 ? w[2] : "", o); break;
                 case "label":
                     string[] lt = Rest(w).Split(new[] { ' ' }, 2);
-                    GameObject lo = GameObject.Find(lt[0]);
+                    GameObject lo = Find(lt[0]);
                     Component label = lo == null ? null : lo.GetComponent(Scenes.TypeOf("UILabel"));
                     if (label == null) o.WriteLine("label: no active " + lt[0] + " with a UILabel");
                     else label.GetType().GetProperty("text").SetValue(label, lt.Length > 1 ? lt[1] : "");
@@ -314,6 +314,25 @@ public static class Program
         }
         o.Flush();
         return true;
+    }
+
+    // PATH as GameObject.Find reads it; one part may be `Name#N`: the N-th (from 0) active child of that name, as the
+    // cells of a list are all named alike ("CharacterTab/CellPanel/CharacterCellObject(Clone)#1/Upgrade").
+    static GameObject Find(string path)
+    {
+        int h = path.IndexOf('#'), slash = h < 0 ? -1 : path.LastIndexOf('/', h);
+        if (h < 0) return GameObject.Find(path);
+        GameObject parent = slash < 0 ? null : GameObject.Find(path.Substring(0, slash));
+        string name = path.Substring(slash + 1, h - slash - 1), rest = path.Substring(h + 1);
+        int end = rest.IndexOf('/'), n = int.Parse(end < 0 ? rest : rest.Substring(0, end));
+        if (parent != null)
+            foreach (Transform c in parent.transform)
+                if (c.name == name && c.gameObject.activeInHierarchy && n-- == 0)
+                {
+                    Transform t = end < 0 ? c : c.Find(rest.Substring(end + 1));
+                    return t != null && t.gameObject.activeInHierarchy ? t.gameObject : null;
+                }
+        return null;
     }
 
     static string Rest(string[] w) { return w.Length < 2 ? "" : w.Length == 2 ? w[1] : w[1] + " " + w[2]; }

@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 
+[Serializable]   // as NGUI's: a button's onClick list is copied with its prefab
 public class EventDelegate
 {
     public delegate void Callback();
@@ -27,7 +28,10 @@ public class EventDelegate
         for (Type t = target.GetType(); t != null; t = t.BaseType)
         {
             MethodInfo m = t.GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
-            if (m != null) { m.Invoke(target, null); return; }
+            if (m == null) continue;
+            try { m.Invoke(target, null); }   // the handler's own exception, as a direct call would throw it
+            catch (TargetInvocationException e) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
+            return;
         }
     }
 

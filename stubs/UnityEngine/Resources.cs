@@ -180,7 +180,7 @@ namespace UnityEngine
     //  - member: a field or property (private too). value: number, true/false, enum name, "quoted string" (\n, \"),
     //    vectors/colours as 1,2,3; arrays/lists with ';' between elements (or ',' for non-vector elements);
     //    for an object-typed member: a path inside the prefab ('.' = root) if there is one, else a Resources path;
-    //    `null` for null. Lines starting with '#' are comments.
+    //    an EventDelegate (a button's onClick) as `Type.Method@Path`; `null` for null. Lines starting with '#' are comments.
     internal static class Prefabs
     {
         static readonly Dictionary<string, Type> types = new Dictionary<string, Type>();
@@ -361,6 +361,17 @@ namespace UnityEngine
                 if ((object)inside != null && (t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t) || t == typeof(Object)))
                     return t == typeof(GameObject) || t == typeof(Object) ? (object)inside.gameObject : inside.gameObject.GetComponent(t);
                 return Resources.Load(v, t);
+            }
+            // an NGUI EventDelegate (a type made from a MonoBehaviour and a method name): `Type.Method@Path` ('.' = root)
+            ConstructorInfo ed = t.GetConstructor(new[] { typeof(MonoBehaviour), typeof(string) });
+            int at = v.LastIndexOf('@'), dot = v.LastIndexOf('.', Math.Max(at, 0));
+            if (ed != null && at > 0 && dot > 0)
+            {
+                string path = v.Substring(at + 1);
+                Transform on = path == "." ? root.transform : root.transform.Find(path);
+                Type bt = FindType(v.Substring(0, dot));
+                if ((object)on == null || bt == null) throw new ArgumentException("no " + v);
+                return ed.Invoke(new object[] { on.gameObject.GetComponent(bt) as MonoBehaviour, v.Substring(dot + 1, at - dot - 1) });
             }
             throw new NotSupportedException("can't read a " + t.Name + " from '" + v + "'");
         }
