@@ -53,7 +53,7 @@ public static class Scenes
         // Arrays the code indexes: GameNewButtonUIType (6), SkillType (10), StoreBuffType (5), WaveLockLimit (14), ...
         Len(gm, "NewButton", 6);
         foreach (string f in new[] { "SkillButtonObject", "IDSkillButtonObject" })        // SkillType: 10 skills
-            foreach (GameObject b in Field(gm, f, "", 10)) Field(Get(b, "SkillButton"), "SkillButtonSprite", "UIButton");
+            foreach (GameObject b in Field(gm, f, "", 10)) Click(Field(Get(b, "SkillButton"), "SkillButtonSprite", "UIButton"), Get(b, "SkillButton"), "UseSkill");
         foreach (string f in new[] { "BuffButton", "BuffButtonLabel", "BuffButtonTimeLabel", "InfiniteButtonLabels",
                                      "InfiniteBuffButtonTimeLabels", "BuffAddPopup", "BuffAddPopupLabel" }) Len(gm, f, 5);
         Len(gm, "WaveLimitLockObject", 14); Len(gm, "LockObjects", 12);
