@@ -1,6 +1,6 @@
 // The host program (not part of the game): builds the scenes Logo, Title and Main in code, with the root objects and
 // components that each scene's code looks up and starts with, as the Unity scene files did; starts Logo, runs frames
-// and reads commands from standard input (README "Start the game"). Game and NGUI types are named by string, so the host
+// and reads commands from standard input (README "Start the game"). The game's types are named by string, so the host
 // builds whatever part of src/ is in the build; a serialized field that no line here sets is filled blank by the engine
 // stand-in.
 using System;
@@ -232,11 +232,7 @@ public static class Scenes
     // A button's onClick calling target.method, as the scene's inspector set it.
     static void Click(GameObject button, Component target, string method)
     {
-        Component b = Get(button, "UIButton");
-        Type ed = TypeOf("EventDelegate");
-        if (b == null || ed == null || target == null) return;
-        var list = (System.Collections.IList)b.GetType().GetField("onClick").GetValue(b);
-        list.Add(Activator.CreateInstance(ed, target, method));
+        if (target != null) button.GetComponent<UIButton>().onClick.Add(new EventDelegate((MonoBehaviour)target, method));
     }
 }
 
@@ -286,22 +282,21 @@ public static class Program
                 case "run": EngineHost.Run(float.Parse(w[1], CultureInfo.InvariantCulture)); break;
                 case "tap":
                     GameObject go = GameObject.Find(Rest(w));
-                    object tapped = go == null ? null : Scenes.TypeOf("UICamera").GetMethod("Tap").Invoke(null, new object[] { go });
-                    if (!true.Equals(tapped)) o.WriteLine("tap: " + Rest(w) + (go == null ? " not found" : " not tappable"));
+                    if (go == null || !UICamera.Tap(go)) o.WriteLine("tap: " + Rest(w) + (go == null ? " not found" : " not tappable"));
                     break;
                 case "call": Call(w[1], w.Length > 2 ? w[2] : "", o); break;
                 case "label":
                     string[] lt = Rest(w).Split(new[] { ' ' }, 2);
                     GameObject lo = GameObject.Find(lt[0]);
-                    Component label = lo == null ? null : lo.GetComponent(Scenes.TypeOf("UILabel"));
+                    UILabel label = lo == null ? null : lo.GetComponent<UILabel>();
                     if (label == null) o.WriteLine("label: no active " + lt[0] + " with a UILabel");
-                    else label.GetType().GetProperty("text").SetValue(label, lt.Length > 1 ? lt[1] : "");
+                    else label.text = lt.Length > 1 ? lt[1] : "";
                     break;
                 case "key":
                     if (w.Length > 1 && w[1] == "escape") EngineHost.PressKey(KeyCode.Escape);
                     else o.WriteLine("key: only `key escape`");
                     break;
-                case "answer": Scenes.TypeOf("NativeDialogAnswer").GetField("Next").SetValue(null, int.Parse(w[1])); break;
+                case "answer": NativeDialogAnswer.Next = int.Parse(w[1]); break;
                 case "show": Show(o, Rest(w)); break;
                 default: o.WriteLine("commands: run S | tap PATH | call TYPE METHOD [ARGS] | label PATH TEXT | key escape | answer N | show [FILTER] | quit"); break;
             }
@@ -363,12 +358,10 @@ public static class Program
     public static List<string> LabelTexts(GameObject root)
     {
         var l = new List<string>();
-        Type lt = Scenes.TypeOf("UILabel");
-        if (root == null || lt == null) return l;
-        PropertyInfo text = lt.GetProperty("text");
-        foreach (Component c in root.GetComponentsInChildren(lt))
+        if (root == null) return l;
+        foreach (UILabel c in root.GetComponentsInChildren<UILabel>())
         {
-            string s = (string)text.GetValue(c);
+            string s = c.text;
             if (string.IsNullOrEmpty(s)) continue;
             string path = c.name;
             for (Transform t = c.transform.parent; t != null && t != root.transform; t = t.parent) path = t.name + "/" + path;
