@@ -24,10 +24,14 @@ public static class GameServer
         { "WELCOME", new Dictionary<string, long> { { "Gold", 5000 }, { "MagicStone", 20 } } },
         { "RUNEPACK", new Dictionary<string, long> { { "RuneA", 1 }, { "RuneC", 1 }, { "RuneH", 1 } } },
         { "BOSSDAY", new Dictionary<string, long> { { "BossTicket", 2 }, { "ArtiTicket", 1 } } },
-        { "DAILYGIFT", new Dictionary<string, long> { { "Gold", 1000 }, { "GoldBuff", 1 } } },
+        { "DAILYGIFT", new Dictionary<string, long> { { "Gold", 1000 }, { "GoldBuff", 1800 } } }, // buff time in seconds
+        { "WAVE100", new Dictionary<string, long> { { "Wave", 100 } } }, // moves the player to wave 100 (the game restarts)
     };
     // Codes that sign/autoreward hands to every player until that player has used them.
     static readonly string[] AutoRewards = { "DAILYGIFT" };
+
+    // How far the time server's clock runs ahead of this machine's (a test moves it on to stand for time away).
+    public static TimeSpan ClockAhead = TimeSpan.Zero;
 
     static readonly object Lock = new object();
     static readonly Dictionary<string, string> TokenToUuid = new Dictionary<string, string>();
@@ -180,7 +184,7 @@ public static class GameServer
 
     static void WriteTime(byte[] a, int at)
     {
-        TimeSpan t = DateTime.UtcNow - new DateTime(1900, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+        TimeSpan t = DateTime.UtcNow + ClockAhead - new DateTime(1900, 1, 1, 0, 0, 0, DateTimeKind.Utc);
         ulong seconds = (ulong)t.TotalSeconds, fraction = (ulong)((t.TotalSeconds - seconds) * 4294967296.0);
         for (int i = 0; i < 4; i++) { a[at + 3 - i] = (byte)(seconds >> (8 * i)); a[at + 7 - i] = (byte)(fraction >> (8 * i)); }
     }
