@@ -1,0 +1,146 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+// Jobs 17 (rewards) and 18 (coupons), played through the host's scenes against the game-server stand-in in this process.
+public class RewardTests
+{
+    const string Server = "http://127.0.0.1:8960/", Ntp = "127.0.0.1:8960";
+    static readonly Lazy<bool> Served = new Lazy<bool>(() => { GameServer.Start(8960); return true; });
+
+    static void ToMain(string ntp = null, string dataDir = null)
+    {
+        bool unused = Served.Value;
+        Play.ToMain(Server, ntp, dataDir);
+    }
+
+    static DataManager DM { get { return DataManager.instance; } }
+
+    static string Coupon(string code)
+    {
+        Play.Do("call GameMain PreferencesOpen");
+        Play.Do("call PreferencesPopup CouponButtonClick");
+        EngineHost.Run(1f);
+        Play.Do("label CouponPopup(Clone)/CouponLabel " + code);
+        Play.Do("call CouponPopup CouponOkClick");
+        EngineHost.Run(2f);
+        return Play.Do("show TextLabel");
+    }
+
+    static void ClosePopups()
+    {
+        foreach (DormeBex.PopupBase p in UnityEngine.Object.FindObjectsOfType<DormeBex.PopupBase>()) UnityEngine.Object.Destroy(p.gameObject);
+        DormeBex.PopupManager.instance.PopupReset();
+        EngineHost.Run(0.5f);
+    }
+
+    // Job 18: Settings -> Coupon -> the typed code -> Web_Coupon -> the server; CouponTextPopup lists what was given.
+    // The same code again, and a code the server does not know, are answered with the game's refusal text.
+    [Fact]
+    public void CouponGivesItsItemsOnceAndRefusesUsedOrWrongCodes()
+    {
+        ToMain();
+        long gold = DM.m_nGold;
+        int stones = DM.m_nMagicStone;
+        string shown = Coupon("welcome");
+        Assert.Contains("CouponTextPopup(Clone)", shown);
+        Assert.Contains("TextLabel: Gold 5000\\nMagic stones 20\\n\\nreceived!", shown);
+        Assert.Equal(gold + 5000, DM.m_nGold);
+        Assert.Equal(stones + 20, DM.m_nMagicStone);
+        ClosePopups();
+
+        int tickets = DM.BossTicket, artifacts = DM.ArtifactBuyFreeCount;
+        Assert.Contains("Boss tickets 2\\nArtifact tickets 1", Coupon("BOSSDAY"));
+        Assert.Equal(tickets + 2, DM.BossTicket);
+        Assert.Equal(artifacts + 1, DM.ArtifactBuyFreeCount);
+        ClosePopups();
+
+        foreach (string refused in new[] { "WELCOME", "NOSUCHCODE" })
+        {
+            shown = Coupon(refused);
+            Assert.Contains("TextPopup(Clone)", shown);
+            Assert.Contains("TextLabel: This coupon is not valid.", shown);
+            Assert.Equal(gold + 5000, DM.m_nGold);
+            ClosePopups();
+        }
+    }
+
+    // Job 17, connect and auto reward: at the start the game asks the server (Web_AutoReward) whether rewards wait and
+    // shows the button; ClickConnetReward claims them (Web_GetAutoReward -> each code through Web_Coupon) once.
+    [Fact]
+    public void ConnectRewardClaimsTheServersWaitingRewardsOnce()
+    {
+        ToMain();
+        GameMain gm = UnityEngine.Object.FindObjectOfType<GameMain>();
+        Assert.True(gm.ConnectRewardObject.activeSelf);
+        long gold = DM.m_nGold;
+        float buff = DM.m_vStoreBuffData[(int)DefineEnum.StoreBuffType.Gold].fTime;
+        Play.Do("call GameMain ClickConnetReward");
+        EngineHost.Run(2f);
+        Assert.Contains("TextLabel: Gold 1000\\nGold x2 1800 s", Play.Do("show TextLabel"));
+        Assert.Equal(gold + 1000, DM.m_nGold);
+        Assert.True(DM.m_vStoreBuffData[(int)DefineEnum.StoreBuffType.Gold].fTime > buff + 1700);
+        Assert.False(gm.ConnectRewardObject.activeSelf);
+        ClosePopups();
+
+        Play.Do("call GameMain ClickConnetReward");   // claimed: the button is gone and a second call sends nothing
+        EngineHost.Run(2f);
+        Assert.DoesNotContain("CouponTextPopup", Play.Do("show"));
+        Assert.Equal(gold + 1000, DM.m_nGold);
+    }
+
+    // Job 17, offline money: the save keeps the time server's time; a start after time away offers the comeback gold,
+    // m_nWaveInMaxGoldCount * 0.1 a minute (at most 10 hours). Without a time server nothing is offered.
+    [Fact]
+    public void OfflineMoneyPaysForTheMinutesAwayByTheTimeServer()
+    {
+        ToMain(Ntp);
+        string dir = Play.DataDir;
+        Program.Quit();
+        GameServer.ClockAhead += TimeSpan.FromMinutes(30);
+        ToMain(Ntp, dir);
+        GameMain gm = UnityEngine.Object.FindObjectOfType<GameMain>();
+        Assert.True(gm.ComebackGoldButton.activeSelf);
+        long gold = DM.m_nGold;
+        Play.Do("call GameMain ClickComebackGoldButton");
+        EngineHost.Run(1f);
+        double minutes = (EvriRen.NTPClient.CurrentTime() - DM.ServerRealTime).TotalMinutes;
+        long money = long.Parse(GameObject.Find("OfflineMoneyPopup(Clone)/MoneyLabel").GetComponent<UILabel>().text.Replace(",", ""));
+        Assert.InRange(money, (long)(DM.m_nWaveInMaxGoldCount * 0.1 * (minutes - 0.5)), (long)(DM.m_nWaveInMaxGoldCount * 0.1 * minutes) + 1);
+        Assert.True(money > 0);
+        Play.Do("call OfflineMoneyPopup ClickYesButton");
+        EngineHost.Run(1f);
+        Assert.Equal(gold + money, DM.m_nGold);
+        Assert.False(gm.ComebackGoldButton.activeSelf);
+        Program.Quit();
+
+        GameServer.ClockAhead += TimeSpan.FromMinutes(30);
+        ToMain(null, dir);                              // no time server: no comeback gold
+        Assert.False(UnityEngine.Object.FindObjectOfType<GameMain>().ComebackGoldButton.activeSelf);
+    }
+
+    // Job 17, play-time reward: the PlayReward table's first row (5000 gold after 300 s of play) is refused before its
+    // time and paid after it; the next row (magic stones) follows.
+    [Fact]
+    public void PlayRewardPaysEachRowAfterItsPlayTime()
+    {
+        ToMain();
+        long gold = DM.m_nGold;
+        Play.Do("call GameMain PlayRewardButtonClick");
+        Play.Do("call PlayRewardPopup GetButtonClick");  // too early: nothing
+        EngineHost.Run(1f);
+        Assert.Equal(0, DM.NowPlayRewardIndex);
+        Play.Do("call PlayRewardPopup Exit");
+        EngineHost.Run(1f);
+
+        EngineHost.Run(300f);                            // five minutes of play
+        Assert.Contains("PlayRewardTimeLabel: Get reward!", Play.Do("show PlayReward"));
+        Play.Do("call GameMain PlayRewardButtonClick");
+        Assert.Contains("NowRewardLabel: 5000 gold", Play.Do("show NowReward"));
+        Play.Do("call PlayRewardPopup GetButtonClick");
+        EngineHost.Run(20f);                             // the coins fly to the counter
+        Assert.Equal(gold + 5000, DM.m_nGold);
+        Assert.Equal(1, DM.NowPlayRewardIndex);
+        Assert.Contains("NowRewardLabel: 5 magic stones", Play.Do("show NowReward"));
+    }
+}
