@@ -31,7 +31,9 @@ public class StartTests
         Dictionary<string, string> text = new Dictionary<string, string>();
         foreach (Dictionary<string, string> row in Table("Text")) text[row["key"]] = row["US"];
         Assert.Contains("m_WaveCountLabel: 1", hud);
-        Assert.Contains("m_GoldCountLabel: " + string.Format(CommonHeader.GoldFormat, 50000), hud);   // the welcome gold
+        // The welcome gold (50,000), and what coins of the first kills bring (their flight runs on the wall clock).
+        Assert.Contains("m_GoldCountLabel: " + string.Format(CommonHeader.GoldFormat, DataManager.instance.m_nGold), hud);
+        Assert.InRange(DataManager.instance.m_nGold, 50000, 60000);
         Assert.Contains("CharacterTitleLabel: " + text["TabText_Character"], hud);
         Assert.Contains("TabSkillLockLabel: " + string.Format(text["Common_WaveOpen"], 9), hud);
         string attackCost = string.Format(CommonHeader.GoldFormat, long.Parse(Table("Hero_Upgrade")[0]["nAttValue"]));
