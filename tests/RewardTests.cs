@@ -143,4 +143,54 @@ public class RewardTests
         Assert.Equal(1, DM.NowPlayRewardIndex);
         Assert.Contains("NowRewardLabel: 5 magic stones", Play.Do("show NowReward"));
     }
+
+    // Job 17, hurdle and treasure rewards. The treasure chest (spawned by the battle's CreateTreasureBox) holds
+    // ceil(highest wave / 100) * 20000 gold; with fewer magic stones than its cost only Open and the ad are offered.
+    // The hurdle reward of wave 100 (gold, four materials, magic stones) is refused below it and paid once; the
+    // WAVE100 coupon moves the player there (Web_Coupon's wave branch: save and restart through Logo).
+    [Fact]
+    public void HurdleRewardAtWave100OnceAndTreasureGoldByTheWave()
+    {
+        ToMain();
+        Assert.False(DM.HudleReward());
+        long gold = DM.m_nGold;
+        Play.Do("call GameMain CreateTreasureBox");
+        Play.Do("call TreasureScript ClickTreasure");
+        EngineHost.Run(1f);
+        string shown = Play.Do("show");
+        Assert.Contains("GoldGoldLabel: 20000", shown);
+        Assert.Contains("GetButton2Label: Open", shown);
+        Assert.False(GameObject.Find("TreasurePopup(Clone)").GetComponent<TreasurePopup>().MagicStoneButton.activeSelf);
+        Play.Do("call TreasurePopup GetButtonClick");
+        EngineHost.Run(10f);
+        Assert.InRange(DM.m_nGold, gold + 19990, gold + 20000);
+
+        Assert.Contains("Restart the game to apply.", Coupon("WAVE100"));
+        Play.Do("call InfiniteStageOpenPopup ClickOKButton");
+        Play.Do("call BossStageOpenPopup ClickOKButton");
+        Play.Do("call CouponTextPopup OkButton");
+        EngineHost.Run(6f);
+        Play.Do("tap StartButton");
+        EngineHost.Run(8f);
+        Assert.Equal(100, DM.mHighRevivalWave);
+        gold = DM.m_nGold;
+        int stones = DM.m_nMagicStone, swords = DM.m_vHeroItemData[0].nItemCount;
+        Assert.True(DM.HudleReward());
+        Assert.Contains("TextLabel: You passed a milestone wave!", Play.Do("show"));
+        Assert.Equal(gold + 300000, DM.m_nGold);
+        Assert.Equal(stones + 10, DM.m_nMagicStone);
+        Assert.Equal(swords + 20, DM.m_vHeroItemData[0].nItemCount);
+        Assert.False(DM.HudleReward());
+        ClosePopups();
+
+        gold = DM.m_nGold;
+        Play.Do("call GameMain CreateTreasureBox");
+        Play.Do("call TreasureScript ClickTreasure");
+        EngineHost.Run(1f);
+        Assert.True(GameObject.Find("TreasurePopup(Clone)").GetComponent<TreasurePopup>().MagicStoneButton.activeSelf);
+        Play.Do("call TreasurePopup MagicStoneClick");   // five times the gold for 5 magic stones
+        EngineHost.Run(10f);
+        Assert.Equal(stones + 10 - 5, DM.m_nMagicStone);
+        Assert.InRange(DM.m_nGold, gold + 99990, gold + 100000);
+    }
 }
