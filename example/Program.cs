@@ -74,6 +74,13 @@ public static class Scenes
         // The wave buttons: "Challenge wave N" (shown at the start: the wave begins when tapped) and "Retry".
         Click(Field(gm, "AutoButton", "UIButton UISprite"), gm, "ClickReTryWaveButton");
         Click(Field(gm, "ReTryButton", "UIButton UISprite"), gm, "ReTryButtonProcess");
+        // The reward buttons, each holding its label (shown only while the button is on) and calling its handler.
+        GameObject comeback = Field(gm, "ComebackGoldButton", "UIButton UISprite"), connect = Field(gm, "ConnectRewardObject", "UIButton UISprite");
+        Set(gm, "ComebackRewardLabel", Obj("ComebackRewardLabel: UILabel", comeback));
+        Set(gm, "ConnectRewardLabel", Obj("ConnectRewardLabel: UILabel", connect));
+        Click(comeback, gm, "ClickComebackGoldButton");
+        Click(connect, gm, "ClickConnetReward");
+        Click(Field(gm, "PlayRewardButtonObject", "UIButton UISprite"), gm, "PlayRewardButtonClick");
 
         // The tabs, off until GameMain.Awake turns them on (after the tables and the save are read); TabObjects[0],
         // the character tab, is the one shown first. Each list: a panel with its scroll view and the cell prefab.

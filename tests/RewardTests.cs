@@ -75,7 +75,7 @@ public class RewardTests
         Assert.True(gm.ConnectRewardObject.activeSelf);
         long gold = DM.m_nGold;
         float buff = DM.m_vStoreBuffData[(int)DefineEnum.StoreBuffType.Gold].fTime;
-        Play.Do("call GameMain ClickConnetReward");
+        Play.Do("tap ConnectRewardObject");
         EngineHost.Run(2f);
         Assert.Contains("TextLabel: Gold 1000\\nGold x2 1800 s", Play.Do("show TextLabel"));
         Assert.Equal(gold + 1000, DM.m_nGold);
@@ -102,7 +102,7 @@ public class RewardTests
         GameMain gm = UnityEngine.Object.FindObjectOfType<GameMain>();
         Assert.True(gm.ComebackGoldButton.activeSelf);
         long gold = DM.m_nGold;
-        Play.Do("call GameMain ClickComebackGoldButton");
+        Play.Do("tap ComebackGoldButton");
         EngineHost.Run(1f);
         double minutes = (EvriRen.NTPClient.CurrentTime() - DM.ServerRealTime).TotalMinutes;
         long money = long.Parse(GameObject.Find("OfflineMoneyPopup(Clone)/MoneyLabel").GetComponent<UILabel>().text.Replace(",", ""));
@@ -126,7 +126,7 @@ public class RewardTests
     {
         ToMain();
         long gold = DM.m_nGold;
-        Play.Do("call GameMain PlayRewardButtonClick");
+        Play.Do("tap PlayRewardButtonObject");
         Play.Do("call PlayRewardPopup GetButtonClick");  // too early: nothing
         EngineHost.Run(1f);
         Assert.Equal(0, DM.NowPlayRewardIndex);
@@ -135,7 +135,7 @@ public class RewardTests
 
         EngineHost.Run(300f);                            // five minutes of play
         Assert.Contains("PlayRewardTimeLabel: Get reward!", Play.Do("show PlayReward"));
-        Play.Do("call GameMain PlayRewardButtonClick");
+        Play.Do("tap PlayRewardButtonObject");
         Assert.Contains("NowRewardLabel: 5000 gold", Play.Do("show NowReward"));
         Play.Do("call PlayRewardPopup GetButtonClick");
         EngineHost.Run(20f);                             // the coins fly to the counter
