@@ -97,7 +97,7 @@ public class RewardTests
         ToMain(Ntp);
         string dir = Play.DataDir;
         Program.Quit();
-        GameServer.ClockAhead += TimeSpan.FromMinutes(30);
+        GameServer.ClockAhead = TimeSpan.FromMinutes(30);
         ToMain(Ntp, dir);
         GameMain gm = UnityEngine.Object.FindObjectOfType<GameMain>();
         Assert.True(gm.ComebackGoldButton.activeSelf);
@@ -114,9 +114,13 @@ public class RewardTests
         Assert.False(gm.ComebackGoldButton.activeSelf);
         Program.Quit();
 
-        GameServer.ClockAhead += TimeSpan.FromMinutes(30);
-        ToMain(null, dir);                              // no time server: no comeback gold
-        Assert.False(UnityEngine.Object.FindObjectOfType<GameMain>().ComebackGoldButton.activeSelf);
+        GameServer.ClockAhead = TimeSpan.FromMinutes(60);
+        try
+        {
+            ToMain(null, dir);                          // an hour later, but no time server: no comeback gold
+            Assert.False(UnityEngine.Object.FindObjectOfType<GameMain>().ComebackGoldButton.activeSelf);
+        }
+        finally { GameServer.ClockAhead = TimeSpan.Zero; }
     }
 
     // Job 17, play-time reward: the PlayReward table's first row (5000 gold after 300 s of play) is refused before its
