@@ -121,6 +121,8 @@ public class HeroTests
         Assert.Equal(2 * CommonHeader.GetInstance().EquipAdAfterAddItemCount - need, DM.GetDroptItemCount((int)armor));
         Assert.True(Hero.Stat.HPMax > hpMax);
         Assert.Contains(Labels("EquipmentTab/CellPanel"), l => l.EndsWith("EquipNameLabel: " + string.Format(HDTextLanguage.TextManager.instance.GetText("EquipArmor1"), 2)));
+        long fromArmor = (long)(DM.GetHeroStatToLevel(DefineEnum.HeroStatType.Hp) * DM.GetEquipAbility((int)armor));
+        Assert.Contains("EquipCharacter(Clone)/StatLabelList_7: " + string.Format(HDTextLanguage.TextManager.instance.GetText("CharacterInfo_Equip"), fromArmor), Labels("EquipmentTab/CellPanel"));
 
         Play.Do("call GameMain GameWaveResetButton");   // the cheat panel's magic stones
         long stones = DM.m_nMagicStone;
