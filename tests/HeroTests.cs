@@ -59,7 +59,7 @@ public class HeroTests
     }
 
     // Job 5: a skill upgraded for gold (Skill_Upgrade); a locked skill (Skill_Des) has no upgrade and its button does
-    // nothing; the unlocked skill's button uses it and its cool time runs; auto skill toggles.
+    // nothing until its stat level is reached; the unlocked skill's button uses it and its cool time runs; auto skill toggles.
     [Fact]
     public void SkillsUpgradeAndTheirButtonsUseThem()
     {
@@ -80,6 +80,14 @@ public class HeroTests
         Assert.Equal(DefineEnum.SkillUseDataSaveState.Using, DM.vSkillUsedInfo[0].eNowUsedState);
         EngineHost.Run(2f);
         Assert.Contains(Labels("SkillButtonObject_0"), l => l.StartsWith("SkillCoolTimeLabel: " + HDTextLanguage.TextManager.instance.GetText("SkillButtonUseText1")));
+
+        // Skill_Des: skill 1 unlocks at attack level 5; the cell gets its upgrade button, the skill button loses its lock.
+        Play.Do("call GameMain ClickCharacterStatButton");
+        while (DM.m_nHeroAttLevel < DM.m_vHeroSkillData[1].nUnlockCount) Assert.Equal("", Play.Do("tap " + Stat + "/Upgrade"));
+        Assert.True(DM.m_vHeroSkillData[1].bSkillUnlockStateFlag);
+        Assert.DoesNotContain(Labels("SkillButtonObject_1"), l => l.StartsWith("SkillButtonLockLabel"));
+        Assert.Equal("", Play.Do("tap " + Skill + "#1/Upgrade"));
+        Assert.Equal(1, DM.m_vHeroSkillData[1].nSkillLevel);
 
         bool auto = DM.AutoSkillCheckFlag;
         Play.Do("call GameMain AutoSkillCheck");
@@ -129,5 +137,21 @@ public class HeroTests
         Assert.Equal("", Play.Do("tap " + Equip + "#3/MagicStone"));
         Assert.Equal(1, DM.m_vEquipStorage[helmet]);
         Assert.Equal(stones - CommonHeader.GetInstance().UpgradeEquipCostToMagicStone, DM.m_nMagicStone);
+
+        // Materials bought in the store for magic stones: EquipmentMaterialPopup rolls a kind and a count and adds them.
+        Play.Do("call GameMain ClickStoreButton");
+        EngineHost.Run(1f);
+        string text = HDTextLanguage.TextManager.instance.GetText("StoreCellEquipmentmaterial");
+        StoreCellObject cell = Array.Find(UnityEngine.Object.FindObjectsOfType<StoreCellObject>(), c => c.TextLabel.text == text);
+        int materials = 0;
+        for (int i = 0; i < 4; i++) materials += DM.GetDroptItemCount(i);
+        stones = DM.m_nMagicStone;
+        cell.BuyButtonClick();
+        EngineHost.Run(3f);
+        int added = -materials;
+        for (int i = 0; i < 4; i++) added += DM.GetDroptItemCount(i);
+        Assert.NotNull(UnityEngine.Object.FindObjectOfType<EquipmentMaterialPopup>());
+        Assert.InRange(added, (int)CommonHeader.EquipmentMaterialValue.x, (int)CommonHeader.EquipmentMaterialValue.y);
+        Assert.True(DM.m_nMagicStone < stones);
     }
 }
