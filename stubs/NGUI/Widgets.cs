@@ -35,7 +35,7 @@ public abstract class UIBasicSprite : UIWidget
 
 public class UISprite : UIBasicSprite
 {
-    string mSpriteName;
+    string mSpriteName = "";
     public string spriteName { get { return mSpriteName; } set { mSpriteName = value; } }
 }
 
