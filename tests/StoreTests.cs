@@ -1,0 +1,114 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using DormeBex;
+using HDTextLanguage;
+using UnityEngine;
+using UnityEngine.Advertisements;
+using UnityEngine.Purchasing;
+using Xunit;
+
+// The store (JOBS 10) and the ads and banner (JOBS 21), played through the host's scenes. Billing stays unpaid: only
+// one purchase of one test is paid, by the test's own StandInBilling.PayNextPurchase().
+public class StoreTests
+{
+    const int Port = 8930;
+    static bool serverStarted;
+
+    static DataManager DM { get { return DataManager.instance; } }
+    static string Text(string key) { return TextManager.instance.GetText(key); }
+
+    // A store cell by the text it shows (product, comment or price); the nth such cell.
+    static StoreCellObject Cell(string text, int nth = 0)
+    {
+        foreach (StoreCellObject c in UnityEngine.Object.FindObjectsOfType<StoreCellObject>())
+            if ((c.ProductLabel.text + "|" + c.TextLabel.text + "|" + c.PriceLabel.text).Contains(text) && nth-- == 0) return c;
+        throw new Xunit.Sdk.XunitException("no store cell showing " + text);
+    }
+
+    // The cell's buy button, then a second of frames.
+    static void Buy(StoreCellObject cell) { cell.BuyButtonClick(); EngineHost.Run(1f); }
+
+    // The labels of the open popup of that type ("" when it is not open).
+    static string Popup<T>() where T : Component
+    {
+        T p = UnityEngine.Object.FindObjectOfType<T>();
+        return p == null ? "" : string.Join("\n", Program.LabelTexts(p.gameObject));
+    }
+
+    // The back key until no popup is left (the welcome story and the store's package offer included).
+    static void CloseAll()
+    {
+        for (int i = 0; i < 6 && UnityEngine.Object.FindObjectOfType<PopupBase>() != null; i++) { Play.Do("key escape"); EngineHost.Run(0.5f); }
+        Assert.Null(UnityEngine.Object.FindObjectOfType<PopupBase>());
+    }
+
+    static void ToStore(string server = null, Action atMain = null)
+    {
+        Play.ToMain(server, server == null ? null : "127.0.0.1:" + Port);
+        CloseAll();
+        if (atMain != null) atMain();
+        Play.Do("call GameMain ClickStoreButton");
+        EngineHost.Run(1f);
+        CloseAll();   // the package offer that the store may open
+    }
+
+    static string Server()
+    {
+        if (!serverStarted) { GameServer.Start(Port); serverStarted = true; }
+        return "http://127.0.0.1:" + Port + "/";
+    }
+
+    // Job 10: gem products go to billing, which answers unpaid: the failure message, nothing granted. Gold and buffs are
+    // bought for gems; with too few gems the game refuses. The one paid purchase grants exactly the product's gems.
+    [Fact]
+    public void StoreRefusesUnpaidGemsAndSellsGoldAndBuffsForGems()
+    {
+        ToStore(null, () => StandInBilling.SetPrice("heroassassin.gem100", 2.49m));
+        var gem100 = DM.vStoreCashInfo[1];
+        StoreCellObject gems = Cell(gem100.nCashBase + " + bonus " + gem100.nRewardMagicStone);
+        Assert.Equal("$2.49", gems.PriceLabel.text);                  // the store's price (GetLocalizePrice)
+        Assert.Equal("$0.99", Cell(DM.vStoreCashInfo[0].nCashBase + " + bonus").PriceLabel.text);
+        long gold = DM.m_nGold;
+
+        Buy(gems);                                                    // unpaid
+        Assert.Contains(Text("Popup_StorePurchasingUnavailableText"), Popup<TextPopup>());
+        Assert.Equal(0, DM.m_nMagicStone);
+        CloseAll();
+
+        Buy(Cell(Text("StoreCell_GoldTreasureOpenText")));             // no gems: refused
+        Assert.Contains(Text("MagicStoneLack"), Popup<TextPopup>());
+        Assert.Equal(gold, DM.m_nGold);
+        CloseAll();
+        var goldBuff = DM.vStoreBuffInfo.First(b => b.nIndex == (int)DefineEnum.StoreBuffType.Gold && b.nType != DefineEnum.BuffBuyType.Ad);
+        StoreCellObject buffCell = Cell(Text(goldBuff.strBuffName) + "|");   // the first such cell: for gems, then for an ad
+        Buy(buffCell);                                                // no gems: the way to the store
+        Assert.Contains(Text("Popup_GotoStoreText"), Popup<GotoStorePopup>());
+        Play.Do("call GotoStorePopup GotoStoreButtonClick");
+        EngineHost.Run(1f);
+        Assert.Null(UnityEngine.Object.FindObjectOfType<PopupBase>());
+        Assert.Equal(0f, DM.m_vStoreBuffData[(int)DefineEnum.StoreBuffType.Gold].fTime);
+
+        StandInBilling.PayNextPurchase();                             // the one paid purchase
+        Buy(gems);
+        Assert.Equal(gem100.nCashBase + gem100.nRewardMagicStone, DM.m_nMagicStone);
+        Buy(gems);                                                    // unpaid again
+        Assert.Equal(gem100.nCashBase + gem100.nRewardMagicStone, DM.m_nMagicStone);
+        CloseAll();
+
+        int stones = DM.m_nMagicStone;
+        long chest = Mathf.CeilToInt(DM.mHighRevivalWave / 100f) * CommonHeader.StoreDefaultBuyGold;
+        Buy(Cell(Text("StoreCell_GoldTreasureOpenText")));             // 10 gems for a chest of gold
+        Assert.Contains(string.Format(Text("Popup_GoldBuyText"), chest), Popup<GoldBuyPopup>());
+        EngineHost.Run(3f);                                           // the coins fly to the purse
+        Play.Do("call GoldBuyPopup CompleteButtonClick");
+        EngineHost.Run(1f);
+        Assert.Equal(stones - 10, DM.m_nMagicStone);
+        Assert.Equal(gold + chest, DM.m_nGold);
+
+        Buy(buffCell);                                                // the gold buff for gems
+        Assert.Equal(stones - 10 - goldBuff.nPrice, DM.m_nMagicStone);
+        Assert.InRange(DM.m_vStoreBuffData[(int)DefineEnum.StoreBuffType.Gold].fTime, goldBuff.nTime - 2, goldBuff.nTime);
+    }
+}
