@@ -111,4 +111,58 @@ public class StoreTests
         Assert.Equal(stones - 10 - goldBuff.nPrice, DM.m_nMagicStone);
         Assert.InRange(DM.m_vStoreBuffData[(int)DefineEnum.StoreBuffType.Gold].fTime, goldBuff.nTime - 2, goldBuff.nTime);
     }
+
+    // Packages (store cells, the package offers, the conqueror and artifact packages) go to billing and are refused
+    // unpaid: the failure message each time and nothing granted. OneStore cannot work here: no SDK, its TID refused.
+    [Fact]
+    public void PackagesAndOneStoreAreRefusedUnpaidAndGrantNothing()
+    {
+        ToStore(Server());
+        long gold = DM.m_nGold;
+        int stones = DM.m_nMagicStone;
+        Func<float> buffs = () => DM.m_vStoreBuffData.Sum(b => b.fTime);
+        float buffTime = buffs();
+        string refused = Text("Popup_StorePurchasingUnavailableText");
+
+        Buy(Cell(Text(DM.vStorePackageList[1].Name) + "|"));           // a normal package: its offer, then billing
+        Assert.Contains("TitleLabel: " + DM.vPackageProductData[0].strPackageTitle, Popup<PackagePopup>());
+        Assert.Contains("SaleCostLabel: $0.99", Popup<PackagePopup>());
+        Play.Do("call PackagePopup BuyPackage");
+        EngineHost.Run(1f);
+        Assert.Contains(refused, Popup<TextPopup>());
+        CloseAll();
+
+        Buy(Cell(Text(DM.vStorePackageList[9].Name) + "|"));           // a buff package: straight to billing
+        Assert.Contains(refused, Popup<TextPopup>());
+        CloseAll();
+
+        GameObject evo = PopupManager.instance.CreatePopup(DefineEnum.PopupType.EvolutionPackagePopup);   // as GameMain's offer
+        evo.GetComponent<EvolutionPackagePopup>().Setting(DefineEnum.ConquerorType.Warrior, false);
+        Play.Do("call EvolutionPackagePopup ClickBuyButton");
+        EngineHost.Run(1f);
+        Assert.Contains(refused, Popup<TextPopup>());
+        Assert.False(DM.m_vConquerorDataList[DefineEnum.ConquerorType.Warrior].bConquerorUnlockFlag);
+        CloseAll();
+
+        PopupManager.instance.CreatePopup(DefineEnum.PopupType.ArtifactPackagePopup);   // as after the infinite dungeon
+        EngineHost.Run(0.5f);
+        Play.Do("call ArtifactPackagePopup ClickBuyButton");
+        EngineHost.Run(1f);
+        Assert.Contains(refused, Popup<TextPopup>());
+        Assert.Null(UnityEngine.Object.FindObjectOfType<ArtifactGamblePackagePopup>());
+        CloseAll();
+
+        var oneStore = IAP.OneStoreIapManager.Instance;
+        oneStore.Init();
+        Assert.False(oneStore.CanWork);
+        bool? paid = null;
+        oneStore.PurchasedCallback = (ok, product, tid) => paid = ok;
+        oneStore.BuyProduct(Purchaser.IAPProduct.GEM2800);
+        for (int i = 0; i < 60 && paid == null; i++) EngineHost.Run(0.1f);
+        Assert.False(paid);
+
+        Assert.Equal(gold, DM.m_nGold);
+        Assert.Equal(stones, DM.m_nMagicStone);
+        Assert.True(buffs() <= buffTime);
+    }
 }
