@@ -165,4 +165,56 @@ public class StoreTests
         Assert.Equal(stones, DM.m_nMagicStone);
         Assert.True(buffs() <= buffTime);
     }
+
+    // Job 21: an ad (Unity Ads through AdsManager/UnityAdsWrapper) that reports Finished gives its reward: the HUD's buff
+    // ad and the store's ad buff; HDLogger's events reach the game server's logger. After 30 minutes of play a tab
+    // change shows the promotion banner, whose tap is logged and whose close hides it.
+    [Fact]
+    public void FinishedAdsRewardTheBannerShowsAndHidesAndLogsReachTheServer()
+    {
+        var log = new StringWriter();
+        TextWriter console = Console.Out;
+        Console.SetOut(TextWriter.Synchronized(log));
+        try
+        {
+            ToStore(Server());
+            int watched = DM.m_nWatchAdCount;
+
+            Play.Do("call GameMain BuffButtonClick4");                   // the HUD's gold buff: watch an ad
+            EngineHost.Run(0.5f);
+            Play.Do("call BuffAdPopup ViewAd");
+            EngineHost.Run(1f);
+            Assert.Equal(1, Advertisement.shownCount);
+            Assert.Equal(watched + 1, DM.m_nWatchAdCount);
+            Assert.InRange(DM.m_vStoreBuffData[(int)DefineEnum.StoreBuffType.Gold].fTime, CommonHeader.GetInstance().AdBuffTime - 3, CommonHeader.GetInstance().AdBuffTime);
+            CloseAll();
+
+            var speedAd = DM.vStoreBuffInfo.First(b => b.nType == DefineEnum.BuffBuyType.Ad && b.nIndex - 5 == (int)DefineEnum.StoreBuffType.GameSpeed);
+            Buy(Cell(Text(speedAd.strBuffName) + "|", 1));                // the store's ad buff (the second cell of that buff)
+            Assert.Equal(2, Advertisement.shownCount);
+            Assert.Equal(watched + 2, DM.m_nWatchAdCount);
+            Assert.InRange(DM.m_vStoreBuffData[(int)DefineEnum.StoreBuffType.GameSpeed].fTime, 57f, 60f);   // 60 s outside Korea
+
+            typeof(GameMain).GetField("PopupCreateTime", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .SetValue(DM.GM, (float)CommonHeader.BannerPopupCreateTime);   // the 30 minutes of play, not run frame by frame
+            Play.Do("call GameMain ClickStoryButton");
+            EngineHost.Run(1f);
+            Assert.NotNull(UnityEngine.Object.FindObjectOfType<BannerPopup>());
+            Assert.True(DM.m_bGamePause);
+            Play.Do("call BannerPopup ClickBannerButton");
+            Play.Do("call BannerPopup ExitButton");
+            EngineHost.Run(1f);
+            Assert.Null(UnityEngine.Object.FindObjectOfType<BannerPopup>());
+            Assert.False(DM.m_bGamePause);
+            Play.Do("call GameMain ClickStoryButton");                    // no new banner before another 30 minutes
+            EngineHost.Run(1f);
+            Assert.Null(UnityEngine.Object.FindObjectOfType<BannerPopup>());
+        }
+        finally { Console.SetOut(console); }
+        string server = log.ToString();
+        Assert.Contains("GET /logger/event/buff?appName=heroassassin", server);
+        Assert.Contains("label=buff%3Abuff_gold%3Abuff_purchase_ads", server);
+        Assert.Contains("GET /logger/event?appName=assassin", server);
+        Assert.Contains("label=bigbanner_herostores", server);
+    }
 }
