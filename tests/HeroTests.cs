@@ -86,6 +86,7 @@ public class HeroTests
         while (DM.m_nHeroAttLevel < DM.m_vHeroSkillData[1].nUnlockCount) Assert.Equal("", Play.Do("tap " + Stat + "/Upgrade"));
         Assert.True(DM.m_vHeroSkillData[1].bSkillUnlockStateFlag);
         Assert.DoesNotContain(Labels("SkillButtonObject_1"), l => l.StartsWith("SkillButtonLockLabel"));
+        EngineHost.Run(0.1f);   // the button shown a frame before it is tapped
         Assert.Equal("", Play.Do("tap " + Skill + "#1/Upgrade"));
         Assert.Equal(1, DM.m_vHeroSkillData[1].nSkillLevel);
 
