@@ -37,6 +37,11 @@ public class HeroTests
         Assert.Equal(2, DM.m_nHeroHpLevel);
         Assert.True(Hero.Stat.HPMax > hpMax);
         Assert.Equal(1, DM.m_nHeroDefLevel);
+
+        float sword = Hero.Stat.SwordEnergyAtt;   // blessing (the attacker fairy's sword): a cell of its own kind
+        Assert.Equal("", Play.Do("tap CharacterTab/CellPanel/PetCellObject(Clone)/Upgrade"));
+        Assert.Equal(2, DM.m_nHeroSwordLevel);
+        Assert.True(Hero.Stat.SwordEnergyAtt > sword);
     }
 
     // Auto upgrade spends the gold on the cheapest stats until none is affordable; then a tap is refused for too little gold.
