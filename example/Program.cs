@@ -66,7 +66,6 @@ public static class Scenes
         // Objects that two fields meet: a button and its sprite, an object and its skeleton animation.
         foreach (string f in new[] { "HealButton", "AttackButton", "BossStageButton" }) Set(gm, f, Field(gm, f + "Sprite", "UIButton"));
         Set(gm, "AutoCheckSpriteButton", Field(gm, "AutoCheckSprite", "UIButton"));
-        foreach (string f in new[] { "StoreToggleObject", "CharcterToggleObject", "AchievementToggleObject" }) Field(gm, f, "");
         foreach (string f in new[] { "AttackerFairy", "HealerFairy", "FlowHero" })
             Set(gm, f + (f == "FlowHero" ? "SAnimation" : "Animation"), Field(gm, f, "SkeletonAnimation"));
 
@@ -104,7 +103,25 @@ public static class Scenes
         Field(rt, "CellPanel", "UIScrollView");
         Field(rt, "RevivalPointInfoCell", "UISprite");
         Set(rt, "CellObject", Resources.Load("Prefab/Cell/RevivalCellObject"));
-        Set(gm, "TabObjects", new[] { ct.gameObject, st.gameObject, et.gameObject, story.gameObject, store.gameObject, at.gameObject, rt.gameObject });
+        var tabObjects = new[] { ct.gameObject, st.gameObject, et.gameObject, story.gameObject, store.gameObject, at.gameObject, rt.gameObject };
+        Set(gm, "TabObjects", tabObjects);
+        // The tab buttons: one toggle group; the toggle that goes on shows its tab, the others hide theirs (the scene's
+        // toggled objects), and a tap calls the button's handler (the achievement tab has none).
+        string[] tabButtons = { "CharacterTabButton ClickCharacterStatButton", "SkillTabButton ClickSkillStatButton", "EquipmentTabButton ClickEquipmentButton",
+                                "StoryTabButton ClickStoryButton", "StoreTabButton ClickStoreButton", "AchievementTabButton", "RevivalTabButton ClickRevivalTabButton" };
+        var buttons = new GameObject[tabButtons.Length];
+        for (int i = 0; i < tabButtons.Length; i++)
+        {
+            string[] nb = tabButtons[i].Split(' ');
+            GameObject b = buttons[i] = Obj(nb[0] + ": UIButton UISprite UIToggle", hud), tab = tabObjects[i];
+            UIToggle toggle = b.GetComponent<UIToggle>();
+            toggle.group = 1;
+            toggle.onChange.Add(new EventDelegate(() => tab.SetActive(toggle.value)));
+            if (nb.Length > 1) Click(b, gm, nb[1]);
+        }
+        Set(gm, "CharcterToggleObject", buttons[0]);
+        Set(gm, "StoreToggleObject", buttons[4]);
+        Set(gm, "AchievementToggleObject", buttons[5]);
 
         // The tutorial: the speech bubble prefab and the places it points at.
         Component tut = Get(Obj("TutorialManager: TutorialManager"), "TutorialManager");
