@@ -1,0 +1,172 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+using Cond = DefineEnum.AchievementConditionType;
+
+// Issue 14, through the host's scenes as a player reaches them: achievements and special missions (job 11), the story
+// (job 12), achievement titles and Google achievements (job 28).
+public class ProgressTests
+{
+    static DataManager DM { get { return DataManager.instance; } }
+    static string Text(string key) { return HDTextLanguage.TextManager.instance.GetText(key); }
+
+    // Frames until the condition holds: reward coins fly on the wall clock.
+    static bool Until(Func<bool> done)
+    {
+        DateTime end = DateTime.UtcNow.AddSeconds(20);
+        while (!done() && DateTime.UtcNow < end) EngineHost.Run(0.5f);
+        return done();
+    }
+
+    // The texts of the active popup of that name (null when none is open).
+    static List<string> Popup(string name)
+    {
+        foreach (Transform c in GameObject.Find("PopupParent").transform)
+            if (c.gameObject.activeInHierarchy && c.name == name + "(Clone)") return Program.LabelTexts(c.gameObject);
+        return null;
+    }
+
+    static AchievementCellObject Cell(Cond type)
+    {
+        foreach (AchievementCellObject c in UnityEngine.Object.FindObjectsOfType<AchievementCellObject>()) if (c.AchieveType == type) return c;
+        return null;
+    }
+
+    // Ads for the buff of the first buff button; each one watched counts for WatchAD.
+    static void WatchBuffAds(int n)
+    {
+        for (int i = 0; i < n; i++)
+        {
+            Play.Do("call GameMain BuffButtonClick1");
+            EngineHost.Run(0.2f);
+            Assert.Equal("", Play.Do("call BuffAdPopup ViewAd"));
+            EngineHost.Run(0.2f);
+        }
+    }
+
+    [Fact]
+    public void AchievementsCompleteAndPayTheirRewardAndTheSpecialMissionWaits()
+    {
+        Play.ToMain();
+        Play.Do("tap AchievementTabButton");
+        EngineHost.Run(1f);
+        AchievementCellObject hunter = Cell(Cond.MonsterKill), supporter = Cell(Cond.WatchAD);
+        Assert.Equal(Text("Achievement_Name_WatchAD1"), supporter.NameLabel.text);
+        Assert.Equal(Text("SpecialMissionTitle") + " 1", GameObject.Find("SpecialTitleLabel").GetComponent<UILabel>().text);
+
+        // Nothing reached yet: a reward asked for too early changes nothing.
+        long gold = DM.m_nGold;
+        hunter.GetAchievementButtonClick();
+        Play.Do("call AchievementTabScript AchievementAutoGetButtonClick");
+        Play.Do("call AchievementTabScript ClickSpecialMissionReward");
+        EngineHost.Run(2f);
+        Assert.Equal(gold, DM.m_nGold);
+        Assert.Equal(Text("Achievement_Name_MonsterKill1"), hunter.NameLabel.text);
+        Assert.Equal(0, DM.nNowMissionIndex);
+        Assert.Null(Popup("MissionRewardPopup"));
+
+        // Three ads complete "Supporter I" (its pop shows); "get all" pays its gold and moves the cell to the next step.
+        WatchBuffAds(3);
+        Assert.Equal("\"" + Text("Achievement_Name_WatchAD1") + "\" " + Text("Common_Complete"), GameObject.Find("AchievementPopLabel").GetComponent<UILabel>().text);
+        Play.Do("call AchievementTabScript AchievementAutoGetButtonClick");
+        Assert.True(Until(() => DM.m_nGold == gold + 2000), "gold " + DM.m_nGold);
+        EngineHost.Run(0.5f);
+        Assert.Equal(Text("Achievement_Name_WatchAD2"), supporter.NameLabel.text);
+        Assert.Equal(1, DM.m_nAchievementCompleteCount);
+
+        // Auto achievements on: the next step (9 ads) is collected without a tap.
+        Play.Do("call GameMain AutoAchievementCheck");
+        WatchBuffAds(6);
+        Assert.True(Until(() => DM.m_vAchievementData[Cond.WatchAD].nOrder == 3), "order " + DM.m_vAchievementData[Cond.WatchAD].nOrder);
+        Play.Do("call GameMain AutoAchievementCheck");
+
+        Play.Do("call GameMain ClickMissionButton");
+        EngineHost.Run(1f);
+        Assert.NotNull(Popup("MissionPopup"));
+    }
+
+    [Fact]
+    public void TheProloguePlaysAndAStoryChapterIsFinishedWithMagicStones()
+    {
+        Play.ToMain();
+        EngineHost.Run(1f);
+        Assert.Contains("StoryPanel/Story1(Clone)/Label1: " + Text("StoryPopup_Prologue1"), Popup("StoryPopup"));
+        EngineHost.Run(8f);
+        Play.Do("call StoryPopup NextStory");
+        EngineHost.Run(8f);
+        Assert.Contains("StoryPanel/Story2(Clone)/Label1: " + Text("StoryPopup_Prologue5"), Popup("StoryPopup"));
+        Play.Do("call StoryPopup NextStory");
+        EngineHost.Run(1f);
+        Assert.Null(Popup("StoryPopup"));
+
+        // Finishing the first chapter now costs 5 magic stones; with none the game says so and the chapter stays open.
+        Play.Do("tap StoryTabButton");
+        EngineHost.Run(1f);
+        Play.Do("call StoryCellObject ClickSpeedComplete");
+        EngineHost.Run(1f);
+        Assert.Contains("MagicStoneLabel: x5", Popup("StoryCompletePopup"));
+        Play.Do("call StoryCompletePopup ClickOkButton");
+        EngineHost.Run(0.5f);
+        Assert.Contains("TextLabel: " + Text("MagicStoneLack"), Popup("ToastPopup"));
+        Assert.False(DM.m_vStoryData[0].bCompleteFlag);
+        Play.Do("call StoryCompletePopup ClickCloseButton");
+        EngineHost.Run(1f);
+
+        // 27 ads reach "Supporter III", whose reward is 30 magic stones; then the chapter is finished for 5.
+        WatchBuffAds(27);
+        Play.Do("tap AchievementTabButton");
+        EngineHost.Run(1f);
+        for (int i = 0; i < 3; i++) { Cell(Cond.WatchAD).GetAchievementButtonClick(); EngineHost.Run(0.5f); }
+        Assert.Equal(30, DM.m_nMagicStone);
+        Play.Do("tap StoryTabButton");
+        EngineHost.Run(1f);
+        Play.Do("call StoryCellObject ClickSpeedComplete");
+        EngineHost.Run(1f);
+        Play.Do("call StoryCompletePopup ClickOkButton");
+        EngineHost.Run(1f);
+        Assert.True(DM.m_vStoryData[0].bCompleteFlag);
+        Assert.Equal(25, DM.m_nMagicStone);
+        Assert.Equal(1f, DM.StoryGoldBonus(), 3);
+        Assert.Equal(Text("StoryCompleteMent2"), UnityEngine.Object.FindObjectOfType<StoryCellObject>().ConditionCountLabel.text);
+    }
+
+    [Fact]
+    public void FiveAchievementsEarnTheNextTitleAndEquipmentUpgradesUnlockGoogleAchievements()
+    {
+        Play.ToMain();
+        Play.Do("tap AchievementTabButton");
+        EngineHost.Run(1f);
+        UILabel title = GameObject.Find("AchievementTitleLabel").GetComponent<UILabel>();
+        Assert.Equal(Text(DM.vAchievementTitleInfo[0].strText), title.text);
+
+        // 20 equipment ads: 20 upgrades (Google achievements at 1, 5, 10, 20; the one at 30 stays locked) and 20 ads watched.
+        Assert.True(HDSocial.SocialManager.instance.m_bLoginFlag);
+        Play.Do("tap EquipmentTabButton");
+        EngineHost.Run(1f);
+        for (int i = 0; i < 20; i++)
+        {
+            Play.Do("call EquipCellScript AdUpgrade");
+            EngineHost.Run(0.3f);
+            Play.Do("call EquipAdPopup AdPlayClick");
+            Play.Do("call EquipAdPopup ClosePopup");
+            EngineHost.Run(0.5f);
+        }
+        for (int i = 35; i <= 39; i++) Assert.Equal(i < 39, DM.vGPAchievementInfo[i].bCompleteFlag);
+
+        // Smith I and II, Supporter I and II, then Trainee I after the hero's auto upgrade: five achievements, which is
+        // "Achiever I" too (collected by the same "get all"), and the next title.
+        Play.Do("tap AchievementTabButton");
+        EngineHost.Run(1f);
+        Play.Do("call AchievementTabScript AchievementAutoGetButtonClick");
+        Assert.True(Until(() => DM.m_nGold >= 70000));
+        Assert.Equal(4, DM.m_nAchievementCompleteCount);
+        Assert.Equal(Text(DM.vAchievementTitleInfo[0].strText), title.text);
+        Play.Do("call GameMain AutoUpgradeButtonClick");
+        Play.Do("call AchievementTabScript AchievementAutoGetButtonClick");
+        EngineHost.Run(1f);
+        Assert.Equal(6, DM.m_nAchievementCompleteCount);
+        Assert.Equal(Text(DM.vAchievementTitleInfo[1].strText), title.text);
+        Assert.Equal(Text("Achievement_Name_AchievementClear2"), Cell(Cond.AchievementClear).NameLabel.text);
+    }
+}
