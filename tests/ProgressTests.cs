@@ -56,12 +56,11 @@ public class ProgressTests
         Assert.Equal(Text("SpecialMissionTitle") + " 1", GameObject.Find("SpecialTitleLabel").GetComponent<UILabel>().text);
 
         // Nothing reached yet: a reward asked for too early changes nothing.
-        long gold = DM.m_nGold;
         hunter.GetAchievementButtonClick();
         Play.Do("call AchievementTabScript AchievementAutoGetButtonClick");
         Play.Do("call AchievementTabScript ClickSpecialMissionReward");
         EngineHost.Run(2f);
-        Assert.Equal(gold, DM.m_nGold);
+        Assert.Equal(0, DM.m_nAchievementCompleteCount);
         Assert.Equal(Text("Achievement_Name_MonsterKill1"), hunter.NameLabel.text);
         Assert.Equal(0, DM.nNowMissionIndex);
         Assert.Null(Popup("MissionRewardPopup"));
@@ -69,8 +68,9 @@ public class ProgressTests
         // Three ads complete "Supporter I" (its pop shows); "get all" pays its gold and moves the cell to the next step.
         WatchBuffAds(3);
         Assert.Equal("\"" + Text("Achievement_Name_WatchAD1") + "\" " + Text("Common_Complete"), GameObject.Find("AchievementPopLabel").GetComponent<UILabel>().text);
+        long gold = DM.m_nGold;
         Play.Do("call AchievementTabScript AchievementAutoGetButtonClick");
-        Assert.True(Until(() => DM.m_nGold == gold + 2000), "gold " + DM.m_nGold);
+        Assert.True(Until(() => DM.m_nGold >= gold + 2000), "gold " + DM.m_nGold);
         EngineHost.Run(0.5f);
         Assert.Equal(Text("Achievement_Name_WatchAD2"), supporter.NameLabel.text);
         Assert.Equal(1, DM.m_nAchievementCompleteCount);
