@@ -168,5 +168,14 @@ public class ProgressTests
         Assert.Equal(6, DM.m_nAchievementCompleteCount);
         Assert.Equal(Text(DM.vAchievementTitleInfo[1].strText), title.text);
         Assert.Equal(Text("Achievement_Name_AchievementClear2"), Cell(Cond.AchievementClear).NameLabel.text);
+
+        // The game saves them: after a quit and a new start on the same data the title and the steps are kept.
+        Program.Quit();
+        Play.ToMain(dataDir: Play.DataDir);
+        Play.Do("tap AchievementTabButton");
+        EngineHost.Run(1f);
+        Assert.Equal(6, DM.m_nAchievementCompleteCount);
+        Assert.Equal(Text(DM.vAchievementTitleInfo[1].strText), GameObject.Find("AchievementTitleLabel").GetComponent<UILabel>().text);
+        Assert.Equal(Text("Achievement_Name_WatchAD3"), Cell(Cond.WatchAD).NameLabel.text);
     }
 }
