@@ -42,7 +42,7 @@ public static class Scenes
         Obj("DamageEffectPanel: UIPanel");   // EffectManager finds these two by name
         Obj("ParticleParent");
         Obj("HDLogger: HDLogger");           // keeps itself in HDLogger.Instance on Awake
-        Obj("AdsManager: AdsManager");       // AdsManager.Instance (set on Start): the ads that popups show
+        Obj("AdsManager: AdsManager");       // keeps itself in AdsManager.Instance on Start (the ad buttons use it)
         Component bm = Get(Obj("Background: BackgroundManager"), "BackgroundManager");
         GameObject[] layers = Field(bm, "BackgroundObject", "SpriteRenderer", 6);   // six scrolling layers, three fields
         Set(bm, "BackgroundTransform", layers);
@@ -74,6 +74,13 @@ public static class Scenes
         // The wave buttons: "Challenge wave N" (shown at the start: the wave begins when tapped) and "Retry".
         Click(Field(gm, "AutoButton", "UIButton UISprite"), gm, "ClickReTryWaveButton");
         Click(Field(gm, "ReTryButton", "UIButton UISprite"), gm, "ReTryButtonProcess");
+        // The reward buttons, each holding its label (shown only while the button is on) and calling its handler.
+        GameObject comeback = Field(gm, "ComebackGoldButton", "UIButton UISprite"), connect = Field(gm, "ConnectRewardObject", "UIButton UISprite");
+        Set(gm, "ComebackRewardLabel", Obj("ComebackRewardLabel: UILabel", comeback));
+        Set(gm, "ConnectRewardLabel", Obj("ConnectRewardLabel: UILabel", connect));
+        Click(comeback, gm, "ClickComebackGoldButton");
+        Click(connect, gm, "ClickConnetReward");
+        Click(Field(gm, "PlayRewardButtonObject", "UIButton UISprite"), gm, "PlayRewardButtonClick");
 
         // The tabs, off until GameMain.Awake turns them on (after the tables and the save are read); TabObjects[0],
         // the character tab, is the one shown first. Each list: a panel with its scroll view and the cell prefab.
