@@ -1,0 +1,147 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// Battle, touch and buffs (issue 11), played through the host's scenes from a fresh start: the intro story read to its
+// end, then "Challenge wave N" (AutoButton), the touch buttons and the buff buttons as a player uses them.
+public class BattleTests
+{
+    static DataManager DM { get { return DataManager.instance; } }
+
+    static void ToBattle()
+    {
+        Play.ToMain();
+        for (int i = 0; i < 40 && Active("StoryPopup(Clone)"); i++) { Play.Do("call StoryPopup NextStory"); EngineHost.Run(1f); }
+        Assert.False(Active("StoryPopup(Clone)"));
+        Assert.Equal(DefineEnum.GameState.NONE, DM.m_eGameState);
+    }
+
+    static bool Active(string path) { GameObject g = GameObject.Find(path); return g != null && g.activeInHierarchy; }
+
+    static bool RunUntil(Func<bool> done, float seconds)
+    {
+        for (float t = 0f; t < seconds && !done(); t += 0.1f) EngineHost.Run(0.1f);
+        return done();
+    }
+
+    // A loss may bring the package offer (it pauses the game); the player closes it.
+    static void CloseOffer()
+    {
+        if (Active("PackagePopup(Clone)")) Play.Do("call PackagePopup ExitButton");
+    }
+
+    // Job 2: wave 1 spawns the Wave table's monsters with the Monster table's stats; they walk in, the hero's blows (Spine
+    // hit events) kill them, their coins pay gold, the kills count toward the wave, and the cleared wave leads to wave 2.
+    [Fact]
+    public void WavesSpawnFromTheTablesKillsPayAndAClearedWaveLeadsToTheNext()
+    {
+        ToBattle();
+        long gold = DM.m_nGold;
+        Play.Do("tap AutoButton");
+        Assert.True(RunUntil(() => DM.MonsterManager.Count > 0, 3f));
+        Assert.Equal(Rows("Wave", "nWave", "1").Count, DM.vGameWaveData.Count);
+        MonsterObject first = DM.MonsterManager[0];
+        Assert.Equal(long.Parse(Rows("Monster", "nIndex", DM.vGameWaveData[0].nMonsterIndex.ToString())[0]["nHp"]), first.Stat.HPMax);
+        float x = first.transform.localPosition.x;
+        EngineHost.Run(0.5f);
+        Assert.True(first.transform.localPosition.x < x);
+        Assert.True(RunUntil(() => first.Stat.HP < first.Stat.HPMax, 5f));
+        Assert.Equal(DefineEnum.CharacterState.ATTACKING, DM.HeroManager[0].Stat.CharacterState);
+
+        Assert.True(RunUntil(() => DM.m_eGameState == DefineEnum.GameState.WAIT && DM.m_nNowWave == 2, 30f));
+        Assert.Equal(DM.vGameWaveData.Count, DM.m_nWaveinDieMonsterCount);
+        Assert.True(DM.m_nGold > gold);
+        Assert.True(Active("AutoButton"));
+
+        Play.Do("tap AutoButton");
+        Assert.True(RunUntil(() => DM.m_eGameState == DefineEnum.GameState.PLAY, 3f));
+        Assert.Contains("m_WaveCountLabel: 2", Program.LabelTexts(GameObject.Find("HUD")));
+        Assert.True(RunUntil(() => DM.m_eGameState == DefineEnum.GameState.WAIT && DM.m_nNowWave == 3, 30f));
+    }
+
+    // Job 2, the loss: the hero dies to a wave beyond him (a saved game at wave 300), the wave is lost and steps back one;
+    // the revival offers show for 5 s, then "Challenge" retries wave 299; "Previous" during the next loss restarts at once.
+    [Fact]
+    public void HeroDeathLosesTheWaveThenRetryOrPreviousReplaysAWaveBack()
+    {
+        ToBattle();
+        GameMain gm = DM.GM;
+        DM.m_nNowWave = 300;
+        Play.Do("tap AutoButton");
+        Assert.True(RunUntil(() => DM.m_eGameResultType == DefineEnum.GameResultType.LOSE, 30f));
+        Assert.Equal(DefineEnum.CharacterState.DIE, DM.HeroManager[0].Stat.CharacterState);
+        Assert.True(RunUntil(() => DM.m_nNowWave == 299, 3f));
+        CloseOffer();
+        Assert.True(gm.RevivalToAdButton.activeSelf && gm.FreeRevivalButton.activeSelf);
+        Assert.False(gm.AutoButton.activeSelf);
+        Assert.True(RunUntil(() => gm.AutoButton.activeSelf, 8f));
+        Assert.False(gm.RevivalToAdButton.activeSelf);
+
+        Play.Do("tap AutoButton");
+        Assert.True(RunUntil(() => DM.m_eGameState == DefineEnum.GameState.PLAY && DM.MonsterManager.Count > 0, 8f));
+        Assert.Equal(299, DM.m_nNowWave);
+        Assert.True(DM.HeroManager[0].Stat.HP == DM.HeroManager[0].Stat.HPMax);
+
+        Assert.True(RunUntil(() => DM.m_eGameResultType == DefineEnum.GameResultType.LOSE && DM.m_nNowWave == 298, 30f));
+        CloseOffer();
+        Play.Do("call GameMain PrevButtonProcess");
+        Assert.True(RunUntil(() => DM.m_eGameState == DefineEnum.GameState.PLAY, 8f));
+        Assert.Equal(298, DM.m_nNowWave);
+        Assert.False(gm.RevivalToAdButton.activeSelf);
+    }
+
+    // Job 3: a press on the attack button shoots the attacker fairy's missile, which hits a walking monster for the
+    // hero's sword-energy attack before the hero meets it; a tap on heal heals a wounded hero by his recovery; the magic potion is refused without
+    // magic stones, then fills the hero's HP for 3 stones and gets cheaper.
+    [Fact]
+    public void TouchAttackShootsAFairyMissileHealAndPotionRestoreTheHero()
+    {
+        ToBattle();
+        DM.m_nNowWave = 100;
+        Play.Do("tap AutoButton");
+        Assert.True(RunUntil(() => DM.MonsterManager.Count > 0, 3f));
+        MonsterObject m = DM.MonsterManager[0];
+        Assert.True(RunUntil(() => Util.instance.isObjectInScreen(m.gameObject), 3f));   // the missile's target
+        long hp = m.Stat.HP;
+        for (int i = 0; i < 3 && m.Stat.HP == hp; i++) { Assert.Equal("", Play.Do("tap AttackButtonSprite")); RunUntil(() => m.Stat.HP < hp, 0.6f); }
+        Assert.True(m.Stat.HP < hp);
+        Assert.Equal(DefineEnum.CharacterState.MOVE, DM.HeroManager[0].Stat.CharacterState);   // not yet met: the missile hit
+
+        HeroObject hero = DM.HeroManager[0];
+        Assert.True(RunUntil(() => hero.Stat.HP < hero.Stat.HPMax - 200, 20f));
+        long wounded = hero.Stat.HP;
+        Play.Do("tap HealButtonSprite");
+        Assert.True(hero.Stat.HP - wounded >= DM.GetHeroStatToLevel(DefineEnum.HeroStatType.Heal));
+
+        Assert.Equal(0, DM.m_nMagicStone);
+        Play.Do("call GameMain MagicPosionClick");
+        Assert.True(hero.Stat.HP < hero.Stat.HPMax);
+        Play.Do("call GameMain GameWaveResetButton");   // the debug panel's 1000 magic stones
+        long stones = DM.m_nMagicStone;
+        Play.Do("call GameMain MagicPosionClick");
+        Assert.Equal(hero.Stat.HPMax, hero.Stat.HP);
+        Assert.Equal(stones - 3, DM.m_nMagicStone);
+        Assert.Equal("x2", DM.GM.PosionLabel.text);
+    }
+
+    // data/NAME.tsv, the source of Data/NAME.bytes: the rows whose column holds the value.
+    static List<Dictionary<string, string>> Rows(string name, string column, string value)
+    {
+        string dir = AppContext.BaseDirectory;
+        while (!File.Exists(Path.Combine(dir, "data", name + ".tsv"))) dir = Path.GetDirectoryName(dir.TrimEnd(Path.DirectorySeparatorChar));
+        var rows = new List<Dictionary<string, string>>();
+        string[] head = null;
+        foreach (string line in File.ReadAllLines(Path.Combine(dir, "data", name + ".tsv")))
+        {
+            if (line.StartsWith("#") || line.Trim().Length == 0) continue;
+            string[] c = line.Split('\t');
+            if (head == null) { head = c; continue; }
+            var row = new Dictionary<string, string>();
+            for (int i = 0; i < head.Length && i < c.Length; i++) row[head[i].Substring(head[i].IndexOf(':') + 1)] = c[i];
+            if (row[column] == value) rows.Add(row);
+        }
+        return rows;
+    }
+}
