@@ -42,6 +42,7 @@ public static class Scenes
         Obj("DamageEffectPanel: UIPanel");   // EffectManager finds these two by name
         Obj("ParticleParent");
         Obj("HDLogger: HDLogger");           // keeps itself in HDLogger.Instance on Awake
+        Obj("AdsManager: AdsManager");       // AdsManager.Instance (set on Start): the ads that popups show
         Component bm = Get(Obj("Background: BackgroundManager"), "BackgroundManager");
         GameObject[] layers = Field(bm, "BackgroundObject", "SpriteRenderer", 6);   // six scrolling layers, three fields
         Set(bm, "BackgroundTransform", layers);

@@ -126,6 +126,68 @@ public class BattleTests
         Assert.Equal("x2", DM.GM.PosionLabel.text);
     }
 
+    // Job 3, the buffs: a buff button opens BuffAdPopup; the ad (the ads stand-in finishes it) starts the buff: auto fairy
+    // attack hits the monsters with no tap, speed x2 doubles the game speed; another ad for a running buff lengthens it.
+    // The touch type button switches between tap and hold.
+    [Fact]
+    public void BuffAdsStartAutoAttackAndSpeedAndARunningBuffGetsLonger()
+    {
+        ToBattle();
+        Play.Do("tap AutoButton");
+        Play.Do("call GameMain BuffButtonClick1");
+        Assert.True(Active("BuffAdPopup(Clone)"));
+        Assert.Equal("", Play.Do("call BuffAdPopup ViewAd"));
+        Assert.True(RunUntil(() => !Active("BuffAdPopup(Clone)"), 2f));
+        Assert.True(DM.m_vStoreBuffData[1].bUseFlag);
+        Assert.NotEqual("OFF", DM.GM.BuffButtonTimeLabel[1].text);
+        Assert.True(RunUntil(() => DM.MonsterManager.Count > 0 && Util.instance.isObjectInScreen(DM.MonsterManager[0].gameObject), 3f));
+        MonsterObject m = DM.MonsterManager[0];
+        long hp = m.Stat.HP;
+        Assert.True(RunUntil(() => m.Stat.HP < hp, 0.7f));
+        Assert.Equal(DefineEnum.CharacterState.MOVE, DM.HeroManager[0].Stat.CharacterState);
+
+        float left = DM.m_vStoreBuffData[1].fTime;
+        Play.Do("call GameMain BuffButtonClick1");
+        Play.Do("call BuffAdPopup ViewAd");
+        Assert.True(DM.m_vStoreBuffData[1].fTime >= left + CommonHeader.GetInstance().AdBuffTime);
+        float speed = DM.GameSpeed;
+        Play.Do("call GameMain BuffButtonClick3");
+        Play.Do("call BuffAdPopup ViewAd");
+        Assert.Equal(2f, DM.GameSpeed);
+        Assert.NotEqual(speed, DM.GameSpeed);
+
+        Assert.Equal(DefineEnum.GameTouchType.Normal, DM.m_eGameTouchType);
+        Play.Do("call GameMain ChangeTouchType");
+        Assert.Equal(DefineEnum.GameTouchType.Push, DM.m_eGameTouchType);
+    }
+
+    // Job 27: the background layers follow the wave (a darker tint wave by wave over the world's sheet), a blow shows its
+    // damage number over the monster (EffectManager's HudEffect under DamageEffectPanel), and the battle plays its sounds
+    // (the game BGM, the monster's hit) through SoundManager.
+    [Fact]
+    public void TheBattleTintsTheBackgroundByWaveShowsDamageNumbersAndPlaysItsSounds()
+    {
+        ToBattle();
+        BackgroundManager bm = DM.GM.BM;
+        Assert.Equal(1f - 1f / 20f, bm.BackgroundObjectRenderer[0].color.r, 3);
+        Assert.Equal("world1_0", bm.BackgroundObjectRenderer[0].sprite.name);
+        HDSound.SoundManager sound = HDSound.SoundManager.instance;
+        Assert.True(sound.m_AudioBGM.isPlaying);
+
+        Play.Do("tap AutoButton");
+        Assert.True(RunUntil(() => DM.MonsterManager.Count > 0, 3f));
+        MonsterObject m = DM.MonsterManager[0];
+        Assert.True(RunUntil(() => m.Stat.HP < m.Stat.HPMax, 5f));
+        string blow = (m.Stat.HPMax - m.Stat.HP).ToString();
+        Assert.Contains(Program.LabelTexts(GameObject.Find("DamageEffectPanel")), s => s.EndsWith(": " + blow));
+        Assert.True(sound.m_AudioSource[(int)HDSound.eSound.Monster_damage2].isPlaying);
+
+        Assert.True(RunUntil(() => DM.m_eGameState == DefineEnum.GameState.WAIT && DM.m_nNowWave == 2, 30f));
+        Play.Do("tap AutoButton");
+        Assert.True(RunUntil(() => DM.m_eGameState == DefineEnum.GameState.PLAY, 3f));
+        Assert.Equal(1f - 2f / 20f, bm.BackgroundObjectRenderer[0].color.r, 3);
+    }
+
     // data/NAME.tsv, the source of Data/NAME.bytes: the rows whose column holds the value.
     static List<Dictionary<string, string>> Rows(string name, string column, string value)
     {

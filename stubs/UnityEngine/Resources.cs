@@ -103,8 +103,8 @@ namespace UnityEngine
         static string FindFile(string path)
         {
             string full = Path.Combine(EngineHost.ResourcesRoot, path);
-            string dir = Path.GetDirectoryName(full), name = Path.GetFileName(full);
-            if (!Directory.Exists(dir)) return null;
+            string dir = FindDir(Path.GetDirectoryName(full)), name = Path.GetFileName(full);
+            if (dir == null) return null;
             string loose = null;
             foreach (string f in Directory.GetFiles(dir))
             {
@@ -114,6 +114,17 @@ namespace UnityEngine
                 if (loose == null && string.Equals(n, name, StringComparison.OrdinalIgnoreCase)) loose = f;
             }
             return loose;
+        }
+
+        // Folders match regardless of case, as in Unity ("Sound/bgm1" and "sound/item_get" are one folder).
+        static string FindDir(string dir)
+        {
+            if (dir == null || Directory.Exists(dir)) return dir;
+            string parent = FindDir(Path.GetDirectoryName(dir));
+            if (parent == null) return null;
+            foreach (string d in Directory.GetDirectories(parent))
+                if (string.Equals(Path.GetFileName(d), Path.GetFileName(dir), StringComparison.OrdinalIgnoreCase)) return d;
+            return null;
         }
 
         static Object LoadFile(string file, Type type)
