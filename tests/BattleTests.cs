@@ -58,7 +58,32 @@ public class BattleTests
         Play.Do("tap AutoButton");
         Assert.True(RunUntil(() => DM.m_eGameState == DefineEnum.GameState.PLAY, 3f));
         Assert.Contains("m_WaveCountLabel: 2", Program.LabelTexts(GameObject.Find("HUD")));
+        Assert.True(DM.GM.WaveLimitLockObject[1].activeSelf);   // a HUD part locked until wave 3 (WaveLimitProcess)
         Assert.True(RunUntil(() => DM.m_eGameState == DefineEnum.GameState.WAIT && DM.m_nNowWave == 3, 30f));
+        Assert.False(DM.GM.WaveLimitLockObject[1].activeSelf);
+    }
+
+    // Job 2, the wave flow's rules: auto-advance is refused to a new player (before wave 6); past it (a saved game) it
+    // starts the next wave 3 s after a clear with no tap, and AutoNextOff between waves turns it off again.
+    [Fact]
+    public void AutoAdvanceIsLockedForANewPlayerAndLaterRunsTheNextWaveByItself()
+    {
+        ToBattle();
+        GameMain gm = DM.GM;
+        Play.Do("call GameMain NextWaveButtonProcess");
+        Assert.False(gm.AutoNextFlag);
+        DM.mHighRevivalWave = 6;
+        Play.Do("call GameMain NextWaveButtonProcess");
+        Assert.True(gm.AutoNextFlag);
+        Assert.Equal("ui_mainnew_10", gm.AutoCheckSprite.spriteName);
+        Play.Do("tap AutoButton");
+        Assert.True(RunUntil(() => DM.m_nNowWave == 2 && DM.m_eGameState == DefineEnum.GameState.PLAY, 40f));
+        Assert.True(RunUntil(() => DM.m_nNowWave == 3 && DM.m_eGameState == DefineEnum.GameState.WAIT, 30f));
+        Play.Do("call GameMain AutoNextOff");
+        Assert.False(gm.AutoNextFlag);
+        Assert.Equal("ui_mainnew_9", gm.AutoCheckSprite.spriteName);
+        EngineHost.Run(5f);
+        Assert.Equal(DefineEnum.GameState.WAIT, DM.m_eGameState);
     }
 
     // Job 2, the loss: the hero dies to a wave beyond him (a saved game at wave 300), the wave is lost and steps back one;
