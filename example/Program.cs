@@ -66,6 +66,10 @@ public static class Scenes
         Field(gm, "RebornSprite", "TweenAlpha");
         // Objects that two fields meet: a button and its sprite, an object and its skeleton animation.
         foreach (string f in new[] { "HealButton", "AttackButton", "BossStageButton" }) Set(gm, f, Field(gm, f + "Sprite", "UIButton"));
+        // The touch buttons: a press on attack runs AttackButtonScript (a fairy missile, the attack touch state while held);
+        // a tap on heal calls HealTouchProcess.
+        ((Component)FieldOf(gm, "AttackButton").GetValue(gm)).gameObject.AddComponent(TypeOf("AttackButtonScript"));
+        Click(((Component)FieldOf(gm, "HealButton").GetValue(gm)).gameObject, gm, "HealTouchProcess");
         Set(gm, "AutoCheckSpriteButton", Field(gm, "AutoCheckSprite", "UIButton"));
         foreach (string f in new[] { "StoreToggleObject", "CharcterToggleObject", "AchievementToggleObject" }) Field(gm, f, "");
         foreach (string f in new[] { "AttackerFairy", "HealerFairy", "FlowHero" })
