@@ -52,7 +52,7 @@ public class BattleTests
 
         Assert.True(RunUntil(() => DM.m_eGameState == DefineEnum.GameState.WAIT && DM.m_nNowWave == 2, 30f));
         Assert.Equal(DM.vGameWaveData.Count, DM.m_nWaveinDieMonsterCount);
-        Assert.True(DM.m_nGold > gold);
+        Assert.True(RunUntil(() => DM.m_nGold > gold, 30f));   // the coins fly to the counter in wall-clock time
         Assert.True(Active("AutoButton"));
 
         Play.Do("tap AutoButton");
