@@ -96,7 +96,7 @@ public class PopupManager : MonoBehaviour {
 			StartCoroutine(BackgroundAction( true ) );
 		}
 
-		DataManager.instance.GM.AutoNextOff ();
+		if (DataManager.instance.GM != null) DataManager.instance.GM.AutoNextOff ();
 
 		// 팝업 불러오기
 		switch( type )
