@@ -14,8 +14,8 @@ using System.Threading;
 
 public static class GameServer
 {
-    // The lowest AppVersion that sign/sign accepts; older clients are sent to the market.
-    const int MinAppVersion = 18;
+    // The lowest AppVersion that sign/sign accepts; older clients are sent to the market (a second argument sets it).
+    public static int MinAppVersion = 18;
     const string MarketURL = "market://details?id=com.example.heroassassin";
 
     // The coupon codes and what each gives (the keys Web_Coupon reads); each usable once per player.
@@ -37,6 +37,7 @@ public static class GameServer
 
     static void Main(string[] args)
     {
+        if (args.Length > 1) MinAppVersion = int.Parse(args[1]);
         Start(args.Length > 0 ? int.Parse(args[0]) : 8800);
         Thread.Sleep(Timeout.Infinite);
     }
