@@ -63,6 +63,7 @@ public static class Scenes
         foreach (string f in new[] { "LoadingPage", "LoadingPageBackground", "LoadingPageSprite", "StageRankingNavigatorTP",
                                      "InfiniteNewRecordNavigatorTP", "AchievementPop" }) Field(gm, f, "UISprite");
         Field(gm, "RebornSprite", "TweenAlpha");
+        Field(gm, "ContinueButton", "UIButton").SetActive(false);   // the "continue" cover: shown only after a pause
         // Objects that two fields meet: a button and its sprite, an object and its skeleton animation.
         foreach (string f in new[] { "HealButton", "AttackButton", "BossStageButton" }) Set(gm, f, Field(gm, f + "Sprite", "UIButton"));
         Set(gm, "AutoCheckSpriteButton", Field(gm, "AutoCheckSprite", "UIButton"));

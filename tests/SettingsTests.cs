@@ -1,0 +1,244 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// Issue 17, first half: settings (job 19), save and load (20), tutorial (22), back key and generic popups (23),
+// each through the host's scenes as a player has them.
+public class SettingsTests
+{
+    const int Port = 8975;
+    static bool serverStarted;
+    static string Server()
+    {
+        if (!serverStarted) { GameServer.Start(Port); serverStarted = true; }
+        return "http://127.0.0.1:" + Port + "/";
+    }
+
+    static DataManager DM { get { return DataManager.instance; } }
+    static GameObject Popup(string name) { return GameObject.Find("PopupParent/" + name + "(Clone)"); }
+    static List<string> Labels(string popup) { return Program.LabelTexts(Popup(popup)); }
+    static string Text(string key) { return HDTextLanguage.TextManager.instance.GetText(key); }
+
+    // Title -> StartButton -> Main again, as after a language change (the game goes back to Logo).
+    static void StartAgain()
+    {
+        EngineHost.Run(6f);
+        Play.Do("tap StartButton");
+        EngineHost.Run(8f);
+        Assert.Equal("Main", EngineHost.ActiveScene);
+    }
+
+    // Job 19: PreferencesOpen -> sound, BGM and push toggles; cloud save (and a load refused as older than the game
+    // now running); VOC (the untouched hint refused, a typed message sent); language Español -> the texts change.
+    [Fact]
+    public void SettingsToggleSaveToCloudSendVocAndChangeLanguage()
+    {
+        Play.ToMain(Server(), "127.0.0.1:" + Port);
+        Play.Do("call GameMain PreferencesOpen");
+        EngineHost.Run(1f);
+        Assert.Contains("TitleLabel: Settings", Labels("PreferencesPopup2"));
+        bool bgm = DM.m_bBGMFlag, sound = DM.m_bSoundFlag, push = DM.m_bPushNotificationFlag;
+        Play.Do("call PreferencesPopup BGMButtonClick");
+        Play.Do("call PreferencesPopup SoundButtonClick");
+        Play.Do("call PreferencesPopup NotiButtonClick");
+        Assert.Equal(new[] { !bgm, !sound, !push }, new[] { DM.m_bBGMFlag, DM.m_bSoundFlag, DM.m_bPushNotificationFlag });
+
+        Play.Do("call PreferencesPopup SaveDataClick");
+        EngineHost.Run(3f);
+        Assert.True(File.Exists(Path.Combine(Play.DataDir, "cloud", EvriRen.CloudSaveManager.SnapshotName + ".bytes")));
+        Assert.Contains("TextLabel: " + Text("CloudSaveDataSuccessText"), Labels("TextPopup"));
+        Play.Do("call TextPopup ClosePopup");
+        EngineHost.Run(1f);
+        Play.Do("call PreferencesPopup LoadDataClick");
+        EngineHost.Run(3f);
+        Assert.Contains(Labels("TextPopup"), s => s.Contains("돌아갈 수는 없습니다"));   // LessPlayTime
+        Play.Do("call TextPopup ClosePopup");
+        EngineHost.Run(1f);
+
+        Play.Do("call PreferencesPopup ClickBugReportButton");
+        EngineHost.Run(1f);
+        Play.Do("call VocPopup CouponOkClick");                                     // the hint "Message": refused
+        EngineHost.Run(1f);
+        Assert.NotNull(Popup("VOCPopup"));
+        Play.Do("label PopupParent/VOCPopup(Clone)/EmailLabel player@example.com");
+        Play.Do("label PopupParent/VOCPopup(Clone)/MessageLabel The boss does not appear.");
+        Play.Do("call VocPopup CouponOkClick");
+        EngineHost.Run(1f);
+        Assert.Null(Popup("VOCPopup"));
+
+        Play.Do("call PreferencesPopup LanguageButtonClick");
+        EngineHost.Run(1f);
+        foreach (LanguageCellObject cell in UnityEngine.Object.FindObjectsOfType<LanguageCellObject>())
+            if (cell.CountryCode == DefineEnum.HDCountryCode.ES) cell.ClickButton();   // the player's tap on "Español"
+        StartAgain();
+        Assert.Equal((int)DefineEnum.HDCountryCode.ES, PlayerPrefs.GetInt("LanguageSave"));
+        Assert.Contains("CharacterTitleLabel: Héroe", Program.LabelTexts(GameObject.Find("HUD")));
+        Play.Do("call GameMain PreferencesOpen");
+        EngineHost.Run(1f);
+        Assert.Contains("TitleLabel: Ajustes", Labels("PreferencesPopup2"));
+        Assert.Contains("LanguageLabel: Español", Labels("PreferencesPopup2"));
+    }
+
+    // Job 19: the cloud save taken to a new phone (a fresh data folder, same Play account): the load is taken, saved
+    // locally and the game restarts with it.
+    [Fact]
+    public void CloudSaveLoadsOnANewPhone()
+    {
+        Play.ToMain(Server(), "127.0.0.1:" + Port);
+        Play.Do("tap HUD/AutoButton");
+        EngineHost.Run(20f);
+        Play.Do("call GameMain PreferencesOpen");
+        EngineHost.Run(1f);
+        Play.Do("call PreferencesPopup SaveDataClick");
+        EngineHost.Run(3f);
+        long gold = SavedGold(Convert.FromBase64String(PlayerPrefs.GetString("SaveData")));
+        string cloud = Path.Combine(Play.DataDir, "cloud");
+
+        string fresh = Path.Combine(Path.GetTempPath(), "heroassassin-cloud-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(Path.Combine(fresh, "cloud"));
+        foreach (string f in Directory.GetFiles(cloud)) File.Copy(f, Path.Combine(fresh, "cloud", Path.GetFileName(f)));
+        Play.ToMain(Server(), "127.0.0.1:" + Port, fresh);
+        Assert.NotEqual(gold, DM.m_nGold);
+        Play.Do("call GameMain PreferencesOpen");
+        EngineHost.Run(1f);
+        Play.Do("call PreferencesPopup LoadDataClick");
+        EngineHost.Run(20f);                                    // loaded, saved, back to Logo
+        StartAgain();
+        Assert.Equal(gold, DM.m_nGold);
+    }
+
+    // Job 20: the save (PlayerPrefs "SaveData", every 10 s and at quit) and the backup SuperSaveData.Back (every
+    // 7th save) come back on a new start; a damaged save starts anew, and the Title's backup button loads the backup.
+    [Fact]
+    public void SaveLoadsOnRestartAndADamagedSaveFallsBackToTheBackup()
+    {
+        Play.ToMain();
+        string dir = Play.DataDir, back = Path.Combine(dir, "SuperSaveData.Back");
+        Play.Do("tap HUD/AutoButton");
+        EngineHost.Run(30f);
+        Assert.True(PlayerPrefs.HasKey("SaveData"));
+        Assert.False(File.Exists(back));                        // 3 saves so far
+        EngineHost.Run(45f);
+        Assert.True(File.Exists(back));
+        Program.Quit();
+        long gold = DM.m_nGold;
+        int wave = DM.m_nNowWave;
+        bool tutorial = DM.m_bTutorialProgress[0];
+        Assert.NotEqual(50000L, gold);
+
+        Play.ToMain(null, null, dir);
+        Assert.Equal(new object[] { gold, wave, tutorial }, new object[] { DM.m_nGold, DM.m_nNowWave, DM.m_bTutorialProgress[0] });
+        long backupGold = SavedGold(File.ReadAllBytes(back));
+
+        byte[] save = Convert.FromBase64String(PlayerPrefs.GetString("SaveData"));
+        PlayerPrefs.SetString("SaveData", Convert.ToBase64String(save, 0, save.Length - 5));
+        PlayerPrefs.Save();
+        Play.ToMain(null, null, dir);
+        Assert.Equal(50000L, DM.m_nGold);                       // read failed: a new game
+
+        EngineHost.Reset();
+        Program.Start();
+        EngineHost.Run(6f);
+        Play.Do("call TitleManager BackupFileStart");
+        EngineHost.Run(1f);
+        Assert.Contains("TextLabel: " + Text("BackUpFileLoadPopupText"), Labels("BackupLoadPopup"));
+        Play.Do("call BackupLoadPopup ClickBackupData");
+        EngineHost.Run(8f);
+        Assert.Equal("Main", EngineHost.ActiveScene);
+        Assert.Equal(backupGold, DM.m_nGold);
+    }
+
+    // The gold in a save, read as ReadDataFile reads it (version, first-play flag, gold).
+    static long SavedGold(byte[] encrypted)
+    {
+        var r = new BinaryReader(new MemoryStream(DM.DecryptFile(encrypted)));
+        r.ReadInt32(); r.ReadBoolean();
+        return r.ReadInt64();
+    }
+
+    // Job 22: a first play shows the Part1 arrow ("touch to attack") at the wave button, in the chosen language;
+    // the arrow and the progress flag stay until a wave ends (TutorialEnd), so a new start shows it again.
+    [Fact]
+    public void TutorialArrowOnFirstPlay()
+    {
+        Play.ToMain();
+        Assert.False(DM.m_bTutorialProgress[0]);
+        TutorialObject arrow = Assert.Single(TutorialManager.instance.TutorialObjectList);
+        Assert.Equal(TutorialManager.instance.Wave, arrow.transform.parent);
+        Assert.Equal(Text("Tutorial_Part1"), arrow.GetComponentInChildren<UILabel>().text);
+        Program.Quit();
+
+        Play.ToMain(null, null, Play.DataDir);
+        Assert.False(DM.m_bFirstPlayFlag);
+        Assert.Single(TutorialManager.instance.TutorialObjectList);
+    }
+
+    // Job 23: the back key closes the top popup, else opens ExitPopup; QuestionPopup answers through its callbacks;
+    // a toast shows and goes; a revival for magic stones without them sends to the store (GotoStorePopup).
+    [Fact]
+    public void BackKeyClosesTheTopPopupThenAsksToExit()
+    {
+        Play.ToMain();
+        EngineHost.Run(3f);                                     // the first play's story comes 1 s after the loading
+        var pm = DormeBex.PopupManager.instance;
+        Assert.NotNull(Popup("StoryPopup"));
+        Play.Do("key escape");
+        EngineHost.Run(1f);
+        Assert.Null(Popup("StoryPopup"));
+        Play.Do("key escape");
+        EngineHost.Run(1f);
+        Assert.Contains("ExitTextLabel: " + Text("Popup_ExitTitle2"), Labels("ExitPopup"));
+        Play.Do("key escape");
+        EngineHost.Run(1f);
+        Assert.Equal(0, pm.PopupOpenCount());
+
+        int yes = 0;
+        GameObject q = pm.CreatePopup(DefineEnum.PopupType.QuestionPopup);
+        q.GetComponent<QuestionPopup>().TextSetting("Sure?", "Yes", "No");
+        q.GetComponent<QuestionPopup>().CallbackSetting(() => yes++);
+        EngineHost.Run(1f);
+        pm.CreateTextPopup("on top");
+        EngineHost.Run(1f);
+        Assert.Equal(2, pm.PopupOpenCount());
+        Play.Do("key escape");                                  // closes the TextPopup, the question stays
+        EngineHost.Run(1f);
+        Assert.Null(Popup("TextPopup"));
+        Play.Do("call QuestionPopup ClickYesButton");
+        EngineHost.Run(1f);
+        Assert.Equal(1, yes);
+        Assert.Equal(0, pm.PopupOpenCount());
+
+        pm.CreateToast("toast!");
+        EngineHost.Run(0.5f);
+        Assert.Contains(Program.LabelTexts(GameObject.Find("PopupParent")), s => s.EndsWith(": toast!"));
+        EngineHost.Run(5f);
+        Assert.DoesNotContain(Program.LabelTexts(GameObject.Find("PopupParent")), s => s.EndsWith(": toast!"));
+
+        Assert.Equal(0, DM.m_nMagicStone);
+        Play.Do("call GameMain RevivalToMagicStoneButtonClick");
+        EngineHost.Run(1f);
+        Assert.NotNull(Popup("GotoStorePopup"));
+    }
+
+    // Job 23: a server that wants a newer version answers sign-in with the market: AppUpdatePopup on Title.
+    [Fact]
+    public void OldVersionGetsTheAppUpdatePopup()
+    {
+        GameServer.MinAppVersion = CommonHeader.GetInstance().GameVersion + 1;
+        try
+        {
+            Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "heroassassin-upd-" + Guid.NewGuid().ToString("N")));
+            Environment.SetEnvironmentVariable("GAME_SERVER", Server());
+            EngineHost.Reset();
+            Program.Start();
+            EngineHost.Run(6f);
+            Assert.Contains("MainText: " + Text("Popup_NewUpdateText"), Labels("AppUpdatePopup"));
+            Play.Do("call AppUpdatePopup Cancel");
+            EngineHost.Run(1f);
+            Assert.Null(Popup("AppUpdatePopup"));
+        }
+        finally { GameServer.MinAppVersion = CommonHeader.GetInstance().GameVersion; }
+    }
+}
