@@ -31,7 +31,8 @@ public class SettingsTests
     }
 
     // Job 19: PreferencesOpen -> sound, BGM and push toggles; cloud save (and a load refused as older than the game
-    // now running); VOC (the untouched hint refused, a typed message sent); language Español -> the texts change.
+    // now running); VOC (the untouched hint refused, a typed message sent); language Español -> the game restarts
+    // with the texts changed and the options kept (saved).
     [Fact]
     public void SettingsToggleSaveToCloudSendVocAndChangeLanguage()
     {
@@ -74,6 +75,7 @@ public class SettingsTests
             if (cell.CountryCode == DefineEnum.HDCountryCode.ES) cell.ClickButton();   // the player's tap on "Español"
         StartAgain();
         Assert.Equal((int)DefineEnum.HDCountryCode.ES, PlayerPrefs.GetInt("LanguageSave"));
+        Assert.Equal(new[] { !bgm, !sound, !push }, new[] { DM.m_bBGMFlag, DM.m_bSoundFlag, DM.m_bPushNotificationFlag });   // saved
         Assert.Contains("CharacterTitleLabel: Héroe", Program.LabelTexts(GameObject.Find("HUD")));
         Play.Do("call GameMain PreferencesOpen");
         EngineHost.Run(1f);
