@@ -112,7 +112,8 @@ public class SettingsTests
     }
 
     // Job 20: the save (PlayerPrefs "SaveData", every 10 s and at quit) and the backup SuperSaveData.Back (every
-    // 7th save) come back on a new start; a damaged save starts anew, and the Title's backup button loads the backup.
+    // 7th save) come back on a new start; a damaged save starts anew, and the Title's backup button loads the backup;
+    // SaveDataPopup uploads the backup.
     [Fact]
     public void SaveLoadsOnRestartAndADamagedSaveFallsBackToTheBackup()
     {
@@ -150,6 +151,16 @@ public class SettingsTests
         EngineHost.Run(8f);
         Assert.Equal("Main", EngineHost.ActiveScene);
         Assert.Equal(backupGold, DM.m_nGold);
+
+        // SaveDataPopup (no button of src/ opens it: PopupManager does) puts the backup into a new cloud snapshot.
+        EngineHost.Run(3f);
+        Play.Do("call PopupManager CreatePopup SaveDataPopup");
+        EngineHost.Run(1f);
+        Play.Do("call SaveDataPopup SaveClick");
+        EngineHost.Run(2f);
+        string[] snap = Directory.GetFiles(Path.Combine(dir, "cloud"), "snapshotTemp-*.bytes");
+        Assert.Equal(File.ReadAllBytes(back), File.ReadAllBytes(Assert.Single(snap)));
+        Assert.False(DM.NotSaveFlag);
     }
 
     // The gold in a save, read as ReadDataFile reads it (version, first-play flag, gold).

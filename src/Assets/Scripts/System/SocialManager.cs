@@ -222,7 +222,7 @@ namespace HDSocial
 			string description = "CSD Wave:"+ DataManager.instance.m_nLastPlayWave + "-"+ System.DateTime.Now.ToString("MM/dd/yyyy H:mm:ss");
 
 			GooglePlaySavedGamesManager.ActionGameSaveResult += ActionGameSaveResult;
-			string fullPath = UnityEngine.Application.persistentDataPath+"/SuperSaveData.Data";
+			string fullPath = UnityEngine.Application.persistentDataPath+"/SuperSaveData.Back";
 			using (System.IO.FileStream stream = System.IO.File.OpenRead (fullPath)) {
 				byte[] PhotoBytes = new byte[stream.Length];
 				stream.Read (PhotoBytes, 0, PhotoBytes.Length);
