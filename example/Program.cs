@@ -23,6 +23,7 @@ public static class Scenes
     static void LogoScene()
     {
         Obj("LogoManager: LogoManager");
+        Obj("Crittercism: Crittercism");     // the crash reporter starts itself on Awake and removes itself
     }
 
     static void TitleScene()

@@ -104,7 +104,8 @@ namespace UnityEngine
         {
             string full = Path.Combine(EngineHost.ResourcesRoot, path);
             string dir = Path.GetDirectoryName(full), name = Path.GetFileName(full);
-            if (!Directory.Exists(dir)) return null;
+            if (!Directory.Exists(dir)) dir = LooseDir(dir);   // Unity's resource paths ignore case ("sound/" = "Sound/")
+            if (dir == null) return null;
             string loose = null;
             foreach (string f in Directory.GetFiles(dir))
             {
@@ -114,6 +115,17 @@ namespace UnityEngine
                 if (loose == null && string.Equals(n, name, StringComparison.OrdinalIgnoreCase)) loose = f;
             }
             return loose;
+        }
+
+        static string LooseDir(string dir)
+        {
+            string parent = Path.GetDirectoryName(dir), name = Path.GetFileName(dir);
+            if (parent == null || parent.Length < EngineHost.ResourcesRoot.Length) return null;
+            if (!Directory.Exists(parent)) parent = LooseDir(parent);
+            if (parent == null) return null;
+            foreach (string d in Directory.GetDirectories(parent))
+                if (string.Equals(Path.GetFileName(d), name, StringComparison.OrdinalIgnoreCase)) return d;
+            return null;
         }
 
         static Object LoadFile(string file, Type type)
