@@ -147,6 +147,17 @@ public class ServiceTests
         Play.Do("call GameMain ClickCharacterStatButton");
         Assert.False(click.isPlaying);
 
+        // The switches are saved: a restart keeps the sound off.
+        Program.Quit();
+        Play.ToMain(Server, Ntp, Play.DataDir);
+        sm = SoundManager.instance;
+        click = sm.m_AudioSource[(int)eSound.ButtonClick];
+        Assert.False(DM.m_bSoundFlag || DM.m_bBGMFlag);
+        Play.Do("call GameMain ClickSkillStatButton");
+        Assert.False(click.isPlaying);
+
+        Play.Do("call GameMain PreferencesOpen");
+        EngineHost.Run(1f);
         Play.Do("call PreferencesPopup SoundButtonClick");
         Play.Do("call PreferencesPopup BGMButtonClick");
         Assert.True(sm.m_AudioBGM.isPlaying);
