@@ -103,8 +103,7 @@ namespace UnityEngine
         static string FindFile(string path)
         {
             string full = Path.Combine(EngineHost.ResourcesRoot, path);
-            string dir = Path.GetDirectoryName(full), name = Path.GetFileName(full);
-            if (!Directory.Exists(dir)) dir = LooseDir(dir);   // Unity's resource paths ignore case ("sound/" = "Sound/")
+            string dir = FindDir(Path.GetDirectoryName(full)), name = Path.GetFileName(full);
             if (dir == null) return null;
             string loose = null;
             foreach (string f in Directory.GetFiles(dir))
@@ -117,14 +116,14 @@ namespace UnityEngine
             return loose;
         }
 
-        static string LooseDir(string dir)
+        // Folders match regardless of case, as in Unity ("Sound/bgm1" and "sound/item_get" are one folder).
+        static string FindDir(string dir)
         {
-            string parent = Path.GetDirectoryName(dir), name = Path.GetFileName(dir);
-            if (parent == null || parent.Length < EngineHost.ResourcesRoot.Length) return null;
-            if (!Directory.Exists(parent)) parent = LooseDir(parent);
+            if (dir == null || Directory.Exists(dir)) return dir;
+            string parent = FindDir(Path.GetDirectoryName(dir));
             if (parent == null) return null;
             foreach (string d in Directory.GetDirectories(parent))
-                if (string.Equals(Path.GetFileName(d), name, StringComparison.OrdinalIgnoreCase)) return d;
+                if (string.Equals(Path.GetFileName(d), Path.GetFileName(dir), StringComparison.OrdinalIgnoreCase)) return d;
             return null;
         }
 
