@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using UnityEngine;
 
 // Starts the game as a player does (README "Start the game"): the host's scenes, Logo -> Title -> StartButton -> Main,
@@ -7,6 +9,19 @@ using UnityEngine;
 static class Play
 {
     public static string DataDir;
+
+    // The game-server stand-in (HTTP and SNTP), started once in this process on a port of this machine that is free.
+    static readonly Lazy<int> port = new Lazy<int>(() =>
+    {
+        var probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        int p = ((IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        GameServer.Start(p);
+        return p;
+    });
+    public static string Server { get { return "http://127.0.0.1:" + port.Value + "/"; } }
+    public static string Ntp { get { return "127.0.0.1:" + port.Value; } }
 
     public static void ToMain(string server = null, string ntp = null, string dataDir = null)
     {

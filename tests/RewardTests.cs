@@ -5,13 +5,9 @@ using Xunit;
 // Jobs 17 (rewards) and 18 (coupons), played through the host's scenes against the game-server stand-in in this process.
 public class RewardTests
 {
-    const string Server = "http://127.0.0.1:8960/", Ntp = "127.0.0.1:8960";
-    static readonly Lazy<bool> Served = new Lazy<bool>(() => { GameServer.Start(8960); return true; });
-
     static void ToMain(string ntp = null, string dataDir = null)
     {
-        bool unused = Served.Value;
-        Play.ToMain(Server, ntp, dataDir);
+        Play.ToMain(Play.Server, ntp, dataDir);
     }
 
     static DataManager DM { get { return DataManager.instance; } }
@@ -94,11 +90,11 @@ public class RewardTests
     [Fact]
     public void OfflineMoneyPaysForTheMinutesAwayByTheTimeServer()
     {
-        ToMain(Ntp);
+        ToMain(Play.Ntp);
         string dir = Play.DataDir;
         Program.Quit();
         GameServer.ClockAhead = TimeSpan.FromMinutes(30);
-        ToMain(Ntp, dir);
+        ToMain(Play.Ntp, dir);
         GameMain gm = UnityEngine.Object.FindObjectOfType<GameMain>();
         Assert.True(gm.ComebackGoldButton.activeSelf);
         long gold = DM.m_nGold;

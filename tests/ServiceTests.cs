@@ -10,8 +10,6 @@ using Xunit;
 // the host's scenes against the game-server stand-in in this process. What the stand-ins log is read from the output.
 public class ServiceTests
 {
-    const string Server = "http://127.0.0.1:8979/", Ntp = "127.0.0.1:8979";
-    static readonly Lazy<bool> Served = new Lazy<bool>(() => { GameServer.Start(8979); return true; });
 
     static DataManager DM { get { return DataManager.instance; } }
 
@@ -25,7 +23,7 @@ public class ServiceTests
         return log.ToString();
     }
 
-    static void ToMain() { bool unused = Served.Value; Play.ToMain(Server, Ntp); }
+    static void ToMain() { Play.ToMain(Play.Server, Play.Ntp); }
 
     static string Gold { get { return GameObject.Find("m_GoldCountLabel").GetComponent<UILabel>().text; } }
 
@@ -99,7 +97,7 @@ public class ServiceTests
         string log = Logged(ToMain);
         Assert.Contains("[Crittercism] Init", log);
         Assert.Contains("[Analytics] StartTracking", log);
-        Assert.Matches(@"/logger/sign\?appName=\w+&deviceId=\w+&osType=and -> " + Regex.Escape(Server) + @"logger/sign\S* ok", log);
+        Assert.Matches(@"/logger/sign\?appName=\w+&deviceId=\w+&osType=and -> " + Regex.Escape(Play.Server) + @"logger/sign\S* ok", log);
 
         log = Logged(() =>
         {
@@ -116,10 +114,10 @@ public class ServiceTests
             EngineHost.Run(2f);
         });
         Assert.Contains("[Analytics] View Store", log);
-        Assert.Contains(Server + "logger/value/gem?appName=heroassassin&deviceId=", log);
+        Assert.Contains(Play.Server + "logger/value/gem?appName=heroassassin&deviceId=", log);
         Assert.Contains("&label=gem_remain&value=" + DM.m_nMagicStone + " ok", log);
         Assert.Contains("[Analytics] Event coupon / failed / NOSUCHCODE = 0", log);
-        Assert.Contains(Server + "logger/event/coupon?", log);
+        Assert.Contains(Play.Server + "logger/event/coupon?", log);
         Assert.Contains("&label=coupon%3Afailed%3ANOSUCHCODE&value=0 ok", log);
     }
 
@@ -149,7 +147,7 @@ public class ServiceTests
 
         // The switches are saved: a restart keeps the sound off.
         Program.Quit();
-        Play.ToMain(Server, Ntp, Play.DataDir);
+        Play.ToMain(Play.Server, Play.Ntp, Play.DataDir);
         sm = SoundManager.instance;
         click = sm.m_AudioSource[(int)eSound.ButtonClick];
         Assert.False(DM.m_bSoundFlag || DM.m_bBGMFlag);

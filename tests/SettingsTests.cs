@@ -8,13 +8,7 @@ using Xunit;
 // each through the host's scenes as a player has them.
 public class SettingsTests
 {
-    const int Port = 8975;
-    static bool serverStarted;
-    static string Server()
-    {
-        if (!serverStarted) { GameServer.Start(Port); serverStarted = true; }
-        return "http://127.0.0.1:" + Port + "/";
-    }
+    static string Server() { return Play.Server; }
 
     static DataManager DM { get { return DataManager.instance; } }
     static GameObject Popup(string name) { return GameObject.Find("PopupParent/" + name + "(Clone)"); }
@@ -36,7 +30,7 @@ public class SettingsTests
     [Fact]
     public void SettingsToggleSaveToCloudSendVocAndChangeLanguage()
     {
-        Play.ToMain(Server(), "127.0.0.1:" + Port);
+        Play.ToMain(Server(), Play.Ntp);
         Play.Do("call GameMain PreferencesOpen");
         EngineHost.Run(1f);
         Assert.Contains("TitleLabel: Settings", Labels("PreferencesPopup2"));
@@ -88,7 +82,7 @@ public class SettingsTests
     [Fact]
     public void CloudSaveLoadsOnANewPhone()
     {
-        Play.ToMain(Server(), "127.0.0.1:" + Port);
+        Play.ToMain(Server(), Play.Ntp);
         Play.Do("tap HUD/AutoButton");
         EngineHost.Run(20f);
         Play.Do("call GameMain PreferencesOpen");
@@ -101,7 +95,7 @@ public class SettingsTests
         string fresh = Path.Combine(Path.GetTempPath(), "heroassassin-cloud-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(Path.Combine(fresh, "cloud"));
         foreach (string f in Directory.GetFiles(cloud)) File.Copy(f, Path.Combine(fresh, "cloud", Path.GetFileName(f)));
-        Play.ToMain(Server(), "127.0.0.1:" + Port, fresh);
+        Play.ToMain(Server(), Play.Ntp, fresh);
         Assert.NotEqual(gold, DM.m_nGold);
         Play.Do("call GameMain PreferencesOpen");
         EngineHost.Run(1f);

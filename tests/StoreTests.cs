@@ -12,8 +12,6 @@ using Xunit;
 // one purchase of one test is paid, by the test's own StandInBilling.PayNextPurchase().
 public class StoreTests
 {
-    const int Port = 8930;
-    static bool serverStarted;
 
     static DataManager DM { get { return DataManager.instance; } }
     static string Text(string key) { return TextManager.instance.GetText(key); }
@@ -45,7 +43,7 @@ public class StoreTests
 
     static void ToStore(string server = null, Action atMain = null)
     {
-        Play.ToMain(server, server == null ? null : "127.0.0.1:" + Port);
+        Play.ToMain(server, server == null ? null : Play.Ntp);
         CloseAll();
         if (atMain != null) atMain();
         Play.Do("call GameMain ClickStoreButton");
@@ -53,11 +51,7 @@ public class StoreTests
         CloseAll();   // the package offer that the store may open
     }
 
-    static string Server()
-    {
-        if (!serverStarted) { GameServer.Start(Port); serverStarted = true; }
-        return "http://127.0.0.1:" + Port + "/";
-    }
+    static string Server() { return Play.Server; }
 
     // Job 10: gem products go to billing, which answers unpaid: the failure message, nothing granted. Gold and buffs are
     // bought for gems; with too few gems the game refuses. The one paid purchase grants exactly the product's gems.
