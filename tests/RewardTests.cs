@@ -144,53 +144,80 @@ public class RewardTests
         Assert.Contains("NowRewardLabel: 5 magic stones", Play.Do("show NowReward"));
     }
 
-    // Job 17, hurdle and treasure rewards. The treasure chest (spawned by the battle's CreateTreasureBox) holds
-    // ceil(highest wave / 100) * 20000 gold; with fewer magic stones than its cost only Open and the ad are offered.
-    // The hurdle reward of wave 100 (gold, four materials, magic stones) is refused below it and paid once; the
-    // WAVE100 coupon moves the player there (Web_Coupon's wave branch: save and restart through Logo).
+    static bool Active(string path) { GameObject g = GameObject.Find(path); return g != null && g.activeInHierarchy; }
+
+    static bool RunUntil(Func<bool> done, float seconds)
+    {
+        for (float t = 0f; t < seconds && !done(); t += 0.1f) EngineHost.Run(0.1f);
+        return done();
+    }
+
+    // Job 17, hurdle, mission and treasure rewards, played: a won wave 1 gives no hurdle reward; a saved game that has
+    // reached wave 100 (and has done 8 special missions) gets it (gold, four materials, magic stones) when its next wave
+    // ends, once. Waves played on hurt the hero 50 times: the 9th special mission (HeroDamage) pays 5 critical runes
+    // (MissionRewardPopup). After a lost wave and 180 s of play the treasure chest comes by itself with a wave's second
+    // monster; with 5 magic stones it gives five times ceil(highest wave / 100) * 20000 gold.
     [Fact]
-    public void HurdleRewardAtWave100OnceAndTreasureGoldByTheWave()
+    public void HurdleMissionAndTreasureRewardsComeFromPlayedWaves()
     {
         ToMain();
-        Assert.False(DM.HudleReward());
+        for (int i = 0; i < 40 && Active("StoryPopup(Clone)"); i++) { Play.Do("call StoryPopup NextStory"); EngineHost.Run(1f); }
+        Play.Do("tap AutoButton");
+        Assert.True(RunUntil(() => DM.m_eGameState == DefineEnum.GameState.WAIT && DM.m_nNowWave == 2, 40f));
+        EngineHost.Run(1f);
+        Assert.False(Active("HudleRewardPopup(Clone)"));
+
+        DM.m_nNowWave = DM.m_nLastPlayWave = DM.mHighRevivalWave = 100;   // saved, as a game that got there
+        DM.nNowMissionIndex = 8;
+        DM.bReviewPopupCompleteFlag = true;
+        Program.Quit();
+        ToMain(null, Play.DataDir);
         long gold = DM.m_nGold;
-        Play.Do("call GameMain CreateTreasureBox");
-        Play.Do("call TreasureScript ClickTreasure");
+        int swords = DM.m_vHeroItemData[0].nItemCount, runes = DM.m_vRuneInfoList[DefineEnum.RuneType.Critical].nRuneValue;
+        Play.Do("tap AutoButton");                       // "Retry": wave 99, the last one cleared
         EngineHost.Run(1f);
-        string shown = Play.Do("show");
-        Assert.Contains("GoldGoldLabel: 20000", shown);
-        Assert.Contains("GetButton2Label: Open", shown);
-        Assert.False(GameObject.Find("TreasurePopup(Clone)").GetComponent<TreasurePopup>().MagicStoneButton.activeSelf);
-        Play.Do("call TreasurePopup GetButtonClick");
-        EngineHost.Run(10f);
-        Assert.InRange(DM.m_nGold, gold + 19990, gold + 20000);
-
-        Assert.Contains("Restart the game to apply.", Coupon("WAVE100"));
-        Play.Do("call InfiniteStageOpenPopup ClickOKButton");
         Play.Do("call BossStageOpenPopup ClickOKButton");
-        Play.Do("call CouponTextPopup OkButton");
-        EngineHost.Run(6f);
-        Play.Do("tap StartButton");
-        EngineHost.Run(8f);
-        Assert.Equal(100, DM.mHighRevivalWave);
-        gold = DM.m_nGold;
-        int stones = DM.m_nMagicStone, swords = DM.m_vHeroItemData[0].nItemCount;
-        Assert.True(DM.HudleReward());
-        Assert.Contains("TextLabel: You passed a milestone wave!", Play.Do("show"));
-        Assert.Equal(gold + 300000, DM.m_nGold);
-        Assert.Equal(stones + 10, DM.m_nMagicStone);
+        Play.Do("call InfiniteStageOpenPopup ClickOKButton");
+        Play.Do("call PackagePopup ExitButton");          // the offers shown at a start
+        Play.Do("call BannerPopup ExitButton");
+        Assert.False(Active("HudleRewardPopup(Clone)"));
+        Assert.True(RunUntil(() => DM.m_eGameState == DefineEnum.GameState.WAIT && Active("HudleRewardPopup(Clone)"), 60f));
+        Assert.Contains("TextLabel: You passed a milestone wave!", Program.LabelTexts(GameObject.Find("HudleRewardPopup(Clone)")));
+        Assert.InRange(DM.m_nGold, gold + 300000, gold + 310000);   // and the wave's own coins
+        Assert.Equal(10, DM.m_nMagicStone);
         Assert.Equal(swords + 20, DM.m_vHeroItemData[0].nItemCount);
-        Assert.False(DM.HudleReward());
-        ClosePopups();
+        Play.Do("key escape");
+        EngineHost.Run(1f);
+
+        bool lost = false;
+        for (int i = 0; i < 400 && GameObject.Find("Treasure(Clone)") == null; i++)
+        {
+            EngineHost.Run(0.5f);
+            lost |= DM.m_eGameResultType == DefineEnum.GameResultType.LOSE;
+            Assert.False(Active("HudleRewardPopup(Clone)"));
+            if (DormeBex.PopupManager.instance.PopupOpenCount() > 0) Play.Do("key escape");   // offers after a loss
+            if (DM.m_eGameState == DefineEnum.GameState.WAIT && DM.GM.AutoButton.activeSelf) Play.Do("tap AutoButton");
+        }
+        Assert.NotNull(GameObject.Find("Treasure(Clone)"));
+        Assert.True(lost);
+        Assert.Equal(DefineEnum.GameState.PLAY, DM.m_eGameState);
+
+        Play.Do("tap AchievementTabButton");
+        EngineHost.Run(1f);
+        Play.Do("call AchievementTabScript ClickSpecialMissionReward");
+        Assert.Contains("TextLabel: 5 " + HDTextLanguage.TextManager.instance.GetText("MissionRewardGetText"), Program.LabelTexts(GameObject.Find("MissionRewardPopup(Clone)")));
+        Assert.Equal(runes + 5, DM.m_vRuneInfoList[DefineEnum.RuneType.Critical].nRuneValue);
+        Assert.Equal(9, DM.nNowMissionIndex);
+        Play.Do("call AchievementTabScript ClickSpecialMissionReward");   // the next one is not done: nothing
+        Assert.Equal(9, DM.nNowMissionIndex);
 
         gold = DM.m_nGold;
-        Play.Do("call GameMain CreateTreasureBox");
         Play.Do("call TreasureScript ClickTreasure");
         EngineHost.Run(1f);
+        Assert.Contains("GoldGoldLabel: 20000", Program.LabelTexts(GameObject.Find("TreasurePopup(Clone)")));
         Assert.True(GameObject.Find("TreasurePopup(Clone)").GetComponent<TreasurePopup>().MagicStoneButton.activeSelf);
-        Play.Do("call TreasurePopup MagicStoneClick");   // five times the gold for 5 magic stones
-        EngineHost.Run(10f);
-        Assert.Equal(stones + 10 - 5, DM.m_nMagicStone);
-        Assert.InRange(DM.m_nGold, gold + 99990, gold + 100000);
+        Play.Do("call TreasurePopup MagicStoneClick");
+        Assert.True(RunUntil(() => DM.m_nGold >= gold + 100000, 20f));
+        Assert.Equal(5, DM.m_nMagicStone);
     }
 }
