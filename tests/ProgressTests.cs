@@ -178,4 +178,65 @@ public class ProgressTests
         Assert.Equal(Text(DM.vAchievementTitleInfo[1].strText), GameObject.Find("AchievementTitleLabel").GetComponent<UILabel>().text);
         Assert.Equal(Text("Achievement_Name_WatchAD3"), Cell(Cond.WatchAD).NameLabel.text);
     }
+
+    static bool Active(string path) { GameObject g = GameObject.Find(path); return g != null && g.activeInHierarchy; }
+
+    // The attack button held down for that long in "hold" touch mode (a player's finger on it), then let go.
+    static void HoldAttack(float seconds, bool nextWave = true)
+    {
+        GameObject button = DM.GM.AttackButton.gameObject;
+        button.SendMessage("OnPress", true);
+        for (float t = 0f; t < seconds; t += 0.5f)
+        {
+            EngineHost.Run(0.5f);
+            if (nextWave && DM.m_eGameState == DefineEnum.GameState.WAIT && DM.GM.AutoButton.activeSelf) Play.Do("tap AutoButton");
+        }
+        button.SendMessage("OnPress", false);
+    }
+
+    // Job 11, a special mission played: the first (attack touches 100 times, 5 magic stones; held in "hold" mode, one
+    // each 0.1 s) counts only while a wave is played and only from wave 7 on; done, it shows its toast, and the Achievements tab pays it (MissionRewardPopup)
+    // once and moves to the second.
+    [Fact]
+    public void TheFirstSpecialMissionCountsTouchesInWavesFromWave7AndPaysOnce()
+    {
+        Play.ToMain();
+        for (int i = 0; i < 40 && Active("StoryPopup(Clone)"); i++) { Play.Do("call StoryPopup NextStory"); EngineHost.Run(1f); }
+        Play.Do("call GameMain ChangeTouchType");
+        Assert.Equal(DefineEnum.GameTouchType.Push, DM.m_eGameTouchType);
+        Play.Do("tap AutoButton");
+        EngineHost.Run(1f);
+        HoldAttack(2f);                                   // wave 1: not yet
+        Assert.Equal(0, DM.nNowMissionCompleteValue);
+        Assert.True(Until(() => DM.m_eGameState == DefineEnum.GameState.WAIT && DM.m_nNowWave == 2));
+
+        DM.m_nNowWave = DM.m_nLastPlayWave = DM.mHighRevivalWave = 7;   // a saved game at wave 7
+        HoldAttack(2f, false);                            // between waves
+        Assert.Equal(0, DM.nNowMissionCompleteValue);
+        Play.Do("tap AutoButton");
+        EngineHost.Run(1f);
+        Assert.Equal(7, DM.m_nNowWave);
+        for (int i = 0; i < 30 && DM.nNowMissionCompleteValue < 50; i++) HoldAttack(1f);
+        Assert.InRange(DM.nNowMissionCompleteValue, 50, 99);
+        Assert.True(DM.CompleteSpecialMission50Flag);
+        Assert.False(DM.CompleteMessageFlag);
+        HoldAttack(20f);
+        Assert.Equal(100, DM.nNowMissionCompleteValue);
+        Assert.True(DM.CompleteMessageFlag);
+
+        int stones = DM.m_nMagicStone;
+        Play.Do("tap AchievementTabButton");
+        EngineHost.Run(1f);
+        Assert.StartsWith("100", GameObject.Find("SpecialProgreassLabel").GetComponent<UILabel>().text);
+        Play.Do("call AchievementTabScript ClickSpecialMissionReward");
+        Assert.Contains("TextLabel: 5 " + Text("MissionRewardGetText"), Program.LabelTexts(GameObject.Find("MissionRewardPopup(Clone)")));
+        Assert.Equal("ui_14", GameObject.Find("MissionRewardPopup(Clone)").GetComponent<MissionRewardPopup>().RewardSprite.spriteName);
+        Assert.Equal(stones + 5, DM.m_nMagicStone);
+        Assert.Equal(1, DM.nNowMissionIndex);
+        Assert.Equal(0, DM.nNowMissionCompleteValue);
+        Assert.Equal(Text("SpecialMissionTitle") + " 2", GameObject.Find("SpecialTitleLabel").GetComponent<UILabel>().text);
+        Play.Do("call AchievementTabScript ClickSpecialMissionReward");
+        Assert.Equal(stones + 5, DM.m_nMagicStone);
+        Assert.Equal(1, DM.nNowMissionIndex);
+    }
 }
