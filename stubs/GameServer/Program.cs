@@ -25,6 +25,7 @@ public static class GameServer
         { "RUNEPACK", new Dictionary<string, long> { { "RuneA", 1 }, { "RuneC", 1 }, { "RuneH", 1 } } },
         { "BOSSDAY", new Dictionary<string, long> { { "BossTicket", 2 }, { "ArtiTicket", 1 } } },
         { "DAILYGIFT", new Dictionary<string, long> { { "Gold", 1000 }, { "GoldBuff", 1 } } },
+        { "WAVE120", new Dictionary<string, long> { { "Wave", 120 } } },   // skips ahead: Web_Coupon moves the player to that wave
     };
     // Codes that sign/autoreward hands to every player until that player has used them.
     static readonly string[] AutoRewards = { "DAILYGIFT" };
