@@ -190,13 +190,13 @@ public partial class DataManager : MonoBehaviour {
     public long PerfectClearHP, mInfiniteBestScore, m_nBuyEquipCost;
     public float ArtifactSaleTime, TotalPlayTime, PackagePopupActiveTimeCycle, SuperAttackKnifeSize, ThrowingKnifeSize;
     public float m_fWaveStartTime, m_fFiaryTipOpenTime, fStoryNewButtonTime;
-    public int mHighRevivalWave, mRevivalCount, BossStageIndex, NowUpStageCount, NowPlayRewardIndex, WaveTestValue, mFairySuperAttack;
+    public int mHighRevivalWave = 1, mRevivalCount, BossStageIndex, NowUpStageCount, NowPlayRewardIndex, WaveTestValue, mFairySuperAttack;
     public int mBestRanking, mNowRanking, mInfiniteBestRanking, mInfiniteNowRanking, mInfiniteMonsterKillCount;
     public int mConquerorBestRanking, mConquerorNowRanking, mConquerorPrevRanking;
     public int nNowMissionIndex, nNowMissionCompleteValue, nReviewPopupActiveCount, m_nFairyTipOrderIndex, SaveBackupDataCount, BuffPopupDepth;
     public int CoinNowIndex, BonusCoinNowIndex, NGUICoinNowIndex, BlackGoldIndex, ConquerorCoinIndex, SwordMissileNowIndex, BonusMissileNowIndex;
     public int MonsterPoolIndex, MonsterAttackNumber;
-    public bool m_bSoundFlag, m_bBGMFlag, m_bPushNotificationFlag, m_bFirstPlayFlag, m_bPaidVersionFlag, m_bHideFlag, m_bGamePause;
+    public bool m_bSoundFlag, m_bBGMFlag, m_bPushNotificationFlag, m_bFirstPlayFlag = true, m_bPaidVersionFlag, m_bHideFlag, m_bGamePause;
     public bool m_bStoryShowFlag, m_bHeroRevivalFlag, m_bBackupFileLoadFlag, m_bNowSavingFlag, m_bPlayRewardWaitingFlag, m_bMarketGoFlag;
     public bool m_bAttackButtonFlag, m_bHealButtonFlag, m_bChangeCharacterStatRefreshFlag, m_bEquipCharacterStatRefreshFlag, m_bEquipStatRefreshFlag;
     public bool NotSaveFlag, LoadDataFileCompleteFlag, savingflag, loadingflag, PurchaseFlag, PrebookFlag, PrebookNetworkFlag, bSignFlag;
