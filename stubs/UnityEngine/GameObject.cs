@@ -71,10 +71,13 @@ namespace UnityEngine
             if (!deep) return;
             foreach (Transform ch in go.m_transform.m_children.ToArray()) Collect(ch.m_go, type, true, includeInactive, into);
         }
-        static Component First(GameObject go, Type type, bool includeInactive)
+        // GetComponentInChildren: the object it is called on is searched even when inactive; children only when active
+        // (or includeInactive).
+        static Component First(GameObject go, Type type, bool includeInactive, bool self = false)
         {
-            if (!includeInactive && !go.activeInHierarchy) return null;
+            if (!includeInactive && !self && !go.activeInHierarchy) return null;
             foreach (Component c in go.m_components) if (Is(c, type)) return c;
+            if (!includeInactive && !go.activeInHierarchy) return null;
             foreach (Transform ch in go.m_transform.m_children)
             {
                 Component r = First(ch.m_go, type, includeInactive);
@@ -83,10 +86,10 @@ namespace UnityEngine
             return null;
         }
 
-        public T GetComponentInChildren<T>() { return (T)(object)First(this, typeof(T), false); }
-        public T GetComponentInChildren<T>(bool includeInactive) { return (T)(object)First(this, typeof(T), includeInactive); }
-        public Component GetComponentInChildren(Type type) { return First(this, type, false); }
-        public Component GetComponentInChildren(Type type, bool includeInactive) { return First(this, type, includeInactive); }
+        public T GetComponentInChildren<T>() { return (T)(object)First(this, typeof(T), false, true); }
+        public T GetComponentInChildren<T>(bool includeInactive) { return (T)(object)First(this, typeof(T), includeInactive, true); }
+        public Component GetComponentInChildren(Type type) { return First(this, type, false, true); }
+        public Component GetComponentInChildren(Type type, bool includeInactive) { return First(this, type, includeInactive, true); }
         public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) { var l = new List<T>(); Collect(this, typeof(T), true, includeInactive, l); return l.ToArray(); }
         public void GetComponentsInChildren<T>(bool includeInactive, List<T> result) { result.Clear(); Collect(this, typeof(T), true, includeInactive, result); }
