@@ -42,6 +42,7 @@ public static class Scenes
         Obj("DamageEffectPanel: UIPanel");   // EffectManager finds these two by name
         Obj("ParticleParent");
         Obj("HDLogger: HDLogger");           // keeps itself in HDLogger.Instance on Awake
+        Obj("AdsManager: AdsManager");       // keeps itself in AdsManager.Instance on Start (the ad buttons use it)
         Component bm = Get(Obj("Background: BackgroundManager"), "BackgroundManager");
         GameObject[] layers = Field(bm, "BackgroundObject", "SpriteRenderer", 6);   // six scrolling layers, three fields
         Set(bm, "BackgroundTransform", layers);
@@ -63,10 +64,14 @@ public static class Scenes
         foreach (string f in new[] { "LoadingPage", "LoadingPageBackground", "LoadingPageSprite", "StageRankingNavigatorTP",
                                      "InfiniteNewRecordNavigatorTP", "AchievementPop" }) Field(gm, f, "UISprite");
         Field(gm, "RebornSprite", "TweenAlpha");
+        Field(gm, "ContinueButton", "UIButton").SetActive(false);   // the "continue" cover: shown only after a pause
         // Objects that two fields meet: a button and its sprite, an object and its skeleton animation.
         foreach (string f in new[] { "HealButton", "AttackButton", "BossStageButton" }) Set(gm, f, Field(gm, f + "Sprite", "UIButton"));
+        // The touch buttons: a press on attack runs AttackButtonScript (a fairy missile, the attack touch state while held);
+        // a tap on heal calls HealTouchProcess.
+        ((Component)FieldOf(gm, "AttackButton").GetValue(gm)).gameObject.AddComponent(TypeOf("AttackButtonScript"));
+        Click(((Component)FieldOf(gm, "HealButton").GetValue(gm)).gameObject, gm, "HealTouchProcess");
         Set(gm, "AutoCheckSpriteButton", Field(gm, "AutoCheckSprite", "UIButton"));
-        foreach (string f in new[] { "StoreToggleObject", "CharcterToggleObject", "AchievementToggleObject" }) Field(gm, f, "");
         foreach (string f in new[] { "AttackerFairy", "HealerFairy", "FlowHero" })
             Set(gm, f + (f == "FlowHero" ? "SAnimation" : "Animation"), Field(gm, f, "SkeletonAnimation"));
 
@@ -74,6 +79,13 @@ public static class Scenes
         // The wave buttons: "Challenge wave N" (shown at the start: the wave begins when tapped) and "Retry".
         Click(Field(gm, "AutoButton", "UIButton UISprite"), gm, "ClickReTryWaveButton");
         Click(Field(gm, "ReTryButton", "UIButton UISprite"), gm, "ReTryButtonProcess");
+        // The reward buttons, each holding its label (shown only while the button is on) and calling its handler.
+        GameObject comeback = Field(gm, "ComebackGoldButton", "UIButton UISprite"), connect = Field(gm, "ConnectRewardObject", "UIButton UISprite");
+        Set(gm, "ComebackRewardLabel", Obj("ComebackRewardLabel: UILabel", comeback));
+        Set(gm, "ConnectRewardLabel", Obj("ConnectRewardLabel: UILabel", connect));
+        Click(comeback, gm, "ClickComebackGoldButton");
+        Click(connect, gm, "ClickConnetReward");
+        Click(Field(gm, "PlayRewardButtonObject", "UIButton UISprite"), gm, "PlayRewardButtonClick");
 
         // The tabs, off until GameMain.Awake turns them on (after the tables and the save are read); TabObjects[0],
         // the character tab, is the one shown first. Each list: a panel with its scroll view and the cell prefab.
@@ -107,7 +119,25 @@ public static class Scenes
         Field(rt, "CellPanel", "UIScrollView");
         Field(rt, "RevivalPointInfoCell", "UISprite");
         Set(rt, "CellObject", Resources.Load("Prefab/Cell/RevivalCellObject"));
-        Set(gm, "TabObjects", new[] { ct.gameObject, st.gameObject, et.gameObject, story.gameObject, store.gameObject, at.gameObject, rt.gameObject });
+        var tabObjects = new[] { ct.gameObject, st.gameObject, et.gameObject, story.gameObject, store.gameObject, at.gameObject, rt.gameObject };
+        Set(gm, "TabObjects", tabObjects);
+        // The tab buttons: one toggle group; the toggle that goes on shows its tab, the others hide theirs (the scene's
+        // toggled objects), and a tap calls the button's handler (the achievement tab has none).
+        string[] tabButtons = { "CharacterTabButton ClickCharacterStatButton", "SkillTabButton ClickSkillStatButton", "EquipmentTabButton ClickEquipmentButton",
+                                "StoryTabButton ClickStoryButton", "StoreTabButton ClickStoreButton", "AchievementTabButton", "RevivalTabButton ClickRevivalTabButton" };
+        var buttons = new GameObject[tabButtons.Length];
+        for (int i = 0; i < tabButtons.Length; i++)
+        {
+            string[] nb = tabButtons[i].Split(' ');
+            GameObject b = buttons[i] = Obj(nb[0] + ": UIButton UISprite UIToggle", hud), tab = tabObjects[i];
+            UIToggle toggle = b.GetComponent<UIToggle>();
+            toggle.group = 1;
+            toggle.onChange.Add(new EventDelegate(() => tab.SetActive(toggle.value)));
+            if (nb.Length > 1) Click(b, gm, nb[1]);
+        }
+        Set(gm, "CharcterToggleObject", buttons[0]);
+        Set(gm, "StoreToggleObject", buttons[4]);
+        Set(gm, "AchievementToggleObject", buttons[5]);
 
         // The tutorial: the speech bubble prefab and the places it points at.
         Component tut = Get(Obj("TutorialManager: TutorialManager"), "TutorialManager");
