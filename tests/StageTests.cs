@@ -99,4 +99,98 @@ public class StageTests
         Play.Do("call EvolutionPopup ClickEvolutionUpgradeButton");   // evolution needs Lv.5: refused
         Showing("TextLabel: " + HDTextLanguage.TextManager.instance.GetText("EvolutionLevelLessText"), Shown());
     }
+
+    // Job 14: the boss stages listed by the highest wave (stage 3 still locked), an entry costs the stage's tickets,
+    // the boss grows a level per time step until the hero falls, and the result pays the rewards and keeps the best score.
+    [Fact]
+    public void BossStageCostsTicketsAndItsResultPaysRewards()
+    {
+        DataManager dm = Start(true);
+        Play.Do("call GameMain ClickBossStageButton");
+        EngineHost.Run(1);
+        List<string> list = Shown();
+        Showing("BossTicketLabel: : 10", list);
+        Showing("Lock/LockLabel: " + string.Format(HDTextLanguage.TextManager.instance.GetText("BossStageCell_LockText"), 200), list);
+        Assert.Equal(3, list.Count(s => s.Contains("/CellTitle: ")));             // ceil(120 / 100) + 1 stages
+        UnityEngine.Object.FindObjectsOfType<BossStageCellObject>().First(c => c.mStageIndex == 1).ClickEnterBossStage();
+        Assert.Equal(5, dm.BossTicket);
+        Assert.Equal(DefineEnum.GameMode.Boss, dm.eGameMode);
+        for (int i = 0; i < 80 && Find("BossResultPopup") == null; i++) EngineHost.Run(3);
+        Assert.NotNull(Find("BossResultPopup"));
+        long score = dm.BossStageScore;
+        Assert.True(score > 0);
+        Assert.Contains("BossBottomUIScoreLabel: " + score, Hud());
+        list = Shown();
+        Showing("NowScoreLabel: " + string.Format(CommonHeader.GoldFormat, score), list);
+        int gold = int.Parse(list.First(s => s.Contains("RewardLabels_9: ")).Split(' ').Last().Replace(",", ""));
+        long before = dm.m_nGold;
+        Play.Do("call BossResultPopup ClickOkButton");
+        EngineHost.Run(1);
+        Assert.Equal(before + gold, dm.m_nGold);
+        Assert.Equal(score, dm.vWorldBossStageData[0].nBestScore);
+        Showing("CellPanel/BossStageCellObject(Clone)/PrevTitle: " + string.Format(CommonHeader.GoldFormat, score), Shown());
+        Play.Do("call BossStagePopup ClickClose");
+        EngineHost.Run(1);
+        Assert.Equal(DefineEnum.GameMode.Single, dm.eGameMode);
+    }
+
+    // Job 15 and its ranking: the dungeon runs until the hero falls; its kill score becomes the best score, is posted to
+    // the infinite ranking, and the standing that the server answers is shown in the HUD.
+    [Fact]
+    public void InfiniteDungeonScoreIsPostedAndItsStandingShown()
+    {
+        DataManager dm = Start(true);
+        Play.Do("call GameMain ClickInfiniteButton");
+        EngineHost.Run(1);
+        Showing("MyScoreLabel: " + string.Format(HDTextLanguage.TextManager.instance.GetText("InfiniteMyScoreText"), 0), Shown());
+        Play.Do("call InfinitePopup ClickEnterInfiniteDungeon");
+        EngineHost.Run(6);
+        Assert.Equal(DefineEnum.GameMode.InfiniteDungeon, dm.eGameMode);
+        for (int i = 0; i < 60 && dm.eGameMode != DefineEnum.GameMode.Single; i++) EngineHost.Run(3);
+        Assert.Equal(DefineEnum.GameMode.Single, dm.eGameMode);
+        long score = dm.mInfiniteBestScore;
+        Assert.True(score > 0);
+        EngineHost.Run(3);                                    // InfiniteRankingCo waits 2 s
+        Assert.Equal(1, dm.mInfiniteNowRanking);
+        List<string> hud = Hud();
+        Assert.Contains("StageRankingNavigatorLabel: [d276fb]" + HDTextLanguage.TextManager.instance.GetText("Common_Ranking") + " : [-]1(-)", hud);
+        Assert.Contains("StageRankingScoreLabel: " + string.Format(CommonHeader.GoldFormat, score), hud);
+    }
+
+    // Job 13, the hero's revival: at wave 120 the level-1 hero falls; the first revival is free (once: it stays used
+    // after a restart), the next one costs 5 gems.
+    [Fact]
+    public void FallenHeroRevivesFreeOnceThenForGems()
+    {
+        DataManager dm = Start(true);
+        GameMain gm = GameObject.Find("HUD").GetComponent<GameMain>();
+        Play.Do("tap AutoButton");                            // the wave's challenge button
+        EngineHost.Run(1);
+        int wave = dm.m_nNowWave;
+        Func<bool> fallen = () => DataManager.instance.HeroManager[0].Stat.HP <= 0 && gm.DieTImeBackgroundObject.activeSelf && gm.FreeRevivalButton.activeSelf != (dm.m_nFreeRevivalCount > 0);
+        for (int i = 0; i < 40 && !fallen(); i++) EngineHost.Run(1);
+        Assert.True(fallen());
+        Play.Do("call GameMain FreeRevival");
+        Assert.Equal(DefineEnum.GameState.PLAY, dm.m_eGameState);
+        Assert.Equal(1, dm.m_nFreeRevivalCount);
+        Assert.Equal(wave, dm.m_nNowWave);                    // back on the wave where the hero fell
+        Program.Quit();                                       // the free revival is used up: it stays so after a restart
+        Play.ToMain(Server, Ntp, Play.DataDir);
+        dm = DataManager.instance;
+        gm = GameObject.Find("HUD").GetComponent<GameMain>();
+        if (Find("BannerPopup") != null) Play.Do("call BannerPopup ExitButton");
+        Play.Do("tap AutoButton");
+        EngineHost.Run(1);
+        wave = dm.m_nNowWave;
+        for (int i = 0; i < 40 && !fallen(); i++) EngineHost.Run(1);
+        Assert.True(fallen());
+        Assert.True(gm.RevivalToMagicStoneButton.activeSelf);
+        int gems = dm.m_nMagicStone;                          // the achievements' rewards so far
+        Assert.True(gems >= 5);
+        Play.Do("call GameMain RevivalToMagicStoneButtonClick");   // 5 gems
+        EngineHost.Run(1);
+        Assert.Equal(DefineEnum.GameState.PLAY, dm.m_eGameState);
+        Assert.Equal(gems - 5, dm.m_nMagicStone);
+        Assert.Equal(wave, dm.m_nNowWave);
+    }
 }
