@@ -193,4 +193,63 @@ public class StageTests
         Assert.Equal(gems - 5, dm.m_nMagicStone);
         Assert.Equal(wave, dm.m_nNowWave);
     }
+
+    // Job 16: each cleared new wave adds to the stage score and posts it (Web_RegistRanking); the HUD's navigator shows
+    // the standing the server answers. Player A clears two waves, then player B one: A stands 1st, B 2nd.
+    [Fact]
+    public void StageRankingsOfTwoPlayersAreTheServersOrder()
+    {
+        string ranking = "StageRankingNavigatorLabel: [d276fb]" + "{0} : [-]{1}(-)";
+        DataManager a = ClearWaves(2);
+        Assert.Equal(2, a.NormalStageScore);
+        Assert.Equal(1, a.mNowRanking);
+        Assert.Contains(string.Format(ranking, HDTextLanguage.TextManager.instance.GetText("Common_Ranking"), 1), Hud());
+        Assert.Contains("StageRankingScoreLabel: 2", Hud());
+        Program.Quit();
+
+        DataManager b = ClearWaves(1);
+        Assert.Equal(1, b.NormalStageScore);
+        Assert.Equal(2, b.mNowRanking);
+        Assert.Contains(string.Format(ranking, HDTextLanguage.TextManager.instance.GetText("Common_Ranking"), 2), Hud());
+    }
+
+    // The locks these jobs check: a new player is told that boss stages open at wave 20 and the dungeon at wave 50,
+    // and reborn before wave 100 is refused; nothing is entered or spent.
+    [Fact]
+    public void ANewPlayerIsToldWhatIsStillLocked()
+    {
+        DataManager dm = Start(false);
+        Func<string, string> text = HDTextLanguage.TextManager.instance.GetText;
+        Play.Do("call GameMain ClickBossStageButton");
+        Play.Do("call GameMain ClickInfiniteButton");
+        Play.Do("call GameMain ClickRevivalButton");
+        EngineHost.Run(0.5f);
+        Play.Do("call RebornPopup ClickNormalRebornButton");
+        List<string> shown = Shown();
+        Showing("TextLabel: " + string.Format(text("BossLockText"), 20), shown);
+        Showing("TextLabel: " + string.Format(text("BossLockText"), 50), shown);
+        Showing("TextLabel: " + text("ConquerorWaveLackText"), shown);
+        Showing("PointLabel: 0", shown);
+        EngineHost.Run(5);
+        Assert.Null(Find("BossStagePopup"));
+        Assert.Null(Find("InfinitePopup"));
+        Assert.Equal(DefineEnum.GameMode.Single, dm.eGameMode);
+        Assert.Equal(0, dm.mRevivalCount);
+        Assert.Equal(0, dm.ConquerorPoint);
+    }
+
+    // A fresh player reads the opening story, then challenges and clears waves 1..n.
+    static DataManager ClearWaves(int n)
+    {
+        DataManager dm = Start(false);
+        for (int i = 0; i < 40 && Find("StoryPopup") != null; i++) { Play.Do("call StoryPopup NextStory"); EngineHost.Run(1); }
+        for (int w = 1; w <= n; w++)
+        {
+            Play.Do("tap AutoButton");
+            for (int i = 0; i < 60 && !(dm.m_eGameState == DefineEnum.GameState.WAIT && dm.m_nNowWave == w + 1); i++) EngineHost.Run(0.5f);
+            Assert.Equal(w + 1, dm.m_nNowWave);
+        }
+        EngineHost.Run(1);                                    // the answer and the navigator
+        return dm;
+    }
 }
