@@ -23,6 +23,7 @@ public static class Scenes
     static void LogoScene()
     {
         Obj("LogoManager: LogoManager");
+        Obj("Crittercism: Crittercism");     // the crash reporter starts itself on Awake and removes itself
     }
 
     static void TitleScene()
@@ -54,7 +55,7 @@ public static class Scenes
         // Arrays the code indexes: GameNewButtonUIType (6), SkillType (10), StoreBuffType (5), WaveLockLimit (14), ...
         Len(gm, "NewButton", 6);
         foreach (string f in new[] { "SkillButtonObject", "IDSkillButtonObject" })        // SkillType: 10 skills
-            foreach (GameObject b in Field(gm, f, "", 10)) Field(Get(b, "SkillButton"), "SkillButtonSprite", "UIButton");
+            foreach (GameObject b in Field(gm, f, "", 10)) Click(Field(Get(b, "SkillButton"), "SkillButtonSprite", "UIButton"), Get(b, "SkillButton"), "UseSkill");
         foreach (string f in new[] { "BuffButton", "BuffButtonLabel", "BuffButtonTimeLabel", "InfiniteButtonLabels",
                                      "InfiniteBuffButtonTimeLabels", "BuffAddPopup", "BuffAddPopupLabel" }) Len(gm, f, 5);
         Len(gm, "WaveLimitLockObject", 14); Len(gm, "LockObjects", 12);
@@ -311,13 +312,13 @@ public static class Program
                 case "quit": return false;
                 case "run": EngineHost.Run(float.Parse(w[1], CultureInfo.InvariantCulture)); break;
                 case "tap":
-                    GameObject go = GameObject.Find(Rest(w));
+                    GameObject go = Find(Rest(w));
                     if (go == null || !UICamera.Tap(go)) o.WriteLine("tap: " + Rest(w) + (go == null ? " not found" : " not tappable"));
                     break;
                 case "call": Call(w[1], w.Length > 2 ? w[2] : "", o); break;
                 case "label":
                     string[] lt = Rest(w).Split(new[] { ' ' }, 2);
-                    GameObject lo = GameObject.Find(lt[0]);
+                    GameObject lo = Find(lt[0]);
                     UILabel label = lo == null ? null : lo.GetComponent<UILabel>();
                     if (label == null) o.WriteLine("label: no active " + lt[0] + " with a UILabel");
                     else label.text = lt.Length > 1 ? lt[1] : "";
@@ -339,6 +340,25 @@ public static class Program
         }
         o.Flush();
         return true;
+    }
+
+    // PATH as GameObject.Find reads it; one part may be `Name#N`: the N-th (from 0) active child of that name, as the
+    // cells of a list are all named alike ("CharacterTab/CellPanel/CharacterCellObject(Clone)#1/Upgrade").
+    static GameObject Find(string path)
+    {
+        int h = path.IndexOf('#'), slash = h < 0 ? -1 : path.LastIndexOf('/', h);
+        if (h < 0) return GameObject.Find(path);
+        GameObject parent = slash < 0 ? null : GameObject.Find(path.Substring(0, slash));
+        string name = path.Substring(slash + 1, h - slash - 1), rest = path.Substring(h + 1);
+        int end = rest.IndexOf('/'), n = int.Parse(end < 0 ? rest : rest.Substring(0, end));
+        if (parent != null)
+            foreach (Transform c in parent.transform)
+                if (c.name == name && c.gameObject.activeInHierarchy && n-- == 0)
+                {
+                    Transform t = end < 0 ? c : c.Find(rest.Substring(end + 1));
+                    return t != null && t.gameObject.activeInHierarchy ? t.gameObject : null;
+                }
+        return null;
     }
 
     static string Rest(string[] w) { return w.Length < 2 ? "" : w.Length == 2 ? w[1] : w[1] + " " + w[2]; }
