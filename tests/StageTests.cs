@@ -9,27 +9,17 @@ using Xunit;
 // against the game-server stand-in started in this process.
 public class StageTests
 {
-    const int Port = 8950;
-    static readonly string Server = "http://127.0.0.1:" + Port + "/", Ntp = "127.0.0.1:" + Port;
-    static bool serverUp;
     static string wave120;   // the data folder of a player whom the coupon WAVE120 took to wave 120 (made once)
-
-    static void StartServer()
-    {
-        if (!serverUp) GameServer.Start(Port);
-        serverUp = true;
-    }
 
     // A fresh player, or (wave120) a copy of the player at wave 120 with the 10 tickets of the boss-open reward.
     static DataManager Start(bool atWave120)
     {
-        StartServer();
-        if (!atWave120) { Play.ToMain(Server, Ntp); return DataManager.instance; }
+        if (!atWave120) { Play.ToMain(Play.Server, Play.Ntp); return DataManager.instance; }
         if (wave120 == null) wave120 = ToWave120();
         string dir = Path.Combine(Path.GetTempPath(), "heroassassin-stage-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(dir);
         foreach (string f in Directory.GetFiles(wave120)) File.Copy(f, Path.Combine(dir, Path.GetFileName(f)));
-        Play.ToMain(Server, Ntp, dir);
+        Play.ToMain(Play.Server, Play.Ntp, dir);
         if (Find("BannerPopup") != null) Play.Do("call BannerPopup ExitButton");
         return DataManager.instance;
     }
@@ -38,7 +28,7 @@ public class StageTests
     // (the boss one hands 10 tickets), the autosave keeps them, and the coupon's OK restarts the game from Logo.
     static string ToWave120()
     {
-        Play.ToMain(Server, Ntp);
+        Play.ToMain(Play.Server, Play.Ntp);
         Play.Do("call GameMain PreferencesOpen");
         EngineHost.Run(1);
         Play.Do("call PreferencesPopup CouponButtonClick");
@@ -175,7 +165,7 @@ public class StageTests
         Assert.Equal(1, dm.m_nFreeRevivalCount);
         Assert.Equal(wave, dm.m_nNowWave);                    // back on the wave where the hero fell
         Program.Quit();                                       // the free revival is used up: it stays so after a restart
-        Play.ToMain(Server, Ntp, Play.DataDir);
+        Play.ToMain(Play.Server, Play.Ntp, Play.DataDir);
         dm = DataManager.instance;
         gm = GameObject.Find("HUD").GetComponent<GameMain>();
         if (Find("BannerPopup") != null) Play.Do("call BannerPopup ExitButton");
