@@ -315,13 +315,16 @@ public static class Program
 
     static string Rest(string[] w) { return w.Length < 2 ? "" : w.Length == 2 ? w[1] : w[1] + " " + w[2]; }
 
-    // `call TYPE METHOD [ARGS]`: the method on the active component of that type, the words parsed to its parameters.
+    // `call TYPE[#N] METHOD [ARGS]`: the method on the active component of that type (the N-th, 0-based, of several), the words parsed to its parameters.
     static void Call(string type, string rest, TextWriter o)
     {
         string[] p = rest.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
         if (p.Length == 0) { o.WriteLine("call TYPE METHOD [ARGS]"); return; }
-        Type t = Scenes.TypeOf(type);
-        Object target = t == null ? null : Object.FindObjectOfType(t);
+        string[] tn = type.Split('#');   // TYPE#N: the N-th (0-based) active one, e.g. a list's cell
+        int nth = tn.Length > 1 ? int.Parse(tn[1]) : 0;
+        Type t = Scenes.TypeOf(tn[0]);
+        Object[] all = t == null ? new Object[0] : Object.FindObjectsOfType(t);
+        Object target = nth < all.Length ? all[nth] : null;
         if (target == null) { o.WriteLine("call: no active " + type); return; }
         int n = p.Length - 1;
         for (Type x = t; x != null; x = x.BaseType)

@@ -62,6 +62,9 @@ public class ListManager
 
 	public void UpgradeAllCell(ListViewType type)
 	{
+		// DataManager.FairyChange names the fairy popup's lists (CombatFairyTab, SurvivalFairyTab) by the fairy types.
+		if (type == ListViewType.FairyAttackerTab) type = ListViewType.CombatFairyTab;
+		if (type == ListViewType.FairyHealerTab) type = ListViewType.SurvivalFairyTab;
 		List<GameObject> list;
 		if (!m_vCellLists.TryGetValue(type, out list) || list == null)
 			return;
@@ -73,6 +76,8 @@ public class ListManager
 			CellBase cell = list[i].GetComponent<CellBase>();
 			if (cell != null)
 				cell.UpdateData(refreshType);
+			else if (list[i].GetComponent<FairyCellObject>() != null)
+				list[i].GetComponent<FairyCellObject>().CellUpdate();   // a fairy cell: its buttons by its fairy's state
 		}
 	}
 

@@ -245,10 +245,10 @@ namespace DefineEnum
 
     public enum FairyState
     {
+        Purchase,   // 0: a fairy not bought yet (the table reader leaves it so; only index 0 starts in Use)
         NotPurchase,
         Open,
         Enough,
-        Purchase,
         Use,
     }
 
