@@ -12,7 +12,7 @@ public partial class DataManager : MonoBehaviour
 	/// </summary>
 	public void UseGold(long gold)
 	{
-		m_nGold += gold;
+		m_nGold -= gold;
 		CountUILabel[0].text = string.Format(GoldFormat, m_nGold);
 
 		ListManager.GetInstance().UpgradeAllCell(DefineEnum.ListViewType.CharacterStatTabGoldCheck);

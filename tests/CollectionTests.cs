@@ -1,0 +1,197 @@
+using System.Diagnostics;
+using System.Linq;
+using DefineEnum;
+using UnityEngine;
+using Xunit;
+
+// Issue 12, second half: fairies and pets (job 7), runes (job 8), artifacts (job 9), each from the start through the
+// host's commands; magic stones come from the game's cheat panel (+1000 a press).
+public class CollectionTests
+{
+    static DataManager DM { get { return DataManager.instance; } }
+
+    static void Start(int magicStonePresses)
+    {
+        Play.ToMain();
+        if (DormeBex.PopupManager.instance.PopupParent == null) Play.Do("call PopupManager PopupSetting");   // until GameMain.Start reaches it
+        Play.Do("call GameMain CheetButtonClick");
+        EngineHost.Run(0.5f);
+        for (int i = 0; i < magicStonePresses; i++) Play.Do("call CheetPopup MagicStonePlus");
+        Play.Do("call CheetPopup ClosePopup");
+        EngineHost.Run(0.5f);
+    }
+
+    static T Popup<T>() where T : Object { return Object.FindObjectOfType<T>(); }
+
+    static string Toast()
+    {
+        ToastPopup[] t = Object.FindObjectsOfType<ToastPopup>();   // the newest
+        return t.Length == 0 ? null : t[t.Length - 1].TextLabel.text;
+    }
+
+    static string Text(string key) { return HDTextLanguage.TextManager.instance.GetText(key); }
+
+    // Job 7: the pet cell opens the attack fairies; one is bought for magic stones, upgraded, and fights: the attack
+    // bonus of its level; the pet cell shows it. A fairy too dear sends to the store and changes nothing.
+    [Fact]
+    public void FairiesAreBoughtUpgradedAndChanged()
+    {
+        Start(1);
+        Assert.Equal(1000, DM.m_nMagicStone);
+        Play.Do("call PetCellObject#0 FairyChangePopupClick");     // the sword (attack fairy) cell's change button
+        EngineHost.Run(1f);
+        Assert.NotNull(Popup<FairyChangePopup>());
+        Assert.Equal(FairyState.Purchase, DM.vAttackerFairyInfo[1].ePurchaseState);
+
+        Play.Do("call FairyCellObject#1 ButtonClick");              // buy the second fairy (100)
+        EngineHost.Run(0.5f);
+        Assert.Equal(FairyState.Use, DM.vAttackerFairyInfo[1].ePurchaseState);
+        Assert.Equal(FairyState.Open, DM.vAttackerFairyInfo[0].ePurchaseState);
+        Assert.Equal(1000 - DM.vAttackerFairyInfo[1].nFairyPrice, DM.m_nMagicStone);
+        Assert.Equal(1, DM.GetFairyNowLevel(FairyType.Attaker, 1));
+        Assert.Equal(DM.GetFairyLevelAbility(FairyType.Attaker, 1), DM.GetFairyAbility(FairyType.Attaker, FairyAbilityType.AddHeal10Percent));
+        Assert.Contains(Program.LabelTexts(GameObject.Find("HUD")), s => s.EndsWith("PetSkillLabel: " + Text(DM.vAttackerFairyInfo[1].strName)
+            + " : " + string.Format(Text(DM.vAttackerFairyInfo[1].strSkillComment), Mathf.CeilToInt(DM.GetFairyLevelAbility(FairyType.Attaker, 1) * 100f))));
+
+        int price = DM.GetFairyUpgradePrice(FairyType.Attaker, 1), stones = DM.m_nMagicStone;
+        float before = DM.GetFairyAbility(FairyType.Attaker, FairyAbilityType.AddHeal10Percent);
+        Play.Do("call FairyCellObject#1 ClickUpgradeFairy");
+        EngineHost.Run(0.5f);
+        Play.Do("call FairyUpgradePopup ClickUpgrade");
+        EngineHost.Run(0.5f);
+        Assert.Equal(2, DM.GetFairyNowLevel(FairyType.Attaker, 1));
+        Assert.Equal(stones - price, DM.m_nMagicStone);
+        Assert.True(DM.GetFairyAbility(FairyType.Attaker, FairyAbilityType.AddHeal10Percent) > before);
+
+        Play.Do("call FairyCellObject#5 ButtonClick");              // 2500 stones: too dear
+        EngineHost.Run(0.5f);
+        Assert.NotNull(Popup<GotoStorePopup>());
+        Assert.Equal(FairyState.Purchase, DM.vAttackerFairyInfo[5].ePurchaseState);
+        Assert.Equal(stones - price, DM.m_nMagicStone);
+
+        Play.Do("call FairyCellObject#0 ButtonClick");              // back to the first fairy: owned, no charge
+        EngineHost.Run(0.5f);
+        Assert.Equal(FairyState.Use, DM.vAttackerFairyInfo[0].ePurchaseState);
+        Assert.Equal(FairyState.Open, DM.vAttackerFairyInfo[1].ePurchaseState);
+        Assert.Equal(stones - price, DM.m_nMagicStone);
+    }
+
+    // The healer fairies' special ones: Revival and AutoHeal abilities come with the purchase, not with levels.
+    [Fact]
+    public void HealerFairiesGiveTheirAbilities()
+    {
+        Start(2);
+        Play.Do("call PetCellObject#1 FairyChangePopupClick");     // the recovery (healing fairy) cell
+        EngineHost.Run(1f);
+        Assert.Equal(0f, DM.GetFairyAbility(FairyType.Healer, FairyAbilityType.Revival));
+        Play.Do("call FairyCellObject#4 ButtonClick");              // Revival, 1600
+        EngineHost.Run(0.5f);
+        Assert.Equal(FairyState.Use, DM.vHealerFairyInfo[4].ePurchaseState);
+        Assert.Equal(1f, DM.GetFairyAbility(FairyType.Healer, FairyAbilityType.Revival));
+        Assert.False(DM.GetFairyPossibleUpgrade(FairyType.Healer, 4));     // no levels for it
+        Assert.Equal(0f, DM.GetFairyAbility(FairyType.Healer, FairyAbilityType.AutoHeal));
+    }
+
+    // The pet cell's upgrade button held down levels up again and again (PetStatupButtonAnim), each for gold.
+    [Fact]
+    public void PetUpgradeButtonHeldLevelsUpRepeatedly()
+    {
+        Start(0);
+        PetCellObject sword = Object.FindObjectsOfType<PetCellObject>().First(p => p.StatType == HeroStatType.SwordAtt);
+        int level = DM.m_nHeroSwordLevel;
+        long gold = DM.m_nGold;
+        GameObject button = sword.UpgradeButton.gameObject;
+        button.SendMessage("OnPress", true);
+        EngineHost.Run(2f);                                          // it counts 0.02 s a frame: 0.5 s to start, then every 0.1 s
+        button.SendMessage("OnPress", false);
+        Assert.True(DM.m_nHeroSwordLevel >= level + 3, "held 2 s: " + level + " -> " + DM.m_nHeroSwordLevel);
+        Assert.True(DM.m_nGold < gold);
+    }
+
+    // Job 8: runes that a monster drops are kept (RuneObject flies to the HUD at the wave's end); the rune popup spends
+    // them on a level that raises the hero's critical chance. Without enough runes the level-up does nothing.
+    [Fact]
+    public void RunesDroppedAreKeptAndLevelUp()
+    {
+        Start(0);
+        Play.Do("call CharacerCellUpObject ClickRuneButton");
+        EngineHost.Run(1f);
+        RuneCellObject critical = Object.FindObjectsOfType<RuneCellObject>().First(c => c.m_nIndex == (int)RuneType.Critical);
+        critical.ButtonClick();                                      // no runes yet
+        Assert.Equal(0, DM.m_vRuneInfoList[RuneType.Critical].nRuneLevel);
+
+        int cost = DM.GetRuneData(RuneType.Critical, 0).nCost;
+        DM.CreateRune(new Vector3(0.5f, 0.3f, 0f), RuneType.Critical, cost + 1, 1);   // what a monster's death drops
+        DM.ItemFastGetAll(0f);                                       // and the wave's end collects
+        var clock = Stopwatch.StartNew();                            // RuneObject's flight is timed by the wall clock
+        while (DM.m_vRuneObjectList.Count > 0 && clock.ElapsedMilliseconds < 10000) EngineHost.Run(0.1f);
+        Assert.Equal(cost + 1, DM.m_vRuneInfoList[RuneType.Critical].nRuneValue);
+        Assert.Contains(Program.LabelTexts(Popup<RunePopup>().gameObject), s => s == "RuneValueLabel_1: x" + (cost + 1));
+
+        float crit = DM.HeroManager[0].Stat.CriticalPercent;
+        critical.ButtonClick();
+        EngineHost.Run(0.5f);
+        Assert.Equal(1, DM.m_vRuneInfoList[RuneType.Critical].nRuneLevel);
+        Assert.Equal(1, DM.m_vRuneInfoList[RuneType.Critical].nRuneValue);
+        Assert.Equal(crit + DM.GetRuneAbillityValue(RuneType.Critical) - DM.GetRuneData(RuneType.Critical, 0).fAbillity,
+            DM.HeroManager[0].Stat.CriticalPercent, 3);
+        Assert.Equal("Lv.2", critical.RuneLevelLabel.text);
+        critical.ButtonClick();                                      // 1 rune left: not enough for the next level
+        Assert.Equal(1, DM.m_vRuneInfoList[RuneType.Critical].nRuneLevel);
+    }
+
+    // Job 9: an advanced (magic stone) gamble gives an artifact, shown on a touch; equipped from the inventory into the
+    // first slot, it gives its ability. Without black gold or magic stones the gambles and a slot's opening are refused.
+    [Fact]
+    public void ArtifactsAreGambledEquippedAndGiveTheirAbility()
+    {
+        Start(0);
+        Play.Do("call GameMain ClickAtifactButton");
+        EngineHost.Run(1.5f);
+        Play.Do("call ArtifactPopup ClickGambleBlackGold");
+        EngineHost.Run(0.2f);
+        Assert.Equal(Text("ArtifactBlackGoldLack"), Toast());
+        Play.Do("call ArtifactPopup ClickGambleMagicStone");
+        EngineHost.Run(0.2f);
+        Assert.Equal(Text("MagicStoneLack"), Toast());
+        Play.Do("call UseArtifactObject#1 ClickOpenBuy");           // the second slot: 100 stones
+        EngineHost.Run(0.2f);
+        Assert.Null(Popup<QuestionPopup>());
+        Assert.DoesNotContain(DM.mArtifactStorageList.Values, v => DM.GetArtifactDataChildToIndex(v).mOpenFlag);
+        Assert.False(DM.mArtifactSlotDataList[1].mOpenFlag);
+
+        Play.Do("call GameMain GameWaveResetButton");               // the cheat panel's +1000 magic stones
+        Play.Do("call ArtifactPopup ClickGambleMagicStone");
+        EngineHost.Run(1.5f);
+        Assert.Equal(1000 - CommonHeader.ArtifactBuyCost, DM.m_nMagicStone);
+        Assert.True(DM.ArtifactSaleFlag);
+        Play.Do("call ArtifactGamblePopup ClickTouchButton");
+        EngineHost.Run(1f);
+        int key = DM.mArtifactStorageList.First(p => DM.GetArtifactDataChildToIndex(p.Value).mOpenFlag).Key;
+        var type = (ArtifactType)(DM.mArtifactStorageList[key] / 5);
+        var grade = (ArtifactGradeType)(DM.mArtifactStorageList[key] % 5);
+        Assert.Contains(Program.LabelTexts(Popup<ArtifactGamblePopup>().gameObject), s => s == "Name: " + Text(DM.mArtifactInfoList[type].strArtifactName));
+        Play.Do("call ArtifactGamblePopup CloseGamblePopup");
+        EngineHost.Run(1f);
+
+        Play.Do("call InventoryCell#0 Init " + key / 4);            // the inventory scrolled to its row
+        Play.Do("call InventoryObject#" + key % 4 + " ClickItem");
+        EngineHost.Run(1f);
+        Assert.True(Popup<ArtifactInfoPopup>().mChangeButtonObject.activeSelf);
+        Play.Do("call ArtifactInfoPopup ClickChangeButton");
+        EngineHost.Run(1f);
+        Assert.Equal(0f, DM.mArtifactAbilityList[type].mAbilityValue);
+        Play.Do("call UseArtifactObject#0 ClickUseArtifactItem");    // the open first slot
+        EngineHost.Run(0.5f);
+        Assert.Equal(type, DM.mArtifactSlotDataList[0].eType);
+        Assert.Equal(grade, DM.mArtifactSlotDataList[0].mGrade);
+        Assert.True(DM.mArtifactAbilityList[type].mAbilityValue > 0f);
+
+        Play.Do("call UseArtifactObject#1 ClickOpenBuy");           // now asked, and opened on yes
+        EngineHost.Run(0.5f);
+        Play.Do("call QuestionPopup ClickYesButton");
+        EngineHost.Run(0.5f);
+        Assert.True(DM.mArtifactSlotDataList[1].mOpenFlag);
+        Assert.Equal(1000 - CommonHeader.ArtifactBuyCost - CommonHeader.ArtifactSlotOpenCost[1], DM.m_nMagicStone);
+    }
+}
