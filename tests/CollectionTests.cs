@@ -140,27 +140,14 @@ public class CollectionTests
         Assert.Equal(1, DM.m_vRuneInfoList[RuneType.Critical].nRuneLevel);
     }
 
-    // Job 9: an advanced (magic stone) gamble gives an artifact, shown on a touch; equipped from the inventory into the
-    // first slot, it gives its ability. Without black gold or magic stones the gambles and a slot's opening are refused.
+    // Job 9: an advanced (magic stone) gamble gives an artifact, shown on a touch, and "buy more" another at the sale price;
+    // equipped from the inventory into the first slot, it gives its ability. A slot opens for stones, not without enough.
     [Fact]
     public void ArtifactsAreGambledEquippedAndGiveTheirAbility()
     {
-        Start(0);
+        Start(1);
         Play.Do("call GameMain ClickAtifactButton");
         EngineHost.Run(1.5f);
-        Play.Do("call ArtifactPopup ClickGambleBlackGold");
-        EngineHost.Run(0.2f);
-        Assert.Equal(Text("ArtifactBlackGoldLack"), Toast());
-        Play.Do("call ArtifactPopup ClickGambleMagicStone");
-        EngineHost.Run(0.2f);
-        Assert.Equal(Text("MagicStoneLack"), Toast());
-        Play.Do("call UseArtifactObject#1 ClickOpenBuy");           // the second slot: 100 stones
-        EngineHost.Run(0.2f);
-        Assert.Null(Popup<QuestionPopup>());
-        Assert.DoesNotContain(DM.mArtifactStorageList.Values, v => DM.GetArtifactDataChildToIndex(v).mOpenFlag);
-        Assert.False(DM.mArtifactSlotDataList[1].mOpenFlag);
-
-        Play.Do("call GameMain GameWaveResetButton");               // the cheat panel's +1000 magic stones
         Play.Do("call ArtifactPopup ClickGambleMagicStone");
         EngineHost.Run(1.5f);
         Assert.Equal(1000 - CommonHeader.ArtifactBuyCost, DM.m_nMagicStone);
@@ -170,7 +157,11 @@ public class CollectionTests
         int key = DM.mArtifactStorageList.First(p => DM.GetArtifactDataChildToIndex(p.Value).mOpenFlag).Key;
         var type = (ArtifactType)(DM.mArtifactStorageList[key] / 5);
         var grade = (ArtifactGradeType)(DM.mArtifactStorageList[key] % 5);
-        Assert.Contains(Program.LabelTexts(Popup<ArtifactGamblePopup>().gameObject), s => s == "Name: " + Text(DM.mArtifactInfoList[type].strArtifactName));
+        Assert.Contains("Name: " + Text(DM.mArtifactInfoList[type].strArtifactName), Program.LabelTexts(Popup<ArtifactGamblePopup>().gameObject));
+        Play.Do("call ArtifactGamblePopup ClickMoreButton");
+        EngineHost.Run(0.5f);
+        Assert.Equal(1000 - CommonHeader.ArtifactBuyCost - CommonHeader.ArtifactBuySaleCost, DM.m_nMagicStone);
+        Assert.Equal(2, DM.mArtifactStorageList.Values.Sum(v => DM.GetArtifactDataChildToIndex(v).mLevel));
         Play.Do("call ArtifactGamblePopup CloseGamblePopup");
         EngineHost.Run(1f);
 
@@ -187,11 +178,55 @@ public class CollectionTests
         Assert.Equal(grade, DM.mArtifactSlotDataList[0].mGrade);
         Assert.True(DM.mArtifactAbilityList[type].mAbilityValue > 0f);
 
-        Play.Do("call UseArtifactObject#1 ClickOpenBuy");           // now asked, and opened on yes
+        int stones = DM.m_nMagicStone;
+        Play.Do("call UseArtifactObject#7 ClickOpenBuy");           // the last slot: 700 stones, too dear
+        EngineHost.Run(0.2f);
+        Assert.Equal(Text("MagicStoneLack"), Toast());
+        Play.Do("call UseArtifactObject#1 ClickOpenBuy");           // the second: 100, asked and opened on yes
         EngineHost.Run(0.5f);
         Play.Do("call QuestionPopup ClickYesButton");
         EngineHost.Run(0.5f);
         Assert.True(DM.mArtifactSlotDataList[1].mOpenFlag);
-        Assert.Equal(1000 - CommonHeader.ArtifactBuyCost - CommonHeader.ArtifactSlotOpenCost[1], DM.m_nMagicStone);
+        Assert.False(DM.mArtifactSlotDataList[7].mOpenFlag);
+        Assert.Equal(stones - CommonHeader.ArtifactSlotOpenCost[1], DM.m_nMagicStone);
+    }
+
+    // The free artifact buy, with a ticket from a coupon (game-server stand-in); without black gold or magic stones the
+    // paid buys are refused.
+    [Fact]
+    public void ArtifactFreeBuyWithACouponTicket()
+    {
+        GameServer.Start(8925);
+        Play.ToMain("http://127.0.0.1:8925/");
+        if (DormeBex.PopupManager.instance.PopupParent == null) Play.Do("call PopupManager PopupSetting");
+        Play.Do("call GameMain PreferencesOpen");
+        EngineHost.Run(1f);
+        Play.Do("call PreferencesPopup CouponButtonClick");
+        EngineHost.Run(1f);
+        Play.Do("label PopupParent/CouponPopup(Clone)/CouponLabel bossday");
+        Play.Do("call CouponPopup CouponOkClick");
+        for (int i = 0; i < 50 && DM.ArtifactBuyFreeCount == 0; i++) EngineHost.Run(0.1f);
+        Assert.Equal(1, DM.ArtifactBuyFreeCount);
+        foreach (string p in new[] { "CouponTextPopup", "CouponPopup", "PreferencesPopup" }) Play.Do("call " + p + " ClosePopup");
+        EngineHost.Run(1f);
+
+        Play.Do("call GameMain ClickAtifactButton");
+        EngineHost.Run(1.5f);
+        Play.Do("call ArtifactPopup ClickGambleBlackGold");
+        EngineHost.Run(0.2f);
+        Assert.Equal(Text("ArtifactBlackGoldLack"), Toast());
+        Play.Do("call ArtifactPopup ClickGambleMagicStone");
+        EngineHost.Run(0.2f);
+        Assert.Equal(Text("MagicStoneLack"), Toast());
+        Assert.DoesNotContain(DM.mArtifactStorageList.Values, v => DM.GetArtifactDataChildToIndex(v).mOpenFlag);
+
+        Play.Do("call ArtifactPopup ClickGambleFree");
+        EngineHost.Run(1.5f);
+        Assert.Equal(0, DM.ArtifactBuyFreeCount);
+        Assert.Single(DM.mArtifactStorageList.Values, v => DM.GetArtifactDataChildToIndex(v).mOpenFlag);
+        Play.Do("call ArtifactGamblePopup ClickTouchButton");
+        EngineHost.Run(1f);
+        Assert.Contains("BlackGoldOK/Label: " + Text("Common_Okay"), Program.LabelTexts(Popup<ArtifactGamblePopup>().gameObject));
+        Assert.Equal(0, DM.m_nMagicStone);
     }
 }
