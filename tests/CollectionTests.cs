@@ -13,7 +13,6 @@ public class CollectionTests
     static void Start(int magicStonePresses)
     {
         Play.ToMain();
-        if (DormeBex.PopupManager.instance.PopupParent == null) Play.Do("call PopupManager PopupSetting");   // until GameMain.Start reaches it
         Play.Do("call GameMain CheetButtonClick");
         EngineHost.Run(0.5f);
         for (int i = 0; i < magicStonePresses; i++) Play.Do("call CheetPopup MagicStonePlus");
@@ -198,7 +197,6 @@ public class CollectionTests
     {
         GameServer.Start(8925);
         Play.ToMain("http://127.0.0.1:8925/");
-        if (DormeBex.PopupManager.instance.PopupParent == null) Play.Do("call PopupManager PopupSetting");
         Play.Do("call GameMain PreferencesOpen");
         EngineHost.Run(1f);
         Play.Do("call PreferencesPopup CouponButtonClick");
