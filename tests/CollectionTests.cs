@@ -28,6 +28,14 @@ public class CollectionTests
         return t.Length == 0 ? null : t[t.Length - 1].TextLabel.text;
     }
 
+    static void UpgradeFairy(int cell)
+    {
+        Play.Do("call FairyCellObject#" + cell + " ClickUpgradeFairy");
+        EngineHost.Run(0.5f);
+        Play.Do("call FairyUpgradePopup ClickUpgrade");
+        EngineHost.Run(0.5f);
+    }
+
     static string Text(string key) { return HDTextLanguage.TextManager.instance.GetText(key); }
 
     // Job 7: the pet cell opens the attack fairies; one is bought for magic stones, upgraded, and fights: the attack
@@ -54,25 +62,31 @@ public class CollectionTests
 
         int price = DM.GetFairyUpgradePrice(FairyType.Attaker, 1), stones = DM.m_nMagicStone;
         float before = DM.GetFairyAbility(FairyType.Attaker, FairyAbilityType.AddHeal10Percent);
-        Play.Do("call FairyCellObject#1 ClickUpgradeFairy");
-        EngineHost.Run(0.5f);
-        Play.Do("call FairyUpgradePopup ClickUpgrade");
-        EngineHost.Run(0.5f);
+        UpgradeFairy(1);
         Assert.Equal(2, DM.GetFairyNowLevel(FairyType.Attaker, 1));
         Assert.Equal(stones - price, DM.m_nMagicStone);
         Assert.True(DM.GetFairyAbility(FairyType.Attaker, FairyAbilityType.AddHeal10Percent) > before);
+        while (DM.GetFairyPossibleUpgrade(FairyType.Attaker, 1) && DM.GetFairyUpgradePrice(FairyType.Attaker, 1) <= DM.m_nMagicStone) UpgradeFairy(1);
+        stones = DM.m_nMagicStone;
+        int level = DM.GetFairyNowLevel(FairyType.Attaker, 1);
+        UpgradeFairy(1);                                             // too few stones: refused with a toast
+        Assert.Equal(Text("MagicStoneLack"), Toast());
+        Assert.Equal(level, DM.GetFairyNowLevel(FairyType.Attaker, 1));
+        Assert.Equal(stones, DM.m_nMagicStone);
+        Play.Do("call FairyUpgradePopup ClosePopup");
+        EngineHost.Run(0.5f);
 
         Play.Do("call FairyCellObject#5 ButtonClick");              // 2500 stones: too dear
         EngineHost.Run(0.5f);
         Assert.NotNull(Popup<GotoStorePopup>());
         Assert.Equal(FairyState.Purchase, DM.vAttackerFairyInfo[5].ePurchaseState);
-        Assert.Equal(stones - price, DM.m_nMagicStone);
+        Assert.Equal(stones, DM.m_nMagicStone);
 
         Play.Do("call FairyCellObject#0 ButtonClick");              // back to the first fairy: owned, no charge
         EngineHost.Run(0.5f);
         Assert.Equal(FairyState.Use, DM.vAttackerFairyInfo[0].ePurchaseState);
         Assert.Equal(FairyState.Open, DM.vAttackerFairyInfo[1].ePurchaseState);
-        Assert.Equal(stones - price, DM.m_nMagicStone);
+        Assert.Equal(stones, DM.m_nMagicStone);
     }
 
     // The healer fairies' special ones: Revival and AutoHeal abilities come with the purchase, not with levels.
@@ -124,6 +138,7 @@ public class CollectionTests
         DM.ItemFastGetAll(0f);                                       // and the wave's end collects
         var clock = Stopwatch.StartNew();                            // RuneObject's flight is timed by the wall clock
         while (DM.m_vRuneObjectList.Count > 0 && clock.ElapsedMilliseconds < 10000) EngineHost.Run(0.1f);
+        EngineHost.Run(0.1f);
         Assert.Equal(cost + 1, DM.m_vRuneInfoList[RuneType.Critical].nRuneValue);
         Assert.Contains(Program.LabelTexts(Popup<RunePopup>().gameObject), s => s == "RuneValueLabel_1: x" + (cost + 1));
 
