@@ -154,6 +154,29 @@ public class CollectionTests
         Assert.Equal(1, DM.m_vRuneInfoList[RuneType.Critical].nRuneLevel);
     }
 
+    // The store's rune chest (RuneBuyPopup): refused without magic stones; for 30 it rolls one rune kind and a count.
+    [Fact]
+    public void RuneChestFromTheStore()
+    {
+        Start(0);
+        Play.Do("call GameMain ClickStoreButton");
+        EngineHost.Run(1f);
+        StoreCellObject chest = Object.FindObjectsOfType<StoreCellObject>().First(c => c.ProductLabel.text == Text("Store_RuneTitle"));
+        chest.BuyButtonClick();
+        EngineHost.Run(0.5f);
+        Assert.Contains("TextLabel: " + Text("MagicStoneLack"), Program.LabelTexts(Popup<TextPopup>().gameObject));
+        Assert.Null(Popup<RuneBuyPopup>());
+
+        Play.Do("call GameMain GameWaveResetButton");               // the cheat panel's +1000 magic stones
+        chest.BuyButtonClick();
+        EngineHost.Run(0.5f);
+        Assert.NotNull(Popup<RuneBuyPopup>());
+        Assert.Equal(1000 - CommonHeader.GetInstance().RuneMagicStone, DM.m_nMagicStone);
+        int[] counts = DM.m_vRuneInfoList.Values.Select(r => r.nRuneValue).ToArray();
+        Assert.Single(counts, n => n > 0);
+        Assert.InRange(counts.Sum(), (int)CommonHeader.GetInstance().RuneGamblePercent.x, (int)CommonHeader.GetInstance().RuneGamblePercent.y);
+    }
+
     // Job 9: an advanced (magic stone) gamble gives an artifact, shown on a touch, and "buy more" another at the sale price;
     // equipped from the inventory into the first slot, it gives its ability. A slot opens for stones, not without enough.
     [Fact]
