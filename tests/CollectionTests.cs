@@ -89,6 +89,53 @@ public class CollectionTests
         Assert.Equal(stones, DM.m_nMagicStone);
     }
 
+    // The fairies in battle: the attacker fairy's missile (a press on attack) hits for the sword energy plus the bought
+    // fairy's bonus; the healer fairy's heal (a tap on heal) adds its bonus to the hero's recovery.
+    [Fact]
+    public void FairiesActInBattleWithTheirBonus()
+    {
+        Start(1);
+        for (int i = 0; i < 40 && Popup<StoryPopup>() != null; i++) { Play.Do("call StoryPopup NextStory"); EngineHost.Run(1f); }
+        Play.Do("call PetCellObject#0 FairyChangePopupClick");
+        EngineHost.Run(1f);
+        Play.Do("call FairyCellObject#1 ButtonClick");              // attacker, +35% at level 1
+        Play.Do("call FairyChangePopup ClosePopup");
+        EngineHost.Run(1f);
+        Play.Do("call PetCellObject#1 FairyChangePopupClick");
+        EngineHost.Run(1f);
+        Play.Do("call FairyCellObject#1 ButtonClick");              // healer, heals more
+        Play.Do("call FairyChangePopup ClosePopup");
+        EngineHost.Run(1f);
+        float attack = DM.GetFairyAbility(FairyType.Attaker, FairyAbilityType.AddHeal10Percent);
+        float heal = DM.GetFairyAbility(FairyType.Healer, FairyAbilityType.AddHeal10Percent);
+        Assert.True(attack > 0f && heal > 0f);
+
+        DM.m_nNowWave = 100;                                         // as the battle tests: monsters that walk on screen
+        Play.Do("tap AutoButton");
+        Assert.True(Until(() => DM.MonsterManager.Count > 0, 3f));
+        MonsterObject m = DM.MonsterManager[0];
+        Assert.True(Until(() => Util.instance.isObjectInScreen(m.gameObject), 3f));
+        long hp = m.Stat.HP;
+        for (int i = 0; i < 3 && m.Stat.HP == hp; i++) { Play.Do("tap AttackButtonSprite"); Until(() => m.Stat.HP < hp, 0.6f); }
+        int blow = m.Stat.Def < DM.HeroManager[0].Stat.SwordEnergyAtt ? (int)(DM.HeroManager[0].Stat.SwordEnergyAtt - m.Stat.Def) : 1;
+        Assert.Equal(blow + (int)(blow * attack), hp - m.Stat.HP);
+
+        HeroObject hero = DM.HeroManager[0];
+        float recovery = DM.GetHeroStatToLevel(HeroStatType.Heal);
+        Assert.True(Until(() => hero.Stat.HP < hero.Stat.HPMax - 2 * recovery, 20f));
+        long wounded = hero.Stat.HP;
+        Play.Do("tap HealButtonSprite");
+        float healed = recovery + Mathf.Round(recovery * heal);
+        healed += healed * DM.GetRuneAbillityValue(RuneType.Heal) * 0.01f;   // the heal rune's first level counts too
+        Assert.Equal((long)healed, hero.Stat.HP - wounded);
+    }
+
+    static bool Until(System.Func<bool> done, float seconds)
+    {
+        for (float t = 0f; t < seconds && !done(); t += 0.1f) EngineHost.Run(0.1f);
+        return done();
+    }
+
     // The healer fairies' special ones: Revival and AutoHeal abilities come with the purchase, not with levels.
     [Fact]
     public void HealerFairiesGiveTheirAbilities()
