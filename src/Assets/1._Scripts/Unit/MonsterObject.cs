@@ -1413,6 +1413,7 @@ public class MonsterObject : MonoBehaviour {
                 DM.CreateItem(this.transform.localPosition, sMonsterStat.nIndex, sMonsterStat.nDropItemIndex, CreateGround, false);
                 SoundManager.instance.PlaySound(eSound.item_drop, false, 0.5f);
             }
+            CreateRune();   // the runes a kill may drop (CreateRune had no caller)
 
             if ((m_nIndex + 1) < 1000)
             {
@@ -1618,6 +1619,7 @@ public class MonsterObject : MonoBehaviour {
                 DataManager.instance.CreateItem(this.transform.localPosition, sMonsterStat.nIndex, sMonsterStat.nDropItemIndex, CreateGround, false);
                 SoundManager.instance.PlaySound(eSound.item_drop, false, 0.5f);
             }
+            CreateRune();
 
             if ((m_nIndex + 1) < 1000)
             {
@@ -1726,6 +1728,7 @@ public class MonsterObject : MonoBehaviour {
                 DataManager.instance.CreateItem(this.transform.localPosition, sMonsterStat.nIndex, sMonsterStat.nDropItemIndex, CreateGround, false);
                 SoundManager.instance.PlaySound(eSound.item_drop, false, 0.5f);
             }
+            CreateRune();
 
             if ((m_nIndex + 1) < 1000)
             {
