@@ -9,6 +9,7 @@ using Xunit;
 public class CollectionTests
 {
     static DataManager DM { get { return DataManager.instance; } }
+    static bool served;
 
     static void Start(int magicStonePresses)
     {
@@ -280,7 +281,7 @@ public class CollectionTests
     [Fact]
     public void ArtifactFreeBuyWithACouponTicket()
     {
-        GameServer.Start(8925);
+        if (!served) { GameServer.Start(8925); served = true; }    // this file's port
         Play.ToMain("http://127.0.0.1:8925/");
         Play.Do("call GameMain PreferencesOpen");
         EngineHost.Run(1f);
