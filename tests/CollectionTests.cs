@@ -9,7 +9,6 @@ using Xunit;
 public class CollectionTests
 {
     static DataManager DM { get { return DataManager.instance; } }
-    static bool served;
 
     static void Start(int magicStonePresses)
     {
@@ -281,8 +280,7 @@ public class CollectionTests
     [Fact]
     public void ArtifactFreeBuyWithACouponTicket()
     {
-        if (!served) { GameServer.Start(8925); served = true; }    // this file's port
-        Play.ToMain("http://127.0.0.1:8925/");
+        Play.ToMain(Play.Server);
         Play.Do("call GameMain PreferencesOpen");
         EngineHost.Run(1f);
         Play.Do("call PreferencesPopup CouponButtonClick");
