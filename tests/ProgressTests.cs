@@ -238,5 +238,7 @@ public class ProgressTests
         Play.Do("call AchievementTabScript ClickSpecialMissionReward");
         Assert.Equal(stones + 5, DM.m_nMagicStone);
         Assert.Equal(1, DM.nNowMissionIndex);
+        EngineHost.Run(3f);                               // the reward toast fades away
+        Assert.Null(GameObject.Find("MissionRewardPopup(Clone)"));
     }
 }
