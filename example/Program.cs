@@ -145,6 +145,8 @@ public static class Scenes
         Set(tut, "m_tObject", Resources.Load("Prefab/Object/TutorialObject"));
         foreach (string f in new[] { "Wave", "AutoNext", "LeftTouch", "RightTouch", "SkillUseTab", "StoryTab", "CharacterTab",
                                      "EquipTab", "GameTouch", "LeftHealButton", "RightAttackButton", "Weapon" }) Field(tut, f, "UISprite");
+        Field(tut, "ForceCollider", "UISprite", 4);   // the four blockers around the button the hand points at,
+        Field(tut, "ForcePanel", "").SetActive(false); // shown only while the hand points (the level-up steps)
     }
 
     // A tab: an inactive child of the HUD with its script.
