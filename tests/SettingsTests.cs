@@ -166,20 +166,67 @@ public class SettingsTests
     }
 
     // Job 22: a first play shows the Part1 arrow ("touch to attack") at the wave button, in the chosen language;
-    // the arrow and the progress flag stay until a wave ends (TutorialEnd), so a new start shows it again.
+    // the arrow and the progress flag stay until a wave ends (TutorialEnd), so a new start shows it again. Each of the
+    // first waves won (GameClearAfterTutorial) stops auto-next and points the hand at a level-up, one cell down per
+    // upgrade until the gold is short; from wave 6 the auto-next wave ends Part1 and starts Part2_2 ("keep him alive").
     [Fact]
-    public void TutorialArrowOnFirstPlay()
+    public void TutorialArrowOnFirstPlayThenLevelUpHandsUntilAutoNextEndsIt()
     {
         Play.ToMain();
         Assert.False(DM.m_bTutorialProgress[0]);
-        TutorialObject arrow = Assert.Single(TutorialManager.instance.TutorialObjectList);
-        Assert.Equal(TutorialManager.instance.Wave, arrow.transform.parent);
+        TutorialManager tm = TutorialManager.instance;
+        TutorialObject arrow = Assert.Single(tm.TutorialObjectList);
+        Assert.Equal(tm.Wave, arrow.transform.parent);
         Assert.Equal(Text("Tutorial_Part1"), arrow.GetComponentInChildren<UILabel>().text);
         Program.Quit();
 
         Play.ToMain(null, null, Play.DataDir);
         Assert.False(DM.m_bFirstPlayFlag);
-        Assert.Single(TutorialManager.instance.TutorialObjectList);
+        tm = TutorialManager.instance;
+        Assert.Single(tm.TutorialObjectList);
+        EngineHost.Run(3f);                                     // a return's welcome: the package offer, the banner
+        for (int i = 0; i < 5 && DormeBex.PopupManager.instance.PopupOpenCount() > 0; i++) { Play.Do("key escape"); EngineHost.Run(1f); }
+        Assert.False(tm.ForcePanel.activeSelf);
+        for (int wave = 2; wave <= 6; wave++)
+        {
+            Play.Do("tap AutoButton");
+            Assert.True(RunUntil(() => DM.m_eGameState == DefineEnum.GameState.WAIT && DM.mHighRevivalWave == wave, 40f));
+            EngineHost.Run(1f);
+            Assert.Equal(wave < 6, DM.m_bTutorialProgress[8 + wave - 2]);
+            Assert.False(DM.GM.AutoNextFlag);
+            if (!tm.ForcePanel.activeSelf)                              // no gold for the first level-up: no hand
+            {
+                if (wave < 6) Assert.Equal(DefineEnum.TutorialType.Wave4LevelUp, tm.CharacterUpgradeType);
+                continue;
+            }
+            int step = 0;
+            for (; tm.ForcePanel.activeSelf; step++)
+            {
+                int cell = tm.CharacterUpgradeType - DefineEnum.TutorialType.Wave1LevelUp;
+                Assert.Equal(step, cell);
+                Vector3 hand = tm.HandPointing.localPosition;
+                Assert.True(UICamera.Tap(DM.CharacterCellObjects[cell].transform.Find("Upgrade").gameObject));
+                EngineHost.Run(1f);
+                if (tm.ForcePanel.activeSelf && cell < 3)
+                    Assert.Equal(DM.CharacterCellObjects[cell + 1].transform.localPosition.y - DM.CharacterCellObjects[cell].transform.localPosition.y,
+                                 tm.HandPointing.localPosition.y - hand.y, 3);
+            }
+            Assert.Equal(DefineEnum.TutorialType.Wave6LevelUp, tm.CharacterUpgradeType);   // the last cell, or the gold short
+            if (wave == 2) Assert.Equal(6, step);
+        }
+        Assert.Single(tm.TutorialObjectList);
+        Play.Do("call GameMain NextWaveButtonProcess");
+        Assert.True(RunUntil(() => DM.m_bTutorialProgress[0], 5f));
+        Assert.Equal(Text("Tutorial_Part2_2"), Assert.Single(tm.TutorialObjectList).GetComponentInChildren<UILabel>().text);
+        Play.Do("call GameMain ClickHideTab");
+        Assert.Empty(tm.TutorialObjectList);
+        Assert.True(DM.m_bTutorialProgress[2]);
+    }
+
+    static bool RunUntil(Func<bool> done, float seconds)
+    {
+        for (float t = 0f; t < seconds && !done(); t += 0.1f) EngineHost.Run(0.1f);
+        return done();
     }
 
     // Job 23: the back key closes the top popup, else opens ExitPopup; QuestionPopup answers through its callbacks;
