@@ -129,6 +129,39 @@ public class ProgressTests
         Assert.Equal(25, DM.m_nMagicStone);
         Assert.Equal(1f, DM.StoryGoldBonus(), 3);
         Assert.Equal(Text("StoryCompleteMent2"), UnityEngine.Object.FindObjectOfType<StoryCellObject>().ConditionCountLabel.text);
+
+        // A saved game at wave 10, the hero levelled with its gold: wave 10 won, "Challenge wave 11" first plays chapter
+        // 1's scene (Map_Change scenario 2 -> the Story table's Story3) and the game waits, paused, until it is read.
+        var pm = DormeBex.PopupManager.instance;
+        for (int i = 0; i < 30 && pm.PopupOpenCount() > 0; i++) { Play.Do("key escape"); EngineHost.Run(0.5f); }   // the ads' popups
+        DM.m_nNowWave = DM.mHighRevivalWave = 10;
+        Play.Do("tap CharacterTabButton");
+        for (int i = 0; i < 40; i++) Play.Do("tap CharacterTab/CellPanel/CharacterCellObject(Clone)#" + (i % 4) + "/Upgrade");
+        Play.Do("tap AutoButton");
+        Assert.True(Until(() => DM.m_nNowWave == 11 && DM.GM.AutoButton.activeSelf));
+        Assert.Null(Popup("StoryPopup"));
+        Play.Do("tap AutoButton");
+        string scene = "StoryPanel/Story3(Clone)/Label1: " + Text("StoryPopup_Story1_1");
+        Assert.True(Until(() => Popup("StoryPopup") != null && Popup("StoryPopup").Contains(scene)));   // once the coins are in
+        Assert.Equal(0f, Time.timeScale);
+        for (int i = 0; i < 40 && Popup("StoryPopup") != null; i++) { Play.Do("call StoryPopup NextStory"); EngineHost.Run(1f); }
+        Assert.Null(Popup("StoryPopup"));
+        Assert.Equal(1f, Time.timeScale);
+        Assert.True(Until(() => DM.m_eGameState == DefineEnum.GameState.PLAY && DM.m_nNowWave == 11));
+
+        // Job 19: with a best wave past 19 (a saved game's), a won wave asks for a review by itself, once; "No" thanks.
+        DM.mHighRevivalWave = 20;
+        Assert.True(Until(() => Popup("KindReviewPopup") != null));
+        Assert.Contains("TextLabel: " + Text("Review_q1"), Popup("KindReviewPopup"));
+        Play.Do("call KindReviewPopup ClickNoButton");
+        EngineHost.Run(1f);
+        Assert.Contains("TextLabel: " + Text("Review_q3"), Popup("TextPopup"));
+        Play.Do("call TextPopup ClosePopup");
+        Assert.True(Until(() => DM.m_nNowWave == 12 && DM.GM.AutoButton.activeSelf));
+        Play.Do("tap AutoButton");
+        Assert.True(Until(() => DM.m_nNowWave == 13 && DM.GM.AutoButton.activeSelf));
+        Assert.Null(Popup("KindReviewPopup"));
+        Assert.Null(Popup("StoryPopup"));
     }
 
     [Fact]
