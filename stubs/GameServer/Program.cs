@@ -26,6 +26,7 @@ public static class GameServer
         { "BOSSDAY", new Dictionary<string, long> { { "BossTicket", 2 }, { "ArtiTicket", 1 } } },
         { "DAILYGIFT", new Dictionary<string, long> { { "Gold", 1000 }, { "GoldBuff", 1800 } } }, // buff time in seconds
         { "WAVE100", new Dictionary<string, long> { { "Wave", 100 } } }, // moves the player to wave 100 (the game restarts)
+        { "WAVE120", new Dictionary<string, long> { { "Wave", 120 } } },   // skips ahead: Web_Coupon moves the player to that wave
     };
     // Codes that sign/autoreward hands to every player until that player has used them.
     static readonly string[] AutoRewards = { "DAILYGIFT" };
