@@ -130,7 +130,7 @@ public class ProgressTests
         Assert.Equal(1f, DM.StoryGoldBonus(), 3);
         Assert.Equal(Text("StoryCompleteMent2"), UnityEngine.Object.FindObjectOfType<StoryCellObject>().ConditionCountLabel.text);
 
-        // A saved game at wave 10, the hero levelled with its gold: wave 10 won, "Challenge wave 11" first plays chapter
+        // Job 12: a saved game at wave 10, the hero levelled with its gold: wave 10 won, "Challenge wave 11" first plays chapter
         // 1's scene (Map_Change scenario 2 -> the Story table's Story3) and the game waits, paused, until it is read.
         var pm = DormeBex.PopupManager.instance;
         for (int i = 0; i < 30 && pm.PopupOpenCount() > 0; i++) { Play.Do("key escape"); EngineHost.Run(0.5f); }   // the ads' popups
