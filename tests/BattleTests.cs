@@ -20,12 +20,6 @@ public class BattleTests
 
     static bool Active(string path) { GameObject g = GameObject.Find(path); return g != null && g.activeInHierarchy; }
 
-    static bool RunUntil(Func<bool> done, float seconds)
-    {
-        for (float t = 0f; t < seconds && !done(); t += 0.1f) EngineHost.Run(0.1f);
-        return done();
-    }
-
     // A loss may bring the package offer (it pauses the game); the player closes it.
     static void CloseOffer()
     {
@@ -40,26 +34,26 @@ public class BattleTests
         ToBattle();
         long gold = DM.m_nGold;
         Play.Do("tap AutoButton");
-        Assert.True(RunUntil(() => DM.MonsterManager.Count > 0, 3f));
+        Assert.True(Play.RunUntil(() => DM.MonsterManager.Count > 0, 3f));
         Assert.Equal(Rows("Wave", "nWave", "1").Count, DM.vGameWaveData.Count);
         MonsterObject first = DM.MonsterManager[0];
         Assert.Equal(long.Parse(Rows("Monster", "nIndex", DM.vGameWaveData[0].nMonsterIndex.ToString())[0]["nHp"]), first.Stat.HPMax);
         float x = first.transform.localPosition.x;
         EngineHost.Run(0.5f);
         Assert.True(first.transform.localPosition.x < x);
-        Assert.True(RunUntil(() => first.Stat.HP < first.Stat.HPMax, 5f));
+        Assert.True(Play.RunUntil(() => first.Stat.HP < first.Stat.HPMax, 5f));
         Assert.Equal(DefineEnum.CharacterState.ATTACKING, DM.HeroManager[0].Stat.CharacterState);
 
-        Assert.True(RunUntil(() => DM.m_eGameState == DefineEnum.GameState.WAIT && DM.m_nNowWave == 2, 30f));
+        Assert.True(Play.RunUntil(() => DM.m_eGameState == DefineEnum.GameState.WAIT && DM.m_nNowWave == 2, 30f));
         Assert.Equal(DM.vGameWaveData.Count, DM.m_nWaveinDieMonsterCount);
-        Assert.True(RunUntil(() => DM.m_nGold > gold, 30f));   // the coins fly to the counter in wall-clock time
+        Assert.True(Play.RunUntil(() => DM.m_nGold > gold, 30f));   // the coins fly to the counter in wall-clock time
         Assert.True(Active("AutoButton"));
 
         Play.Do("tap AutoButton");
-        Assert.True(RunUntil(() => DM.m_eGameState == DefineEnum.GameState.PLAY, 3f));
+        Assert.True(Play.RunUntil(() => DM.m_eGameState == DefineEnum.GameState.PLAY, 3f));
         Assert.Contains("m_WaveCountLabel: 2", Program.LabelTexts(GameObject.Find("HUD")));
         Assert.True(DM.GM.WaveLimitLockObject[1].activeSelf);   // a HUD part locked until wave 3 (WaveLimitProcess)
-        Assert.True(RunUntil(() => DM.m_eGameState == DefineEnum.GameState.WAIT && DM.m_nNowWave == 3, 30f));
+        Assert.True(Play.RunUntil(() => DM.m_eGameState == DefineEnum.GameState.WAIT && DM.m_nNowWave == 3, 30f));
         Assert.False(DM.GM.WaveLimitLockObject[1].activeSelf);
     }
 
@@ -77,8 +71,8 @@ public class BattleTests
         Assert.True(gm.AutoNextFlag);
         Assert.Equal("ui_mainnew_10", gm.AutoCheckSprite.spriteName);
         Play.Do("tap AutoButton");
-        Assert.True(RunUntil(() => DM.m_nNowWave == 2 && DM.m_eGameState == DefineEnum.GameState.PLAY, 40f));
-        Assert.True(RunUntil(() => DM.m_nNowWave == 3 && DM.m_eGameState == DefineEnum.GameState.WAIT, 30f));
+        Assert.True(Play.RunUntil(() => DM.m_nNowWave == 2 && DM.m_eGameState == DefineEnum.GameState.PLAY, 40f));
+        Assert.True(Play.RunUntil(() => DM.m_nNowWave == 3 && DM.m_eGameState == DefineEnum.GameState.WAIT, 30f));
         Play.Do("call GameMain AutoNextOff");
         Assert.False(gm.AutoNextFlag);
         Assert.Equal("ui_mainnew_9", gm.AutoCheckSprite.spriteName);
@@ -95,24 +89,24 @@ public class BattleTests
         GameMain gm = DM.GM;
         DM.m_nNowWave = 300;
         Play.Do("tap AutoButton");
-        Assert.True(RunUntil(() => DM.m_eGameResultType == DefineEnum.GameResultType.LOSE, 30f));
+        Assert.True(Play.RunUntil(() => DM.m_eGameResultType == DefineEnum.GameResultType.LOSE, 30f));
         Assert.Equal(DefineEnum.CharacterState.DIE, DM.HeroManager[0].Stat.CharacterState);
-        Assert.True(RunUntil(() => DM.m_nNowWave == 299, 3f));
+        Assert.True(Play.RunUntil(() => DM.m_nNowWave == 299, 3f));
         CloseOffer();
         Assert.True(gm.RevivalToAdButton.activeSelf && gm.FreeRevivalButton.activeSelf);
         Assert.False(gm.AutoButton.activeSelf);
-        Assert.True(RunUntil(() => gm.AutoButton.activeSelf, 8f));
+        Assert.True(Play.RunUntil(() => gm.AutoButton.activeSelf, 8f));
         Assert.False(gm.RevivalToAdButton.activeSelf);
 
         Play.Do("tap AutoButton");
-        Assert.True(RunUntil(() => DM.m_eGameState == DefineEnum.GameState.PLAY && DM.MonsterManager.Count > 0, 8f));
+        Assert.True(Play.RunUntil(() => DM.m_eGameState == DefineEnum.GameState.PLAY && DM.MonsterManager.Count > 0, 8f));
         Assert.Equal(299, DM.m_nNowWave);
         Assert.True(DM.HeroManager[0].Stat.HP == DM.HeroManager[0].Stat.HPMax);
 
-        Assert.True(RunUntil(() => DM.m_eGameResultType == DefineEnum.GameResultType.LOSE && DM.m_nNowWave == 298, 30f));
+        Assert.True(Play.RunUntil(() => DM.m_eGameResultType == DefineEnum.GameResultType.LOSE && DM.m_nNowWave == 298, 30f));
         CloseOffer();
         Play.Do("call GameMain PrevButtonProcess");
-        Assert.True(RunUntil(() => DM.m_eGameState == DefineEnum.GameState.PLAY, 8f));
+        Assert.True(Play.RunUntil(() => DM.m_eGameState == DefineEnum.GameState.PLAY, 8f));
         Assert.Equal(298, DM.m_nNowWave);
         Assert.False(gm.RevivalToAdButton.activeSelf);
     }
@@ -126,16 +120,16 @@ public class BattleTests
         ToBattle();
         DM.m_nNowWave = 100;
         Play.Do("tap AutoButton");
-        Assert.True(RunUntil(() => DM.MonsterManager.Count > 0, 3f));
+        Assert.True(Play.RunUntil(() => DM.MonsterManager.Count > 0, 3f));
         MonsterObject m = DM.MonsterManager[0];
-        Assert.True(RunUntil(() => Util.instance.isObjectInScreen(m.gameObject), 3f));   // the missile's target
+        Assert.True(Play.RunUntil(() => Util.instance.isObjectInScreen(m.gameObject), 3f));   // the missile's target
         long hp = m.Stat.HP;
-        for (int i = 0; i < 3 && m.Stat.HP == hp; i++) { Assert.Equal("", Play.Do("tap AttackButtonSprite")); RunUntil(() => m.Stat.HP < hp, 0.6f); }
+        for (int i = 0; i < 3 && m.Stat.HP == hp; i++) { Assert.Equal("", Play.Do("tap AttackButtonSprite")); Play.RunUntil(() => m.Stat.HP < hp, 0.6f); }
         Assert.True(m.Stat.HP < hp);
         Assert.Equal(DefineEnum.CharacterState.MOVE, DM.HeroManager[0].Stat.CharacterState);   // not yet met: the missile hit
 
         HeroObject hero = DM.HeroManager[0];
-        Assert.True(RunUntil(() => hero.Stat.HP < hero.Stat.HPMax - 200, 20f));
+        Assert.True(Play.RunUntil(() => hero.Stat.HP < hero.Stat.HPMax - 200, 20f));
         long wounded = hero.Stat.HP;
         Play.Do("tap HealButtonSprite");
         Assert.True(hero.Stat.HP - wounded >= DM.GetHeroStatToLevel(DefineEnum.HeroStatType.Heal));
@@ -162,13 +156,13 @@ public class BattleTests
         Play.Do("call GameMain BuffButtonClick1");
         Assert.True(Active("BuffAdPopup(Clone)"));
         Assert.Equal("", Play.Do("call BuffAdPopup ViewAd"));
-        Assert.True(RunUntil(() => !Active("BuffAdPopup(Clone)"), 2f));
+        Assert.True(Play.RunUntil(() => !Active("BuffAdPopup(Clone)"), 2f));
         Assert.True(DM.m_vStoreBuffData[1].bUseFlag);
         Assert.NotEqual("OFF", DM.GM.BuffButtonTimeLabel[1].text);
-        Assert.True(RunUntil(() => DM.MonsterManager.Count > 0 && Util.instance.isObjectInScreen(DM.MonsterManager[0].gameObject), 3f));
+        Assert.True(Play.RunUntil(() => DM.MonsterManager.Count > 0 && Util.instance.isObjectInScreen(DM.MonsterManager[0].gameObject), 3f));
         MonsterObject m = DM.MonsterManager[0];
         long hp = m.Stat.HP;
-        Assert.True(RunUntil(() => m.Stat.HP < hp, 0.7f));
+        Assert.True(Play.RunUntil(() => m.Stat.HP < hp, 0.7f));
         Assert.Equal(DefineEnum.CharacterState.MOVE, DM.HeroManager[0].Stat.CharacterState);
 
         float left = DM.m_vStoreBuffData[1].fTime;
@@ -200,16 +194,16 @@ public class BattleTests
         Assert.True(sound.m_AudioBGM.isPlaying);
 
         Play.Do("tap AutoButton");
-        Assert.True(RunUntil(() => DM.MonsterManager.Count > 0, 3f));
+        Assert.True(Play.RunUntil(() => DM.MonsterManager.Count > 0, 3f));
         MonsterObject m = DM.MonsterManager[0];
-        Assert.True(RunUntil(() => m.Stat.HP < m.Stat.HPMax, 5f));
+        Assert.True(Play.RunUntil(() => m.Stat.HP < m.Stat.HPMax, 5f));
         string blow = (m.Stat.HPMax - m.Stat.HP).ToString();
         Assert.Contains(Program.LabelTexts(GameObject.Find("DamageEffectPanel")), s => s.EndsWith(": " + blow));
         Assert.True(sound.m_AudioSource[(int)HDSound.eSound.Monster_damage2].isPlaying);
 
-        Assert.True(RunUntil(() => DM.m_eGameState == DefineEnum.GameState.WAIT && DM.m_nNowWave == 2, 30f));
+        Assert.True(Play.RunUntil(() => DM.m_eGameState == DefineEnum.GameState.WAIT && DM.m_nNowWave == 2, 30f));
         Play.Do("tap AutoButton");
-        Assert.True(RunUntil(() => DM.m_eGameState == DefineEnum.GameState.PLAY, 3f));
+        Assert.True(Play.RunUntil(() => DM.m_eGameState == DefineEnum.GameState.PLAY, 3f));
         Assert.Equal(1f - 2f / 20f, bm.BackgroundObjectRenderer[0].color.r, 3);
     }
 

@@ -1,4 +1,3 @@
-using System.Diagnostics;
 using System.Linq;
 using DefineEnum;
 using UnityEngine;
@@ -183,8 +182,7 @@ public class CollectionTests
         int cost = DM.GetRuneData(RuneType.Critical, 0).nCost;
         DM.CreateRune(new Vector3(0.5f, 0.3f, 0f), RuneType.Critical, cost + 1, 1);   // what a monster's death drops
         DM.ItemFastGetAll(0f);                                       // and the wave's end collects
-        var clock = Stopwatch.StartNew();                            // RuneObject's flight is timed by the wall clock
-        while (DM.m_vRuneObjectList.Count > 0 && clock.ElapsedMilliseconds < 10000) EngineHost.Run(0.1f);
+        Play.Landed(() => DM.m_vRuneObjectList.Count == 0);
         EngineHost.Run(0.1f);
         Assert.Equal(cost + 1, DM.m_vRuneInfoList[RuneType.Critical].nRuneValue);
         Assert.Contains(Program.LabelTexts(Popup<RunePopup>().gameObject), s => s == "RuneValueLabel_1: x" + (cost + 1));

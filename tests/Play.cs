@@ -37,6 +37,22 @@ static class Play
         Assert("Main", EngineHost.ActiveScene);
     }
 
+    // Runs frames until done, at most `seconds` of game time.
+    public static bool RunUntil(Func<bool> done, float seconds)
+    {
+        for (float t = 0f; t < seconds && !done(); t += 0.1f) EngineHost.Run(0.1f);
+        return done();
+    }
+
+    // Coins, tickets and runes fly to the HUD on the wall clock (DateTime.UtcNow in the game's code): runs frames until
+    // done, at most 20 s of real time.
+    public static bool Landed(Func<bool> done)
+    {
+        DateTime end = DateTime.UtcNow.AddSeconds(20);
+        while (!done() && DateTime.UtcNow < end) { EngineHost.Run(0.1f); System.Threading.Thread.Sleep(10); }
+        return done();
+    }
+
     // One host command (`run S`, `tap PATH`, `call TYPE METHOD ARGS`, `label PATH TEXT`, `key escape`, `show` ...).
     public static string Do(string command)
     {

@@ -11,14 +11,6 @@ public class ProgressTests
     static DataManager DM { get { return DataManager.instance; } }
     static string Text(string key) { return HDTextLanguage.TextManager.instance.GetText(key); }
 
-    // Frames until the condition holds: reward coins fly on the wall clock.
-    static bool Until(Func<bool> done)
-    {
-        DateTime end = DateTime.UtcNow.AddSeconds(20);
-        while (!done() && DateTime.UtcNow < end) EngineHost.Run(0.5f);
-        return done();
-    }
-
     // The texts of the active popup of that name (null when none is open).
     static List<string> Popup(string name)
     {
@@ -70,7 +62,7 @@ public class ProgressTests
         Assert.Equal("\"" + Text("Achievement_Name_WatchAD1") + "\" " + Text("Common_Complete"), GameObject.Find("AchievementPopLabel").GetComponent<UILabel>().text);
         long gold = DM.m_nGold;
         Play.Do("call AchievementTabScript AchievementAutoGetButtonClick");
-        Assert.True(Until(() => DM.m_nGold >= gold + 2000), "gold " + DM.m_nGold);
+        Assert.True(Play.Landed(() => DM.m_nGold >= gold + 2000), "gold " + DM.m_nGold);
         EngineHost.Run(0.5f);
         Assert.Equal(Text("Achievement_Name_WatchAD2"), supporter.NameLabel.text);
         Assert.Equal(1, DM.m_nAchievementCompleteCount);
@@ -78,7 +70,7 @@ public class ProgressTests
         // Auto achievements on: the next step (9 ads) is collected without a tap.
         Play.Do("call GameMain AutoAchievementCheck");
         WatchBuffAds(6);
-        Assert.True(Until(() => DM.m_vAchievementData[Cond.WatchAD].nOrder == 3), "order " + DM.m_vAchievementData[Cond.WatchAD].nOrder);
+        Assert.True(Play.Landed(() => DM.m_vAchievementData[Cond.WatchAD].nOrder == 3), "order " + DM.m_vAchievementData[Cond.WatchAD].nOrder);
         Play.Do("call GameMain AutoAchievementCheck");
 
         Play.Do("call GameMain ClickMissionButton");
@@ -138,28 +130,28 @@ public class ProgressTests
         Play.Do("tap CharacterTabButton");
         for (int i = 0; i < 40; i++) Play.Do("tap CharacterTab/CellPanel/CharacterCellObject(Clone)#" + (i % 4) + "/Upgrade");
         Play.Do("tap AutoButton");
-        Assert.True(Until(() => DM.m_nNowWave == 11 && DM.GM.AutoButton.activeSelf));
+        Assert.True(Play.Landed(() => DM.m_nNowWave == 11 && DM.GM.AutoButton.activeSelf));
         Assert.Null(Popup("StoryPopup"));
         Play.Do("tap AutoButton");
         string scene = "StoryPanel/Story3(Clone)/Label1: " + Text("StoryPopup_Story1_1");
-        Assert.True(Until(() => Popup("StoryPopup") != null && Popup("StoryPopup").Contains(scene)));   // once the coins are in
+        Assert.True(Play.Landed(() => Popup("StoryPopup") != null && Popup("StoryPopup").Contains(scene)));   // once the coins are in
         Assert.Equal(0f, Time.timeScale);
         for (int i = 0; i < 40 && Popup("StoryPopup") != null; i++) { Play.Do("call StoryPopup NextStory"); EngineHost.Run(1f); }
         Assert.Null(Popup("StoryPopup"));
         Assert.Equal(1f, Time.timeScale);
-        Assert.True(Until(() => DM.m_eGameState == DefineEnum.GameState.PLAY && DM.m_nNowWave == 11));
+        Assert.True(Play.Landed(() => DM.m_eGameState == DefineEnum.GameState.PLAY && DM.m_nNowWave == 11));
 
         // Job 19: with a best wave past 19 (a saved game's), a won wave asks for a review by itself, once; "No" thanks.
         DM.mHighRevivalWave = 20;
-        Assert.True(Until(() => Popup("KindReviewPopup") != null));
+        Assert.True(Play.Landed(() => Popup("KindReviewPopup") != null));
         Assert.Contains("TextLabel: " + Text("Review_q1"), Popup("KindReviewPopup"));
         Play.Do("call KindReviewPopup ClickNoButton");
         EngineHost.Run(1f);
         Assert.Contains("TextLabel: " + Text("Review_q3"), Popup("TextPopup"));
         Play.Do("call TextPopup ClosePopup");
-        Assert.True(Until(() => DM.m_nNowWave == 12 && DM.GM.AutoButton.activeSelf));
+        Assert.True(Play.Landed(() => DM.m_nNowWave == 12 && DM.GM.AutoButton.activeSelf));
         Play.Do("tap AutoButton");
-        Assert.True(Until(() => DM.m_nNowWave == 13 && DM.GM.AutoButton.activeSelf));
+        Assert.True(Play.Landed(() => DM.m_nNowWave == 13 && DM.GM.AutoButton.activeSelf));
         Assert.Null(Popup("KindReviewPopup"));
         Assert.Null(Popup("StoryPopup"));
     }
@@ -192,7 +184,7 @@ public class ProgressTests
         Play.Do("tap AchievementTabButton");
         EngineHost.Run(1f);
         Play.Do("call AchievementTabScript AchievementAutoGetButtonClick");
-        Assert.True(Until(() => DM.m_nGold >= 70000));
+        Assert.True(Play.Landed(() => DM.m_nGold >= 70000));
         Assert.Equal(4, DM.m_nAchievementCompleteCount);
         Assert.Equal(Text(DM.vAchievementTitleInfo[0].strText), title.text);
         Play.Do("call GameMain AutoUpgradeButtonClick");
@@ -241,7 +233,7 @@ public class ProgressTests
         EngineHost.Run(1f);
         HoldAttack(2f);                                   // wave 1: not yet
         Assert.Equal(0, DM.nNowMissionCompleteValue);
-        Assert.True(Until(() => DM.m_eGameState == DefineEnum.GameState.WAIT && DM.m_nNowWave == 2));
+        Assert.True(Play.Landed(() => DM.m_eGameState == DefineEnum.GameState.WAIT && DM.m_nNowWave == 2));
 
         DM.m_nNowWave = DM.m_nLastPlayWave = DM.mHighRevivalWave = 7;   // a saved game at wave 7
         HoldAttack(2f, false);                            // between waves

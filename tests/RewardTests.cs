@@ -146,12 +146,6 @@ public class RewardTests
 
     static bool Active(string path) { GameObject g = GameObject.Find(path); return g != null && g.activeInHierarchy; }
 
-    static bool RunUntil(Func<bool> done, float seconds)
-    {
-        for (float t = 0f; t < seconds && !done(); t += 0.1f) EngineHost.Run(0.1f);
-        return done();
-    }
-
     // Job 17, hurdle, mission and treasure rewards, played: a won wave 1 gives no hurdle reward; a saved game that has
     // reached wave 100 (and has done 8 special missions) gets it (gold, four materials, magic stones) when its next wave
     // ends, once. Waves played on hurt the hero 50 times: the 9th special mission (HeroDamage) pays 5 critical runes
@@ -163,7 +157,7 @@ public class RewardTests
         ToMain();
         for (int i = 0; i < 40 && Active("StoryPopup(Clone)"); i++) { Play.Do("call StoryPopup NextStory"); EngineHost.Run(1f); }
         Play.Do("tap AutoButton");
-        Assert.True(RunUntil(() => DM.m_eGameState == DefineEnum.GameState.WAIT && DM.m_nNowWave == 2, 40f));
+        Assert.True(Play.RunUntil(() => DM.m_eGameState == DefineEnum.GameState.WAIT && DM.m_nNowWave == 2, 40f));
         EngineHost.Run(1f);
         Assert.False(Active("HudleRewardPopup(Clone)"));
 
@@ -181,7 +175,7 @@ public class RewardTests
         Play.Do("call PackagePopup ExitButton");          // the offers shown at a start
         Play.Do("call BannerPopup ExitButton");
         Assert.False(Active("HudleRewardPopup(Clone)"));
-        Assert.True(RunUntil(() => DM.m_eGameState == DefineEnum.GameState.WAIT && Active("HudleRewardPopup(Clone)"), 60f));
+        Assert.True(Play.RunUntil(() => DM.m_eGameState == DefineEnum.GameState.WAIT && Active("HudleRewardPopup(Clone)"), 60f));
         Assert.Contains("TextLabel: You passed a milestone wave!", Program.LabelTexts(GameObject.Find("HudleRewardPopup(Clone)")));
         Assert.InRange(DM.m_nGold, gold + 300000, gold + 310000);   // and the wave's own coins
         Assert.Equal(10, DM.m_nMagicStone);
@@ -217,7 +211,7 @@ public class RewardTests
         Assert.Contains("GoldGoldLabel: 20000", Program.LabelTexts(GameObject.Find("TreasurePopup(Clone)")));
         Assert.True(GameObject.Find("TreasurePopup(Clone)").GetComponent<TreasurePopup>().MagicStoneButton.activeSelf);
         Play.Do("call TreasurePopup MagicStoneClick");
-        Assert.True(RunUntil(() => DM.m_nGold >= gold + 100000, 20f));
+        Assert.True(Play.RunUntil(() => DM.m_nGold >= gold + 100000, 20f));
         Assert.Equal(5, DM.m_nMagicStone);
     }
 }

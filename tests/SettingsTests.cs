@@ -190,7 +190,7 @@ public class SettingsTests
         for (int wave = 2; wave <= 6; wave++)
         {
             Play.Do("tap AutoButton");
-            Assert.True(RunUntil(() => DM.m_eGameState == DefineEnum.GameState.WAIT && DM.mHighRevivalWave == wave, 40f));
+            Assert.True(Play.RunUntil(() => DM.m_eGameState == DefineEnum.GameState.WAIT && DM.mHighRevivalWave == wave, 40f));
             EngineHost.Run(1f);
             Assert.Equal(wave < 6, DM.m_bTutorialProgress[8 + wave - 2]);
             Assert.False(DM.GM.AutoNextFlag);
@@ -216,17 +216,11 @@ public class SettingsTests
         }
         Assert.Single(tm.TutorialObjectList);
         Play.Do("call GameMain NextWaveButtonProcess");
-        Assert.True(RunUntil(() => DM.m_bTutorialProgress[0], 5f));
+        Assert.True(Play.RunUntil(() => DM.m_bTutorialProgress[0], 5f));
         Assert.Equal(Text("Tutorial_Part2_2"), Assert.Single(tm.TutorialObjectList).GetComponentInChildren<UILabel>().text);
         Play.Do("call GameMain ClickHideTab");
         Assert.Empty(tm.TutorialObjectList);
         Assert.True(DM.m_bTutorialProgress[2]);
-    }
-
-    static bool RunUntil(Func<bool> done, float seconds)
-    {
-        for (float t = 0f; t < seconds && !done(); t += 0.1f) EngineHost.Run(0.1f);
-        return done();
     }
 
     // Job 23: the back key closes the top popup, else opens ExitPopup; QuestionPopup answers through its callbacks;

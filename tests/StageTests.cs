@@ -40,6 +40,7 @@ public class StageTests
         Play.Do("call InfiniteStageOpenPopup ClickOKButton");
         EngineHost.Run(1);
         Play.Do("call BossStageOpenPopup ClickOKButton");
+        Assert.True(Play.Landed(() => DataManager.instance.BossTicket == 10));
         EngineHost.Run(12);
         Play.Do("call CouponTextPopup OkButton");
         EngineHost.Run(6);

@@ -94,8 +94,7 @@ public class StoreTests
         long chest = Mathf.CeilToInt(DM.mHighRevivalWave / 100f) * CommonHeader.StoreDefaultBuyGold;
         Buy(Cell(Text("StoreCell_GoldTreasureOpenText")));             // 10 gems for a chest of gold
         Assert.Contains(string.Format(Text("Popup_GoldBuyText"), chest), Popup<GoldBuyPopup>());
-        var flight = DateTime.UtcNow;                                 // the coins fly to the purse on the wall clock
-        while (DM.m_nGold < gold + chest && DateTime.UtcNow - flight < TimeSpan.FromSeconds(10)) { EngineHost.Run(0.1f); System.Threading.Thread.Sleep(20); }
+        Play.Landed(() => DM.m_nGold >= gold + chest);
         EngineHost.Run(3f);
         Play.Do("call GoldBuyPopup CompleteButtonClick");
         EngineHost.Run(1f);
