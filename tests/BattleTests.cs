@@ -8,6 +8,12 @@ using Xunit;
 // end, then "Challenge wave N" (AutoButton), the touch buttons and the buff buttons as a player uses them.
 public class BattleTests
 {
+    // data/NAME.tsv's rows whose column holds the value.
+    static List<Dictionary<string, string>> Rows(string name, string column, string value)
+    {
+        return Play.Table(name).FindAll(r => r[column] == value);
+    }
+
     static DataManager DM { get { return DataManager.instance; } }
 
     static void ToBattle()
@@ -205,24 +211,5 @@ public class BattleTests
         Play.Do("tap AutoButton");
         Assert.True(Play.RunUntil(() => DM.m_eGameState == DefineEnum.GameState.PLAY, 3f));
         Assert.Equal(1f - 2f / 20f, bm.BackgroundObjectRenderer[0].color.r, 3);
-    }
-
-    // data/NAME.tsv, the source of Data/NAME.bytes: the rows whose column holds the value.
-    static List<Dictionary<string, string>> Rows(string name, string column, string value)
-    {
-        string dir = AppContext.BaseDirectory;
-        while (!File.Exists(Path.Combine(dir, "data", name + ".tsv"))) dir = Path.GetDirectoryName(dir.TrimEnd(Path.DirectorySeparatorChar));
-        var rows = new List<Dictionary<string, string>>();
-        string[] head = null;
-        foreach (string line in File.ReadAllLines(Path.Combine(dir, "data", name + ".tsv")))
-        {
-            if (line.StartsWith("#") || line.Trim().Length == 0) continue;
-            string[] c = line.Split('\t');
-            if (head == null) { head = c; continue; }
-            var row = new Dictionary<string, string>();
-            for (int i = 0; i < head.Length && i < c.Length; i++) row[head[i].Substring(head[i].IndexOf(':') + 1)] = c[i];
-            if (row[column] == value) rows.Add(row);
-        }
-        return rows;
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -62,4 +63,24 @@ static class Play
     }
 
     static void Assert(string expected, string actual) { Xunit.Assert.Equal(expected, actual); }
+
+    // data/NAME.tsv, the source of Data/NAME.bytes: its rows, column name (type prefix off) -> cell; `"` repeats the left cell.
+    public static List<Dictionary<string, string>> Table(string name)
+    {
+        string dir = AppContext.BaseDirectory;
+        while (dir != null && !File.Exists(Path.Combine(dir, "data", name + ".tsv"))) dir = Path.GetDirectoryName(dir.TrimEnd(Path.DirectorySeparatorChar));
+        var rows = new List<Dictionary<string, string>>();
+        string[] head = null;
+        foreach (string line in File.ReadAllLines(Path.Combine(dir, "data", name + ".tsv")))
+        {
+            if (line.StartsWith("#") || line.Trim().Length == 0) continue;
+            string[] c = line.Split('\t');
+            if (head == null) { head = c; continue; }
+            var row = new Dictionary<string, string>();
+            for (int i = 0; i < head.Length && i < c.Length; i++)
+                row[head[i].Substring(head[i].IndexOf(':') + 1)] = c[i] == "\"" && i > 0 ? row[head[i - 1].Substring(head[i - 1].IndexOf(':') + 1)] : c[i];
+            rows.Add(row);
+        }
+        return rows;
+    }
 }

@@ -29,34 +29,14 @@ public class StartTests
 
         List<string> hud = Program.LabelTexts(GameObject.Find("HUD"));
         Dictionary<string, string> text = new Dictionary<string, string>();
-        foreach (Dictionary<string, string> row in Table("Text")) text[row["key"]] = row["US"];
+        foreach (Dictionary<string, string> row in Play.Table("Text")) text[row["key"]] = row["US"];
         Assert.Contains("m_WaveCountLabel: 1", hud);
         // The welcome gold (50,000), and what coins of the first kills bring (their flight runs on the wall clock).
         Assert.Contains("m_GoldCountLabel: " + string.Format(CommonHeader.GoldFormat, DataManager.instance.m_nGold), hud);
         Assert.InRange(DataManager.instance.m_nGold, 50000, 60000);
         Assert.Contains("CharacterTitleLabel: " + text["TabText_Character"], hud);
         Assert.Contains("TabSkillLockLabel: " + string.Format(text["Common_WaveOpen"], 9), hud);
-        string attackCost = string.Format(CommonHeader.GoldFormat, long.Parse(Table("Hero_Upgrade")[0]["nAttValue"]));
+        string attackCost = string.Format(CommonHeader.GoldFormat, long.Parse(Play.Table("Hero_Upgrade")[0]["nAttValue"]));
         Assert.Contains(hud, s => s.StartsWith("CharacterTab/") && s.EndsWith("UpgradeButtonLabel: " + attackCost));
-    }
-
-    // data/NAME.tsv, the source of Data/NAME.bytes: its rows, column name (type prefix off) -> cell; `"` repeats the left cell.
-    static List<Dictionary<string, string>> Table(string name)
-    {
-        string dir = AppContext.BaseDirectory;
-        while (dir != null && !File.Exists(Path.Combine(dir, "data", name + ".tsv"))) dir = Path.GetDirectoryName(dir.TrimEnd(Path.DirectorySeparatorChar));
-        var rows = new List<Dictionary<string, string>>();
-        string[] head = null;
-        foreach (string line in File.ReadAllLines(Path.Combine(dir, "data", name + ".tsv")))
-        {
-            if (line.StartsWith("#") || line.Trim().Length == 0) continue;
-            string[] c = line.Split('\t');
-            if (head == null) { head = c; continue; }
-            var row = new Dictionary<string, string>();
-            for (int i = 0; i < head.Length && i < c.Length; i++)
-                row[head[i].Substring(head[i].IndexOf(':') + 1)] = c[i] == "\"" && i > 0 ? row[head[i - 1].Substring(head[i - 1].IndexOf(':') + 1)] : c[i];
-            rows.Add(row);
-        }
-        return rows;
     }
 }
