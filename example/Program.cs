@@ -77,9 +77,13 @@ public static class Scenes
             Set(gm, f + (f == "FlowHero" ? "SAnimation" : "Animation"), Field(gm, f, "SkeletonAnimation"));
 
         Set(gm, "heroSpeechBubble", Resources.Load("Prefab/Object/HeroSpeechBubble"));
-        // The wave buttons: "Challenge wave N" (shown at the start: the wave begins when tapped) and "Retry".
-        Click(Field(gm, "AutoButton", "UIButton UISprite"), gm, "ClickReTryWaveButton");
-        Click(Field(gm, "ReTryButton", "UIButton UISprite"), gm, "ReTryButtonProcess");
+        // The wave buttons: "Challenge wave N" (the scene's StartButton, which the tutorial's NextStage hand finds by that
+        // name; shown at the start: the wave at m_nNowWave begins when tapped) and "Retry" (after a win above wave 20,
+        // the wave just won again).
+        GameObject challenge = Field(gm, "AutoButton", "UIButton UISprite");
+        challenge.name = "StartButton";
+        Click(challenge, gm, "ReTryButtonProcess");
+        Click(Field(gm, "ReTryButton", "UIButton UISprite"), gm, "ClickReTryWaveButton");
         // The reward buttons, each holding its label (shown only while the button is on) and calling its handler.
         GameObject comeback = Field(gm, "ComebackGoldButton", "UIButton UISprite"), connect = Field(gm, "ConnectRewardObject", "UIButton UISprite");
         Set(gm, "ComebackRewardLabel", Obj("ComebackRewardLabel: UILabel", comeback));
@@ -123,14 +127,14 @@ public static class Scenes
         var tabObjects = new[] { ct.gameObject, st.gameObject, et.gameObject, story.gameObject, store.gameObject, at.gameObject, rt.gameObject };
         Set(gm, "TabObjects", tabObjects);
         // The tab buttons: one toggle group; the toggle that goes on shows its tab, the others hide theirs (the scene's
-        // toggled objects), and a tap calls the button's handler (the achievement tab has none).
+        // toggled objects), and a tap then calls the button's handler (the achievement tab has none) on the tab now shown.
         string[] tabButtons = { "CharacterTabButton ClickCharacterStatButton", "SkillTabButton ClickSkillStatButton", "EquipmentTabButton ClickEquipmentButton",
                                 "StoryTabButton ClickStoryButton", "StoreTabButton ClickStoreButton", "AchievementTabButton", "RevivalTabButton ClickRevivalTabButton" };
         var buttons = new GameObject[tabButtons.Length];
         for (int i = 0; i < tabButtons.Length; i++)
         {
             string[] nb = tabButtons[i].Split(' ');
-            GameObject b = buttons[i] = Obj(nb[0] + ": UIButton UISprite UIToggle", hud), tab = tabObjects[i];
+            GameObject b = buttons[i] = Obj(nb[0] + ": UIToggle UIButton UISprite", hud), tab = tabObjects[i];
             UIToggle toggle = b.GetComponent<UIToggle>();
             toggle.group = 1;
             toggle.onChange.Add(new EventDelegate(() => tab.SetActive(toggle.value)));
@@ -141,7 +145,7 @@ public static class Scenes
         Set(gm, "AchievementToggleObject", buttons[5]);
 
         // The tutorial: the speech bubble prefab and the places it points at.
-        Component tut = Get(Obj("TutorialManager: TutorialManager"), "TutorialManager");
+        Component tut = Get(Obj("TutorialManager: TutorialManager", hud), "TutorialManager");   // in the HUD: `show` prints its bubbles
         Set(tut, "m_tObject", Resources.Load("Prefab/Object/TutorialObject"));
         foreach (string f in new[] { "Wave", "AutoNext", "LeftTouch", "RightTouch", "SkillUseTab", "StoryTab", "CharacterTab",
                                      "EquipTab", "GameTouch", "LeftHealButton", "RightAttackButton", "Weapon" }) Field(tut, f, "UISprite");
@@ -345,7 +349,8 @@ public static class Program
     }
 
     // PATH as GameObject.Find reads it; one part may be `Name#N`: the N-th (from 0) active child of that name, as the
-    // cells of a list are all named alike ("CharacterTab/CellPanel/CharacterCellObject(Clone)#1/Upgrade").
+    // cells of a list are all named alike ("CharacterTab/CellPanel/CharacterCellObject(Clone)#1/Upgrade"), or named
+    // after it with their row (a recycling list's "StoryCellObject(Clone): 0").
     static GameObject Find(string path)
     {
         int h = path.IndexOf('#'), slash = h < 0 ? -1 : path.LastIndexOf('/', h);
@@ -355,7 +360,7 @@ public static class Program
         int end = rest.IndexOf('/'), n = int.Parse(end < 0 ? rest : rest.Substring(0, end));
         if (parent != null)
             foreach (Transform c in parent.transform)
-                if (c.name == name && c.gameObject.activeInHierarchy && n-- == 0)
+                if ((c.name == name || c.name.StartsWith(name + ": ")) && c.gameObject.activeInHierarchy && n-- == 0)
                 {
                     Transform t = end < 0 ? c : c.Find(rest.Substring(end + 1));
                     return t != null && t.gameObject.activeInHierarchy ? t.gameObject : null;

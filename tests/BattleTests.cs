@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 // Battle, touch and buffs (issue 11), played through the host's scenes from a fresh start: the intro story read to its
-// end, then "Challenge wave N" (AutoButton), the touch buttons and the buff buttons as a player uses them.
+// end, then "Challenge wave N" (StartButton), the touch buttons and the buff buttons as a player uses them.
 public class BattleTests
 {
     // data/NAME.tsv's rows whose column holds the value.
@@ -39,7 +39,7 @@ public class BattleTests
     {
         ToBattle();
         long gold = DM.m_nGold;
-        Play.Do("tap AutoButton");
+        Play.Do("tap StartButton");
         Assert.True(Play.RunUntil(() => DM.MonsterManager.Count > 0, 3f));
         Assert.Equal(Rows("Wave", "nWave", "1").Count, DM.vGameWaveData.Count);
         MonsterObject first = DM.MonsterManager[0];
@@ -53,9 +53,9 @@ public class BattleTests
         Assert.True(Play.RunUntil(() => DM.m_eGameState == DefineEnum.GameState.WAIT && DM.m_nNowWave == 2, 30f));
         Assert.Equal(DM.vGameWaveData.Count, DM.m_nWaveinDieMonsterCount);
         Assert.True(Play.RunUntil(() => DM.m_nGold > gold, 30f));   // the coins fly to the counter in wall-clock time
-        Assert.True(Active("AutoButton"));
+        Assert.True(Active("StartButton"));
 
-        Play.Do("tap AutoButton");
+        Play.Do("tap StartButton");
         Assert.True(Play.RunUntil(() => DM.m_eGameState == DefineEnum.GameState.PLAY, 3f));
         Assert.Contains("m_WaveCountLabel: 2", Program.LabelTexts(GameObject.Find("HUD")));
         Assert.True(DM.GM.WaveLimitLockObject[1].activeSelf);   // a HUD part locked until wave 3 (WaveLimitProcess)
@@ -76,7 +76,7 @@ public class BattleTests
         Play.Do("call GameMain NextWaveButtonProcess");
         Assert.True(gm.AutoNextFlag);
         Assert.Equal("ui_mainnew_10", gm.AutoCheckSprite.spriteName);
-        Play.Do("tap AutoButton");
+        Play.Do("tap StartButton");
         Assert.True(Play.RunUntil(() => DM.m_nNowWave == 2 && DM.m_eGameState == DefineEnum.GameState.PLAY, 40f));
         Assert.True(Play.RunUntil(() => DM.m_nNowWave == 3 && DM.m_eGameState == DefineEnum.GameState.WAIT, 30f));
         Play.Do("call GameMain AutoNextOff");
@@ -86,34 +86,55 @@ public class BattleTests
         Assert.Equal(DefineEnum.GameState.WAIT, DM.m_eGameState);
     }
 
-    // Job 2, the loss: the hero dies to a wave beyond him (a saved game at wave 300), the wave is lost and steps back one;
-    // the revival offers show for 5 s, then "Challenge" retries wave 299; "Previous" during the next loss restarts at once.
+    // Job 2, the wave buttons: past wave 20 a won wave shows "Retry", which plays the wave just won again; a saved game
+    // at wave 100 plays wave 100 on "Challenge wave 100" (StartButton). The loss: the hero dies to that wave, beyond him,
+    // the wave is lost and steps back one; the revival offers show for 5 s, then "Challenge" plays wave 99 (won); "Previous"
+    // during the next loss (wave 100 again) restarts at once.
     [Fact]
-    public void HeroDeathLosesTheWaveThenRetryOrPreviousReplaysAWaveBack()
+    public void RetryReplaysAWinChallengePlaysTheSavedWaveADeathStepsBack()
     {
         ToBattle();
         GameMain gm = DM.GM;
-        DM.m_nNowWave = 300;
-        Play.Do("tap AutoButton");
+        DM.m_nLastPlayWave = DM.mHighRevivalWave = 100;                  // a game that has been past wave 20, at wave 2
+        DM.m_nNowWave = 2;
+        Func<bool> closed = () => { if (DormeBex.PopupManager.instance.PopupOpenCount() > 0) Play.Do("key escape"); return DormeBex.PopupManager.instance.PopupOpenCount() == 0; };
+        Play.Do("tap StartButton");
+        Assert.True(Play.RunUntil(() => closed() && DM.m_eGameState == DefineEnum.GameState.WAIT && gm.ReTryButton.activeSelf, 40f));
+        Assert.True(DM.m_nNowWave > 2);
+        Play.Do("tap ReTryButton");
+        Assert.True(Play.RunUntil(() => DM.m_eGameState == DefineEnum.GameState.PLAY, 5f));
+        Assert.Equal(2, DM.m_nNowWave);
+
+        DM.m_nNowWave = 100;                                              // saved, as a game that got there
+        Program.Quit();
+        Play.ToMain(null, null, Play.DataDir);
+        gm = DM.GM;
+        Assert.True(Play.RunUntil(() => closed() && gm.AutoButton.activeSelf, 8f));   // the offers at a start
+        Play.Do("tap StartButton");
+        Assert.True(Play.RunUntil(() => DM.m_eGameState == DefineEnum.GameState.PLAY, 5f));
+        Assert.Equal(100, DM.m_nNowWave);
         Assert.True(Play.RunUntil(() => DM.m_eGameResultType == DefineEnum.GameResultType.LOSE, 30f));
         Assert.Equal(DefineEnum.CharacterState.DIE, DM.HeroManager[0].Stat.CharacterState);
-        Assert.True(Play.RunUntil(() => DM.m_nNowWave == 299, 3f));
+        Assert.True(Play.RunUntil(() => DM.m_nNowWave == 99, 3f));
         CloseOffer();
         Assert.True(gm.RevivalToAdButton.activeSelf && gm.FreeRevivalButton.activeSelf);
         Assert.False(gm.AutoButton.activeSelf);
         Assert.True(Play.RunUntil(() => gm.AutoButton.activeSelf, 8f));
         Assert.False(gm.RevivalToAdButton.activeSelf);
 
-        Play.Do("tap AutoButton");
+        Play.Do("tap StartButton");
         Assert.True(Play.RunUntil(() => DM.m_eGameState == DefineEnum.GameState.PLAY && DM.MonsterManager.Count > 0, 8f));
-        Assert.Equal(299, DM.m_nNowWave);
+        Assert.Equal(99, DM.m_nNowWave);
         Assert.True(DM.HeroManager[0].Stat.HP == DM.HeroManager[0].Stat.HPMax);
 
-        Assert.True(Play.RunUntil(() => DM.m_eGameResultType == DefineEnum.GameResultType.LOSE && DM.m_nNowWave == 298, 30f));
+        Assert.True(Play.RunUntil(() => closed() && DM.m_eGameState == DefineEnum.GameState.WAIT && gm.AutoButton.activeSelf, 40f));
+        Assert.Equal(100, DM.m_nNowWave);                                  // won: wave 100 again
+        Play.Do("tap StartButton");
+        Assert.True(Play.RunUntil(() => DM.m_eGameResultType == DefineEnum.GameResultType.LOSE && DM.m_nNowWave == 99, 30f));
         CloseOffer();
         Play.Do("call GameMain PrevButtonProcess");
         Assert.True(Play.RunUntil(() => DM.m_eGameState == DefineEnum.GameState.PLAY, 8f));
-        Assert.Equal(298, DM.m_nNowWave);
+        Assert.Equal(99, DM.m_nNowWave);
         Assert.False(gm.RevivalToAdButton.activeSelf);
     }
 
@@ -125,7 +146,7 @@ public class BattleTests
     {
         ToBattle();
         DM.m_nNowWave = 100;
-        Play.Do("tap AutoButton");
+        Play.Do("tap StartButton");
         Assert.True(Play.RunUntil(() => DM.MonsterManager.Count > 0, 3f));
         MonsterObject m = DM.MonsterManager[0];
         Assert.True(Play.RunUntil(() => Util.instance.isObjectInScreen(m.gameObject), 3f));   // the missile's target
@@ -158,7 +179,7 @@ public class BattleTests
     public void BuffAdsStartAutoAttackAndSpeedAndARunningBuffGetsLonger()
     {
         ToBattle();
-        Play.Do("tap AutoButton");
+        Play.Do("tap StartButton");
         Play.Do("call GameMain BuffButtonClick1");
         Assert.True(Active("BuffAdPopup(Clone)"));
         Assert.Equal("", Play.Do("call BuffAdPopup ViewAd"));
@@ -199,7 +220,7 @@ public class BattleTests
         HDSound.SoundManager sound = HDSound.SoundManager.instance;
         Assert.True(sound.m_AudioBGM.isPlaying);
 
-        Play.Do("tap AutoButton");
+        Play.Do("tap StartButton");
         Assert.True(Play.RunUntil(() => DM.MonsterManager.Count > 0, 3f));
         MonsterObject m = DM.MonsterManager[0];
         Assert.True(Play.RunUntil(() => m.Stat.HP < m.Stat.HPMax, 5f));
@@ -208,7 +229,7 @@ public class BattleTests
         Assert.True(sound.m_AudioSource[(int)HDSound.eSound.Monster_damage2].isPlaying);
 
         Assert.True(Play.RunUntil(() => DM.m_eGameState == DefineEnum.GameState.WAIT && DM.m_nNowWave == 2, 30f));
-        Play.Do("tap AutoButton");
+        Play.Do("tap StartButton");
         Assert.True(Play.RunUntil(() => DM.m_eGameState == DefineEnum.GameState.PLAY, 3f));
         Assert.Equal(1f - 2f / 20f, bm.BackgroundObjectRenderer[0].color.r, 3);
     }

@@ -110,7 +110,7 @@ public class CollectionTests
         Assert.True(attack > 0f && heal > 0f);
 
         DM.m_nNowWave = 100;                                         // as the battle tests: monsters that walk on screen
-        Play.Do("tap AutoButton");
+        Play.Do("tap StartButton");
         Assert.True(Until(() => DM.MonsterManager.Count > 0, 3f));
         MonsterObject m = DM.MonsterManager[0];
         Assert.True(Until(() => Util.instance.isObjectInScreen(m.gameObject), 3f));

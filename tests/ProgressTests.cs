@@ -129,10 +129,10 @@ public class ProgressTests
         DM.m_nNowWave = DM.mHighRevivalWave = 10;
         Play.Do("tap CharacterTabButton");
         for (int i = 0; i < 40; i++) Play.Do("tap CharacterTab/CellPanel/CharacterCellObject(Clone)#" + (i % 4) + "/Upgrade");
-        Play.Do("tap AutoButton");
+        Play.Do("tap StartButton");
         Assert.True(Play.Landed(() => DM.m_nNowWave == 11 && DM.GM.AutoButton.activeSelf));
         Assert.Null(Popup("StoryPopup"));
-        Play.Do("tap AutoButton");
+        Play.Do("tap StartButton");
         string scene = "StoryPanel/Story3(Clone)/Label1: " + Text("StoryPopup_Story1_1");
         Assert.True(Play.Landed(() => Popup("StoryPopup") != null && Popup("StoryPopup").Contains(scene)));   // once the coins are in
         Assert.Equal(0f, Time.timeScale);
@@ -150,7 +150,7 @@ public class ProgressTests
         Assert.Contains("TextLabel: " + Text("Review_q3"), Popup("TextPopup"));
         Play.Do("call TextPopup ClosePopup");
         Assert.True(Play.Landed(() => DM.m_nNowWave == 12 && DM.GM.AutoButton.activeSelf));
-        Play.Do("tap AutoButton");
+        Play.Do("tap StartButton");
         Assert.True(Play.Landed(() => DM.m_nNowWave == 13 && DM.GM.AutoButton.activeSelf));
         Assert.Null(Popup("KindReviewPopup"));
         Assert.Null(Popup("StoryPopup"));
@@ -214,7 +214,7 @@ public class ProgressTests
         for (float t = 0f; t < seconds; t += 0.5f)
         {
             EngineHost.Run(0.5f);
-            if (nextWave && DM.m_eGameState == DefineEnum.GameState.WAIT && DM.GM.AutoButton.activeSelf) Play.Do("tap AutoButton");
+            if (nextWave && DM.m_eGameState == DefineEnum.GameState.WAIT && DM.GM.AutoButton.activeSelf) Play.Do("tap StartButton");
         }
         button.SendMessage("OnPress", false);
     }
@@ -229,7 +229,7 @@ public class ProgressTests
         for (int i = 0; i < 40 && Active("StoryPopup(Clone)"); i++) { Play.Do("call StoryPopup NextStory"); EngineHost.Run(1f); }
         Play.Do("call GameMain ChangeTouchType");
         Assert.Equal(DefineEnum.GameTouchType.Push, DM.m_eGameTouchType);
-        Play.Do("tap AutoButton");
+        Play.Do("tap StartButton");
         EngineHost.Run(1f);
         HoldAttack(2f);                                   // wave 1: not yet
         Assert.Equal(0, DM.nNowMissionCompleteValue);
@@ -238,7 +238,7 @@ public class ProgressTests
         DM.m_nNowWave = DM.m_nLastPlayWave = DM.mHighRevivalWave = 7;   // a saved game at wave 7
         HoldAttack(2f, false);                            // between waves
         Assert.Equal(0, DM.nNowMissionCompleteValue);
-        Play.Do("tap AutoButton");
+        Play.Do("tap StartButton");
         EngineHost.Run(1f);
         Assert.Equal(7, DM.m_nNowWave);
         for (int i = 0; i < 30 && DM.nNowMissionCompleteValue < 50; i++) HoldAttack(1f);

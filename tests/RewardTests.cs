@@ -156,7 +156,7 @@ public class RewardTests
     {
         ToMain();
         for (int i = 0; i < 40 && Active("StoryPopup(Clone)"); i++) { Play.Do("call StoryPopup NextStory"); EngineHost.Run(1f); }
-        Play.Do("tap AutoButton");
+        Play.Do("tap StartButton");
         Assert.True(Play.RunUntil(() => DM.m_eGameState == DefineEnum.GameState.WAIT && DM.m_nNowWave == 2, 40f));
         EngineHost.Run(1f);
         Assert.False(Active("HudleRewardPopup(Clone)"));
@@ -168,7 +168,7 @@ public class RewardTests
         ToMain(null, Play.DataDir);
         long gold = DM.m_nGold;
         int swords = DM.m_vHeroItemData[0].nItemCount, runes = DM.m_vRuneInfoList[DefineEnum.RuneType.Critical].nRuneValue;
-        Play.Do("tap AutoButton");                       // "Retry": wave 99, the last one cleared
+        Play.Do("tap StartButton");                       // "Challenge wave 100"
         EngineHost.Run(1f);
         Play.Do("call BossStageOpenPopup ClickOKButton");
         Play.Do("call InfiniteStageOpenPopup ClickOKButton");
@@ -190,7 +190,7 @@ public class RewardTests
             lost |= DM.m_eGameResultType == DefineEnum.GameResultType.LOSE;
             Assert.False(Active("HudleRewardPopup(Clone)"));
             if (DormeBex.PopupManager.instance.PopupOpenCount() > 0) Play.Do("key escape");   // offers after a loss
-            if (DM.m_eGameState == DefineEnum.GameState.WAIT && DM.GM.AutoButton.activeSelf) Play.Do("tap AutoButton");
+            if (DM.m_eGameState == DefineEnum.GameState.WAIT && DM.GM.AutoButton.activeSelf) Play.Do("tap StartButton");
         }
         Assert.NotNull(GameObject.Find("Treasure(Clone)"));
         Assert.True(lost);

@@ -83,7 +83,7 @@ public class SettingsTests
     public void CloudSaveLoadsOnANewPhone()
     {
         Play.ToMain(Server(), Play.Ntp);
-        Play.Do("tap HUD/AutoButton");
+        Play.Do("tap HUD/StartButton");
         EngineHost.Run(20f);
         Play.Do("call GameMain PreferencesOpen");
         EngineHost.Run(1f);
@@ -113,7 +113,7 @@ public class SettingsTests
     {
         Play.ToMain();
         string dir = Play.DataDir, back = Path.Combine(dir, "SuperSaveData.Back");
-        Play.Do("tap HUD/AutoButton");
+        Play.Do("tap HUD/StartButton");
         EngineHost.Run(30f);
         Assert.True(PlayerPrefs.HasKey("SaveData"));
         Assert.False(File.Exists(back));                        // 3 saves so far
@@ -165,31 +165,39 @@ public class SettingsTests
         return r.ReadInt64();
     }
 
-    // Job 22: a first play shows the Part1 arrow ("touch to attack") at the wave button, in the chosen language;
-    // the arrow and the progress flag stay until a wave ends (TutorialEnd), so a new start shows it again. Each of the
-    // first waves won (GameClearAfterTutorial) stops auto-next and points the hand at a level-up, one cell down per
-    // upgrade until the gold is short; from wave 6 the auto-next wave ends Part1 and starts Part2_2 ("keep him alive").
+    // Job 22: a first play shows the Part1 bubbles (at the wave, and on the story list's first row, which the tutorial
+    // finds as "StoryCellObject(Clone): 0") in the chosen language; they stay until "Challenge wave 1" (StartButton) is
+    // tapped, so a new start shows them again, and that tap ends them. Each of the first waves won (GameClearAfterTutorial)
+    // stops auto-next and points the hand at a level-up, one cell down per upgrade until the gold is short, then at
+    // StartButton (NextStage). Part3 shows once (on the Hero tab that Main opens with; the Story tab then the Hero tab
+    // neither fail nor bring it back), Part4 once on the Equipment tab.
     [Fact]
-    public void TutorialArrowOnFirstPlayThenLevelUpHandsUntilAutoNextEndsIt()
+    public void TutorialBubblesOnFirstPlayLevelUpHandsToTheWaveButtonTabBubblesOnce()
     {
         Play.ToMain();
-        Assert.False(DM.m_bTutorialProgress[0]);
         TutorialManager tm = TutorialManager.instance;
-        TutorialObject arrow = Assert.Single(tm.TutorialObjectList);
-        Assert.Equal(tm.Wave, arrow.transform.parent);
-        Assert.Equal(Text("Tutorial_Part1"), arrow.GetComponentInChildren<UILabel>().text);
+        Assert.Equal(3, tm.TutorialObjectList.Count);
+        Assert.Equal(tm.Wave, tm.TutorialObjectList[0].transform.parent);
+        Assert.Equal(Text("Tutorial_Part1"), tm.TutorialObjectList[0].GetComponentInChildren<UILabel>().text);
+        Assert.Equal("StoryCellObject(Clone): 0", tm.TutorialObjectList[1].transform.parent.parent.name);
+        Assert.True(DM.m_bTutorialProgress[3]);   // Part3 shown once, on the Hero tab that Main opens with
         Program.Quit();
 
         Play.ToMain(null, null, Play.DataDir);
         Assert.False(DM.m_bFirstPlayFlag);
         tm = TutorialManager.instance;
-        Assert.Single(tm.TutorialObjectList);
+        Assert.Equal(3, tm.TutorialObjectList.Count);
         EngineHost.Run(3f);                                     // a return's welcome: the package offer, the banner
         for (int i = 0; i < 5 && DormeBex.PopupManager.instance.PopupOpenCount() > 0; i++) { Play.Do("key escape"); EngineHost.Run(1f); }
         Assert.False(tm.ForcePanel.activeSelf);
+        Transform start = GameObject.Find("HUD/StartButton").transform;
+        Func<bool> atStart = () => tm.HandPointing.localPosition.x == start.localPosition.x - start.GetComponent<UISprite>().width * 0.5f;
         for (int wave = 2; wave <= 6; wave++)
         {
-            Play.Do("tap AutoButton");
+            Play.Do("tap StartButton");
+            Assert.True(DM.m_bTutorialProgress[0]);
+            if (wave == 2) Assert.Empty(tm.TutorialObjectList);
+            Assert.False(tm.ForcePanel.activeSelf);
             Assert.True(Play.RunUntil(() => DM.m_eGameState == DefineEnum.GameState.WAIT && DM.mHighRevivalWave == wave, 40f));
             EngineHost.Run(1f);
             Assert.Equal(wave < 6, DM.m_bTutorialProgress[8 + wave - 2]);
@@ -200,27 +208,30 @@ public class SettingsTests
                 continue;
             }
             int step = 0;
-            for (; tm.ForcePanel.activeSelf; step++)
+            for (; !atStart(); step++)
             {
                 int cell = tm.CharacterUpgradeType - DefineEnum.TutorialType.Wave1LevelUp;
                 Assert.Equal(step, cell);
                 Vector3 hand = tm.HandPointing.localPosition;
                 Assert.True(UICamera.Tap(DM.CharacterCellObjects[cell].transform.Find("Upgrade").gameObject));
                 EngineHost.Run(1f);
-                if (tm.ForcePanel.activeSelf && cell < 3)
+                if (!atStart() && cell < 3)
                     Assert.Equal(DM.CharacterCellObjects[cell + 1].transform.localPosition.y - DM.CharacterCellObjects[cell].transform.localPosition.y,
                                  tm.HandPointing.localPosition.y - hand.y, 3);
             }
+            Assert.True(tm.ForcePanel.activeSelf);                     // the NextStage hand on StartButton
             Assert.Equal(DefineEnum.TutorialType.Wave6LevelUp, tm.CharacterUpgradeType);   // the last cell, or the gold short
             if (wave == 2) Assert.Equal(6, step);
         }
-        Assert.Single(tm.TutorialObjectList);
-        Play.Do("call GameMain NextWaveButtonProcess");
-        Assert.True(Play.RunUntil(() => DM.m_bTutorialProgress[0], 5f));
-        Assert.Equal(Text("Tutorial_Part2_2"), Assert.Single(tm.TutorialObjectList).GetComponentInChildren<UILabel>().text);
-        Play.Do("call GameMain ClickHideTab");
-        Assert.Empty(tm.TutorialObjectList);
-        Assert.True(DM.m_bTutorialProgress[2]);
+        Assert.Equal("", Play.Do("tap StoryTabButton") + Play.Do("tap CharacterTabButton"));
+        Assert.DoesNotContain(Text("Tutorial_Part3"), Play.Do("show"));
+        Play.Do("tap EquipmentTabButton");
+        Assert.True(DM.m_bTutorialProgress[4]);
+        Assert.Single(Play.Do("show").Split('\n'), l => l.EndsWith(": " + Text("Tutorial_Part4_1")));
+        EngineHost.Run(1f);
+        Play.Do("tap CharacterTabButton");
+        Play.Do("tap EquipmentTabButton");
+        Assert.DoesNotContain(Text("Tutorial_Part4_1"), Play.Do("show"));
     }
 
     // Job 23: the back key closes the top popup, else opens ExitPopup; QuestionPopup answers through its callbacks;

@@ -155,7 +155,7 @@ public class StageTests
     {
         DataManager dm = Start(true);
         GameMain gm = GameObject.Find("HUD").GetComponent<GameMain>();
-        Play.Do("tap AutoButton");                            // the wave's challenge button
+        Play.Do("tap StartButton");                            // the wave's challenge button
         EngineHost.Run(1);
         int wave = dm.m_nNowWave;
         Func<bool> fallen = () => DataManager.instance.HeroManager[0].Stat.HP <= 0 && gm.DieTImeBackgroundObject.activeSelf && gm.FreeRevivalButton.activeSelf != (dm.m_nFreeRevivalCount > 0);
@@ -170,7 +170,7 @@ public class StageTests
         dm = DataManager.instance;
         gm = GameObject.Find("HUD").GetComponent<GameMain>();
         if (Find("BannerPopup") != null) Play.Do("call BannerPopup ExitButton");
-        Play.Do("tap AutoButton");
+        Play.Do("tap StartButton");
         EngineHost.Run(1);
         wave = dm.m_nNowWave;
         for (int i = 0; i < 40 && !fallen(); i++) EngineHost.Run(1);
@@ -236,7 +236,7 @@ public class StageTests
         for (int i = 0; i < 40 && Find("StoryPopup") != null; i++) { Play.Do("call StoryPopup NextStory"); EngineHost.Run(1); }
         for (int w = 1; w <= n; w++)
         {
-            Play.Do("tap AutoButton");
+            Play.Do("tap StartButton");
             for (int i = 0; i < 60 && !(dm.m_eGameState == DefineEnum.GameState.WAIT && dm.m_nNowWave == w + 1); i++) EngineHost.Run(0.5f);
             Assert.Equal(w + 1, dm.m_nNowWave);
         }

@@ -88,6 +88,7 @@ public class UIReuseGrid : MonoBehaviour
 			{
 				int row = first + i;
 				cell.gameObject.SetActive(true);
+				cell.name = m_cellPrefab.name + "(Clone): " + row;   // as the tutorial finds a row ("StoryCellObject(Clone): 0")
 				Vector3 pos = cell.transform.localPosition;
 				cell.transform.localPosition = new Vector3(0f, -row * m_cellHeight, pos.z);
 				cell.UpdateData(m_listData[row]);

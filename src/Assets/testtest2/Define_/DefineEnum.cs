@@ -778,11 +778,11 @@ namespace DefineEnum
         Part1,
         Part2_1,
         Part2_2,
-        Part2_3,
         Part3,
         Part4,
         Part5,
         Part6,
+        Part2_3,    // after Part6: the code reads m_bTutorialProgress[3] as Part3, [4] as Part4, [8 + n] as Wave1LevelUp + n
 
         // 강제 웨이브 레벌업
         Wave1LevelUp,
