@@ -277,12 +277,13 @@ public static class Program
         return 0;
     }
 
-    // Starts the game (Logo, then its first seconds) and runs the commands; at the end of input it quits.
+    // Starts the game (Logo, then its first seconds) and runs the commands; at the end of input, or once the game asks
+    // to quit (Application.Quit), it quits.
     public static void Run(TextReader input, TextWriter output)
     {
         Start();
         string line;
-        while ((line = input.ReadLine()) != null)
+        while (!Application.quitRequested && (line = input.ReadLine()) != null)
             if (!Command(line, output)) break;
         Quit();
     }

@@ -43,6 +43,12 @@ public class RewardTests
         Assert.Contains("TextLabel: Gold 5000\\nMagic stones 20\\n\\nreceived!", shown);
         Assert.Equal(gold + 5000, DM.m_nGold);
         Assert.Equal(stones + 20, DM.m_nMagicStone);
+        Play.Do("call CouponTextPopup OkButton");
+        Play.Do("call CouponPopup ClosePopup");
+        EngineHost.Run(1f);
+        Play.Do("key escape");                        // the answer came after the wait began: the back key closes the settings
+        EngineHost.Run(1f);
+        Assert.DoesNotContain("PreferencesPopup2", Play.Do("show popup"));
         ClosePopups();
 
         int tickets = DM.BossTicket, artifacts = DM.ArtifactBuyFreeCount;
@@ -77,6 +83,9 @@ public class RewardTests
         Assert.Equal(gold + 1000, DM.m_nGold);
         Assert.True(DM.m_vStoreBuffData[(int)DefineEnum.StoreBuffType.Gold].fTime > buff + 1700);
         Assert.False(gm.ConnectRewardObject.activeSelf);
+        Play.Do("key escape");                        // the wait is over: the back key closes the answer
+        EngineHost.Run(1f);
+        Assert.DoesNotContain("CouponTextPopup", Play.Do("show popup"));
         ClosePopups();
 
         Play.Do("call GameMain ClickConnetReward");   // claimed: the button is gone and a second call sends nothing

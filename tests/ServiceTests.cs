@@ -27,7 +27,8 @@ public class ServiceTests
 
     static string Gold { get { return GameObject.Find("m_GoldCountLabel").GetComponent<UILabel>().text; } }
 
-    // Job 24: the cheat panel's buttons, then GameInitButton: the save is deleted and the game starts anew from Logo.
+    // Job 24: the cheat panel's buttons, then GameInitButton: the save (PlayerPrefs SaveData) is deleted and the game
+    // starts anew from Logo.
     [Fact]
     public void CheatPanelAddsAndResetsGoldStonesSpeedAndRestartsTheGame()
     {
@@ -54,16 +55,18 @@ public class ServiceTests
         for (int i = 0; i < 10 && DM.GameSpeed != 1.2f; i++) Play.Do("call GameMain GameSpeedResetButton");
         Assert.Equal(1.2f, DM.GameSpeed);
 
-        EngineHost.Run(1f);
+        EngineHost.Run(11f);                                  // saved (every 10 s): the stones, no gold, the first play over
+        Assert.True(PlayerPrefs.HasKey("SaveData"));
         Play.Do("call CheetPopup GameReset");
         EngineHost.Run(1f);
-        Assert.False(File.Exists(Path.Combine(Play.DataDir, "SaveData.Data")));
+        Assert.False(PlayerPrefs.HasKey("SaveData"));
         EngineHost.Run(6f);
         Play.Do("tap StartButton");
         EngineHost.Run(8f);
         Assert.Equal("Main", EngineHost.ActiveScene);
         Assert.Equal(50000, DM.m_nGold);   // the fresh game's welcome gold, not the 0 or the cheat's millions
         Assert.Equal(0, DM.m_nMagicStone);
+        Assert.Equal(1, DM.m_nNowWave);
     }
 
     // Job 25: the title schedules one notification a day ahead (cancelling the earlier ones); push off in the settings

@@ -49,6 +49,7 @@ public class SettingsTests
         Play.Do("call PreferencesPopup LoadDataClick");
         EngineHost.Run(3f);
         Assert.Contains(Labels("TextPopup"), s => s.Contains("돌아갈 수는 없습니다"));   // LessPlayTime
+        Assert.False(AndroidNativeUtility.PreloaderShown);                          // shown, then hidden by the answer
         Play.Do("call TextPopup ClosePopup");
         EngineHost.Run(1f);
 
@@ -224,7 +225,8 @@ public class SettingsTests
     }
 
     // Job 23: the back key closes the top popup, else opens ExitPopup; QuestionPopup answers through its callbacks;
-    // a toast shows and goes; a revival for magic stones without them sends to the store (GotoStorePopup).
+    // a toast shows and goes; a revival for magic stones without them sends to the store (GotoStorePopup). The Exit
+    // popup's OK ends the host's session as the end of input does: the commands after it are not run, the save written.
     [Fact]
     public void BackKeyClosesTheTopPopupThenAsksToExit()
     {
@@ -268,6 +270,15 @@ public class SettingsTests
         Play.Do("call GameMain RevivalToMagicStoneButtonClick");
         EngineHost.Run(1f);
         Assert.NotNull(Popup("GotoStorePopup"));
+
+        Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "heroassassin-exit-" + Guid.NewGuid().ToString("N")));
+        EngineHost.Reset();
+        var host = new StringWriter();
+        Program.Run(new StringReader("run 6\ntap StartButton\nrun 11\nkey escape\nrun 1\nkey escape\nrun 1\nshow ExitTextLabel\n" +
+            "call GameMain GameMoney1000Button\ncall ExitPopup OKButtonClick\nshow m_GoldCountLabel\n"), host);
+        Assert.Contains("ExitTextLabel: " + Text("Popup_ExitTitle2"), host.ToString());
+        Assert.DoesNotContain("m_GoldCountLabel", host.ToString());
+        Assert.Equal(DM.m_nGold, SavedGold(Convert.FromBase64String(PlayerPrefs.GetString("SaveData"))));
     }
 
     // Job 23: a server that wants a newer version answers sign-in with the market: AppUpdatePopup on Title.

@@ -186,7 +186,8 @@ public class StageTests
     }
 
     // Job 16: each cleared new wave adds to the stage score and posts it (Web_RegistRanking); the HUD's navigator shows
-    // the standing the server answers. Player A clears two waves, then player B one: A stands 1st, B 2nd.
+    // the standing the server answers. Player A clears two waves, then player B one: A stands 1st, B 2nd. Two more
+    // starts of A sign in with the uuid that the server gave it, its score's (Web_RegistPushToken sends it back).
     [Fact]
     public void StageRankingsOfTwoPlayersAreTheServersOrder()
     {
@@ -197,6 +198,15 @@ public class StageTests
         Assert.Contains(string.Format(ranking, HDTextLanguage.TextManager.instance.GetText("Common_Ranking"), first), Hud());
         Assert.Contains("StageRankingScoreLabel: 2", Hud());
         Program.Quit();
+        string uuid = a.UniqueID;
+        for (int i = 0; i < 2; i++)
+        {
+            EngineHost.Reset();
+            Program.Start();
+            EngineHost.Run(6f);                                   // Title: signed in, the answer's uuid taken
+            Assert.Equal(uuid, DataManager.instance.UniqueID);
+            Program.Quit();
+        }
 
         DataManager b = ClearWaves(1);
         Assert.Equal(1, b.NormalStageScore);

@@ -1,6 +1,8 @@
 // Stand-in for Stan's Assets' Google Play plug-in: sign-in succeeds locally, achievements and leaderboards are logged
-// (their load callbacks fire with success), saved games are files under Application.persistentDataPath + "/cloud/".
+// (their load callbacks fire with success), saved games are files under Application.persistentDataPath + "/cloud/",
+// answered on the next frame as the plug-in answers later.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
@@ -157,7 +159,7 @@ public class GooglePlaySavedGamesManager : Singleton<GooglePlaySavedGamesManager
             result = new GP_SpanshotLoadResult(false, e.Message, null);
             Debug.Log("[GooglePlay] Snapshot save failed: " + name + ": " + e.Message);
         }
-        if (ActionGameSaveResult != null) ActionGameSaveResult(result);
+        StartCoroutine(Later(delegate { if (ActionGameSaveResult != null) ActionGameSaveResult(result); }));
     }
 
     // The plug-in's saved-games picker: the player picks the newest snapshot, which is loaded (fails when there is none).
@@ -175,6 +177,8 @@ public class GooglePlaySavedGamesManager : Singleton<GooglePlaySavedGamesManager
             result = new GP_SpanshotLoadResult(true, "Snapshot loaded", snap);
             Debug.Log("[GooglePlay] Snapshot loaded: " + snap.meta.Title);
         }
-        if (ActionGameSaveLoaded != null) ActionGameSaveLoaded(result);
+        StartCoroutine(Later(delegate { if (ActionGameSaveLoaded != null) ActionGameSaveLoaded(result); }));
     }
+
+    static IEnumerator Later(Action answer) { yield return null; answer(); }
 }

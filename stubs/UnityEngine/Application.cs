@@ -48,7 +48,7 @@ namespace UnityEngine
             Debug.Log("[Application] OpenURL " + url);
         }
 
-        // Stand-in: true once the game asked to quit; the host stops running frames.
+        // Stand-in: true once the game asked to quit; the host ends its session after that command.
         public static bool quitRequested;
         public static event Action quitting;
 

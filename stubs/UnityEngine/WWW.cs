@@ -1,7 +1,8 @@
 // Stand-in for Unity's engine (UnityEngine): WWW and WWWForm over HttpClient.
 // Every request goes to the setting GAME_SERVER (base URL) + the path and query of the URL the code built; never to the
-// address named in the code. GAME_SERVER unset: error "no network" at once. The request runs synchronously in the
-// constructor (10 s timeout), so isDone is true right away and runs under simulated time are repeatable.
+// address named in the code. GAME_SERVER unset: error "no network". The request runs synchronously in the
+// constructor (10 s timeout), so runs under simulated time are repeatable; isDone comes true no sooner than the next
+// frame, as a real answer never arrives within the call that asked for it.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -16,7 +17,8 @@ namespace UnityEngine
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
 
         public string url { get; private set; }
-        public bool isDone { get; private set; }
+        readonly int frame = Time.frameCount;
+        public bool isDone { get { return Time.frameCount > frame; } }
         public string error { get; private set; }
         public byte[] bytes { get; private set; }
         public string text { get { return bytes == null ? "" : Encoding.UTF8.GetString(bytes); } }
@@ -41,7 +43,6 @@ namespace UnityEngine
             {
                 Send(target, postData, headers);
             }
-            isDone = true;
         }
 
         // GAME_SERVER + the path and query of the URL (null when GAME_SERVER is unset).

@@ -69,11 +69,11 @@ public class EquipAdPopup : PopupBase
 			break;
 		case DefineEnum.EquipmentType.Shield:
 			MaterialSprite.spriteName="equipment_ui_13";
-			TextLabel.text=string.Format(HDTextLanguage.TextManager.instance.GetText("Popup_EquipText"),HDTextLanguage.TextManager.instance.GetText("MaterialText_Helmet"));
+			TextLabel.text=string.Format(HDTextLanguage.TextManager.instance.GetText("Popup_EquipText"),HDTextLanguage.TextManager.instance.GetText("MaterialText_Shield"));
 			break;
 		case DefineEnum.EquipmentType.Helmet:
 			MaterialSprite.spriteName="equipment_ui_14";
-			TextLabel.text=string.Format(HDTextLanguage.TextManager.instance.GetText("Popup_EquipText"),HDTextLanguage.TextManager.instance.GetText("MaterialText_Shield"));
+			TextLabel.text=string.Format(HDTextLanguage.TextManager.instance.GetText("Popup_EquipText"),HDTextLanguage.TextManager.instance.GetText("MaterialText_Helmet"));
 			break;
 		}
 	}

@@ -33,7 +33,7 @@ public class Web_RegistPushToken : NetworkBase
 		if(!string.IsNullOrEmpty(DataManager.instance.UniqueID))
 		{
 			writer.WritePropertyName("uuid");
-			writer.Write(Util.instance.GetUniqueID());
+			writer.Write(DataManager.instance.UniqueID);
 		}
 
 		writer.WritePropertyName("token");

@@ -3394,7 +3394,8 @@ public partial class GameMain : MonoBehaviour
 			SkillButtonObject[i].Reset();
 		}
 		DM.NotSaveFlag = true;
-		Util.instance.FileDelete("SaveData.Data");
+		DM.m_bFirstPlayFlag = true;
+		PlayerPrefs.DeleteKey("SaveData");
 
 		SceneManager.LoadScene("Logo");
 	}
