@@ -34,6 +34,7 @@ public static class Scenes
         GameObject start = Obj("StartButton: UIButton UISprite");
         Set(tm, "ButtonCollider", start);
         Click(start, tm, "TouchNextScene");
+        Click(Obj("BackupFileStart: UIButton", tm.gameObject), tm, "BackupFileStart");   // "Load backup"
         Field(tm, "LoadinSprite", "UISprite").SetActive(false);
     }
 
@@ -87,6 +88,23 @@ public static class Scenes
         Click(comeback, gm, "ClickComebackGoldButton");
         Click(connect, gm, "ClickConnetReward");
         Click(Field(gm, "PlayRewardButtonObject", "UIButton UISprite"), gm, "PlayRewardButtonClick");
+        // The HUD's other buttons ("Field Handler": on the object of GameMain's field for it, made above or here; else one
+        // named after its handler). The previous-wave button sits in the death countdown, with the revive buttons.
+        GameObject[] buffs = Field(gm, "BuffButton", "UIButton", 5);
+        for (int i = 0; i < buffs.Length; i++) Click(buffs[i], gm, "BuffButtonClick" + i);
+        foreach (string s in new[] { "AutoCheckSprite NextWaveButtonProcess", "BossStageButtonSprite ClickBossStageButton", "ContinueButton ContinueEndProcess",
+                                     "InfiniteButton ClickInfiniteButton", "MissionButtonObject ClickMissionButton", "ArtifactButtonObject ClickAtifactButton",
+                                     "FreeRevivalButton FreeRevival", "RevivalToAdButton RevivalToAdWatchButtonClick", "RevivalToMagicStoneButton RevivalToMagicStoneButtonClick",
+                                     "PosionButton MagicPosionClick", "InfinitePosionButton MagicPosionClick", "AchievementAutoButton AutoAchievementButtonClick",
+                                     "PackageBuyButtonObject PackageBuyClick", "DiePackageButtonObject PackageBuyClick", "NaverCafeButtonObject NaverCafeClick",
+                                     "PreferencesOpen", "CheetButtonClick", "ClickRevivalButton", "ChangeTouchType", "AutoUpgradeButtonClick", "GotoStore",
+                                     "AutoAttackButton", "AutoHealButton", "GameMoneyResetButton", "GameSpeedResetButton" })
+        {
+            string[] fh = s.Split(' ');
+            Transform made = hud.transform.Find(fh[0]);
+            Click(fh.Length == 1 ? Obj(s + ": UIButton", hud) : made != null ? made.gameObject : Field(gm, fh[0], "UIButton"), gm, fh[fh.Length - 1]);
+        }
+        Click(Obj("PrevButton: UIButton", Field(gm, "DieTImeBackgroundObject", "")), gm, "PrevButtonProcess");
 
         // The tabs, off until GameMain.Awake turns them on (after the tables and the save are read); TabObjects[0],
         // the character tab, is the one shown first. Each list: a panel with its scroll view and the cell prefab.
@@ -116,6 +134,8 @@ public static class Scenes
         Component at = Tab(hud, "AchievementTab: AchievementTabScript");
         Field(at, "CellPanel", "UIScrollView");
         Field(at, "AchievementTitleObject", "UISprite");
+        Click(Field(at, "AutoAchievementObject", "UIButton"), at, "AchievementAutoGetButtonClick");   // the tab's two buttons
+        Click(Field(at, "GetButton", "UIButton"), at, "ClickSpecialMissionReward");
         Component rt = Tab(hud, "RevivalTab: RevivalTabScript");
         Field(rt, "CellPanel", "UIScrollView");
         Field(rt, "RevivalPointInfoCell", "UISprite");
