@@ -111,7 +111,7 @@ public class BattleTests
 
         Assert.True(Play.RunUntil(() => DM.m_eGameResultType == DefineEnum.GameResultType.LOSE && DM.m_nNowWave == 298, 30f));
         CloseOffer();
-        Play.Do("call GameMain PrevButtonProcess");
+        Play.Do("tap PrevButton");
         Assert.True(Play.RunUntil(() => DM.m_eGameState == DefineEnum.GameState.PLAY, 8f));
         Assert.Equal(298, DM.m_nNowWave);
         Assert.False(gm.RevivalToAdButton.activeSelf);

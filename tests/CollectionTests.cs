@@ -176,7 +176,7 @@ public class CollectionTests
         Play.Do("call CharacerCellUpObject ClickRuneButton");
         EngineHost.Run(1f);
         RuneCellObject critical = Object.FindObjectsOfType<RuneCellObject>().First(c => c.m_nIndex == (int)RuneType.Critical);
-        critical.ButtonClick();                                      // no runes yet
+        Play.Tap(critical, "Upgrade");                               // no runes yet
         Assert.Equal(0, DM.m_vRuneInfoList[RuneType.Critical].nRuneLevel);
 
         int cost = DM.GetRuneData(RuneType.Critical, 0).nCost;
@@ -188,14 +188,14 @@ public class CollectionTests
         Assert.Contains(Program.LabelTexts(Popup<RunePopup>().gameObject), s => s == "RuneValueLabel_1: x" + (cost + 1));
 
         float crit = DM.HeroManager[0].Stat.CriticalPercent;
-        critical.ButtonClick();
+        Play.Tap(critical, "Upgrade");
         EngineHost.Run(0.5f);
         Assert.Equal(1, DM.m_vRuneInfoList[RuneType.Critical].nRuneLevel);
         Assert.Equal(1, DM.m_vRuneInfoList[RuneType.Critical].nRuneValue);
         Assert.Equal(crit + DM.GetRuneAbillityValue(RuneType.Critical) - DM.GetRuneData(RuneType.Critical, 0).fAbillity,
             DM.HeroManager[0].Stat.CriticalPercent, 3);
         Assert.Equal("Lv.2", critical.RuneLevelLabel.text);
-        critical.ButtonClick();                                      // 1 rune left: not enough for the next level
+        Play.Tap(critical, "Upgrade");                               // 1 rune left: not enough for the next level
         Assert.Equal(1, DM.m_vRuneInfoList[RuneType.Critical].nRuneLevel);
     }
 
@@ -230,17 +230,17 @@ public class CollectionTests
         Start(1);
         Play.Do("call GameMain ClickAtifactButton");
         EngineHost.Run(1.5f);
-        Play.Do("call ArtifactPopup ClickGambleMagicStone");
+        Play.Do("tap ArtifactPopup(Clone)/GambleB");
         EngineHost.Run(1.5f);
         Assert.Equal(1000 - CommonHeader.ArtifactBuyCost, DM.m_nMagicStone);
         Assert.True(DM.ArtifactSaleFlag);
-        Play.Do("call ArtifactGamblePopup ClickTouchButton");
+        Play.Do("tap ArtifactGamblePopup(Clone)/Touch");
         EngineHost.Run(1f);
         int key = DM.mArtifactStorageList.First(p => DM.GetArtifactDataChildToIndex(p.Value).mOpenFlag).Key;
         var type = (ArtifactType)(DM.mArtifactStorageList[key] / 5);
         var grade = (ArtifactGradeType)(DM.mArtifactStorageList[key] % 5);
         Assert.Contains("Name: " + Text(DM.mArtifactInfoList[type].strArtifactName), Program.LabelTexts(Popup<ArtifactGamblePopup>().gameObject));
-        Play.Do("call ArtifactGamblePopup ClickMoreButton");
+        Play.Do("tap ArtifactGamblePopup(Clone)/More");
         EngineHost.Run(0.5f);
         Assert.Equal(1000 - CommonHeader.ArtifactBuyCost - CommonHeader.ArtifactBuySaleCost, DM.m_nMagicStone);
         Assert.Equal(2, DM.mArtifactStorageList.Values.Sum(v => DM.GetArtifactDataChildToIndex(v).mLevel));
@@ -248,25 +248,25 @@ public class CollectionTests
         EngineHost.Run(1f);
 
         Play.Do("call InventoryCell#0 Init " + key / 4);            // the inventory scrolled to its row
-        Play.Do("call InventoryObject#" + key % 4 + " ClickItem");
+        Play.Do("tap ArtifactPopup(Clone)/Inventory/Cell0/A" + key % 4);
         EngineHost.Run(1f);
         Assert.True(Popup<ArtifactInfoPopup>().mChangeButtonObject.activeSelf);
-        Play.Do("call ArtifactInfoPopup ClickChangeButton");
+        Play.Do("tap ArtifactInfoPopup(Clone)/Change");
         EngineHost.Run(1f);
         Assert.Equal(0f, DM.mArtifactAbilityList[type].mAbilityValue);
-        Play.Do("call UseArtifactObject#0 ClickUseArtifactItem");    // the open first slot
+        Play.Do("tap ArtifactPopup(Clone)/Slots/Slot0/Main");       // the open first slot
         EngineHost.Run(0.5f);
         Assert.Equal(type, DM.mArtifactSlotDataList[0].eType);
         Assert.Equal(grade, DM.mArtifactSlotDataList[0].mGrade);
         Assert.True(DM.mArtifactAbilityList[type].mAbilityValue > 0f);
 
         int stones = DM.m_nMagicStone;
-        Play.Do("call UseArtifactObject#7 ClickOpenBuy");           // the last slot: 700 stones, too dear
+        Play.Do("tap ArtifactPopup(Clone)/Slots/Slot7/Lock/ClickOpenBuy");   // the last slot: 700 stones, too dear
         EngineHost.Run(0.2f);
         Assert.Equal(Text("MagicStoneLack"), Toast());
-        Play.Do("call UseArtifactObject#1 ClickOpenBuy");           // the second: 100, asked and opened on yes
+        Play.Do("tap ArtifactPopup(Clone)/Slots/Slot1/Lock/ClickOpenBuy");   // the second: 100, asked and opened on yes
         EngineHost.Run(0.5f);
-        Play.Do("call QuestionPopup ClickYesButton");
+        Play.Do("tap QuestionPopup(Clone)/ClickYesButton");
         EngineHost.Run(0.5f);
         Assert.True(DM.mArtifactSlotDataList[1].mOpenFlag);
         Assert.False(DM.mArtifactSlotDataList[7].mOpenFlag);

@@ -62,6 +62,9 @@ static class Play
         return o.ToString();
     }
 
+    // A tap on a cell's button (its child at that path; the cell itself with none), as `tap` makes it.
+    public static void Tap(Component cell, string button = null) { UICamera.Tap(button == null ? cell.gameObject : cell.transform.Find(button).gameObject); }
+
     static void Assert(string expected, string actual) { Xunit.Assert.Equal(expected, actual); }
 
     // data/NAME.tsv, the source of Data/NAME.bytes: its rows, column name (type prefix off) -> cell; `"` repeats the left cell.

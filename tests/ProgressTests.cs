@@ -61,7 +61,7 @@ public class ProgressTests
         WatchBuffAds(3);
         Assert.Equal("\"" + Text("Achievement_Name_WatchAD1") + "\" " + Text("Common_Complete"), GameObject.Find("AchievementPopLabel").GetComponent<UILabel>().text);
         long gold = DM.m_nGold;
-        Play.Do("call AchievementTabScript AchievementAutoGetButtonClick");
+        Play.Do("tap AutoAchievementObject");
         Assert.True(Play.Landed(() => DM.m_nGold >= gold + 2000), "gold " + DM.m_nGold);
         EngineHost.Run(0.5f);
         Assert.Equal(Text("Achievement_Name_WatchAD2"), supporter.NameLabel.text);
@@ -95,27 +95,27 @@ public class ProgressTests
         // Finishing the first chapter now costs 5 magic stones; with none the game says so and the chapter stays open.
         Play.Do("tap StoryTabButton");
         EngineHost.Run(1f);
-        Play.Do("call StoryCellObject ClickSpeedComplete");
+        Play.Tap(UnityEngine.Object.FindObjectOfType<StoryCellObject>(), "ClickSpeedComplete");
         EngineHost.Run(1f);
         Assert.Contains("MagicStoneLabel: x5", Popup("StoryCompletePopup"));
-        Play.Do("call StoryCompletePopup ClickOkButton");
+        Play.Do("tap StoryCompletePopup(Clone)/ClickOkButton");
         EngineHost.Run(0.5f);
         Assert.Contains("TextLabel: " + Text("MagicStoneLack"), Popup("ToastPopup"));
         Assert.False(DM.m_vStoryData[0].bCompleteFlag);
-        Play.Do("call StoryCompletePopup ClickCloseButton");
+        Play.Do("tap StoryCompletePopup(Clone)/ClickCloseButton");
         EngineHost.Run(1f);
 
         // 27 ads reach "Supporter III", whose reward is 30 magic stones; then the chapter is finished for 5.
         WatchBuffAds(27);
         Play.Do("tap AchievementTabButton");
         EngineHost.Run(1f);
-        for (int i = 0; i < 3; i++) { Cell(Cond.WatchAD).GetAchievementButtonClick(); EngineHost.Run(0.5f); }
+        for (int i = 0; i < 3; i++) { Play.Tap(Cell(Cond.WatchAD), "Get"); EngineHost.Run(0.5f); }
         Assert.Equal(30, DM.m_nMagicStone);
         Play.Do("tap StoryTabButton");
         EngineHost.Run(1f);
-        Play.Do("call StoryCellObject ClickSpeedComplete");
+        Play.Tap(UnityEngine.Object.FindObjectOfType<StoryCellObject>(), "ClickSpeedComplete");
         EngineHost.Run(1f);
-        Play.Do("call StoryCompletePopup ClickOkButton");
+        Play.Do("tap StoryCompletePopup(Clone)/ClickOkButton");
         EngineHost.Run(1f);
         Assert.True(DM.m_vStoryData[0].bCompleteFlag);
         Assert.Equal(25, DM.m_nMagicStone);
@@ -183,7 +183,7 @@ public class ProgressTests
         // "Achiever I" too (collected by the same "get all"), and the next title.
         Play.Do("tap AchievementTabButton");
         EngineHost.Run(1f);
-        Play.Do("call AchievementTabScript AchievementAutoGetButtonClick");
+        Play.Do("tap AutoAchievementObject");
         Assert.True(Play.Landed(() => DM.m_nGold >= 70000));
         Assert.Equal(4, DM.m_nAchievementCompleteCount);
         Assert.Equal(Text(DM.vAchievementTitleInfo[0].strText), title.text);

@@ -14,11 +14,11 @@ public class RewardTests
 
     static string Coupon(string code)
     {
-        Play.Do("call GameMain PreferencesOpen");
-        Play.Do("call PreferencesPopup CouponButtonClick");
+        Play.Do("tap PreferencesOpen");
+        Play.Do("tap PreferencesPopup2(Clone)/CouponButtonClick");
         EngineHost.Run(1f);
         Play.Do("label CouponPopup(Clone)/CouponLabel " + code);
-        Play.Do("call CouponPopup CouponOkClick");
+        Play.Do("tap CouponPopup(Clone)/CouponOkClick");
         EngineHost.Run(2f);
         return Play.Do("show TextLabel");
     }

@@ -31,47 +31,47 @@ public class SettingsTests
     public void SettingsToggleSaveToCloudSendVocAndChangeLanguage()
     {
         Play.ToMain(Server(), Play.Ntp);
-        Play.Do("call GameMain PreferencesOpen");
+        Play.Do("tap PreferencesOpen");
         EngineHost.Run(1f);
         Assert.Contains("TitleLabel: Settings", Labels("PreferencesPopup2"));
         bool bgm = DM.m_bBGMFlag, sound = DM.m_bSoundFlag, push = DM.m_bPushNotificationFlag;
-        Play.Do("call PreferencesPopup BGMButtonClick");
-        Play.Do("call PreferencesPopup SoundButtonClick");
-        Play.Do("call PreferencesPopup NotiButtonClick");
+        Play.Do("tap PreferencesPopup2(Clone)/BGMSprite");
+        Play.Do("tap PreferencesPopup2(Clone)/SoundSprite");
+        Play.Do("tap PreferencesPopup2(Clone)/PushSprite");
         Assert.Equal(new[] { !bgm, !sound, !push }, new[] { DM.m_bBGMFlag, DM.m_bSoundFlag, DM.m_bPushNotificationFlag });
 
-        Play.Do("call PreferencesPopup SaveDataClick");
+        Play.Do("tap PreferencesPopup2(Clone)/SaveDataClick");
         EngineHost.Run(3f);
         Assert.True(File.Exists(Path.Combine(Play.DataDir, "cloud", EvriRen.CloudSaveManager.SnapshotName + ".bytes")));
         Assert.Contains("TextLabel: " + Text("CloudSaveDataSuccessText"), Labels("TextPopup"));
-        Play.Do("call TextPopup ClosePopup");
+        Play.Do("tap TextPopup(Clone)/ClosePopup");
         EngineHost.Run(1f);
-        Play.Do("call PreferencesPopup LoadDataClick");
+        Play.Do("tap PreferencesPopup2(Clone)/LoadDataClick");
         EngineHost.Run(3f);
         Assert.Contains(Labels("TextPopup"), s => s.Contains("돌아갈 수는 없습니다"));   // LessPlayTime
-        Play.Do("call TextPopup ClosePopup");
+        Play.Do("tap TextPopup(Clone)/ClosePopup");
         EngineHost.Run(1f);
 
-        Play.Do("call PreferencesPopup ClickBugReportButton");
+        Play.Do("tap PreferencesPopup2(Clone)/ClickBugReportButton");
         EngineHost.Run(1f);
-        Play.Do("call VocPopup CouponOkClick");                                     // the hint "Message": refused
+        Play.Do("tap VOCPopup(Clone)/CouponOkClick");                                 // the hint "Message": refused
         EngineHost.Run(1f);
         Assert.NotNull(Popup("VOCPopup"));
         Play.Do("label PopupParent/VOCPopup(Clone)/EmailLabel player@example.com");
         Play.Do("label PopupParent/VOCPopup(Clone)/MessageLabel The boss does not appear.");
-        Play.Do("call VocPopup CouponOkClick");
+        Play.Do("tap VOCPopup(Clone)/CouponOkClick");
         EngineHost.Run(1f);
         Assert.Null(Popup("VOCPopup"));
 
-        Play.Do("call PreferencesPopup LanguageButtonClick");
+        Play.Do("tap PreferencesPopup2(Clone)/LanguageButtonClick");
         EngineHost.Run(1f);
         foreach (LanguageCellObject cell in UnityEngine.Object.FindObjectsOfType<LanguageCellObject>())
-            if (cell.CountryCode == DefineEnum.HDCountryCode.ES) cell.ClickButton();   // the player's tap on "Español"
+            if (cell.CountryCode == DefineEnum.HDCountryCode.ES) Play.Tap(cell);   // the player's tap on "Español"
         StartAgain();
         Assert.Equal((int)DefineEnum.HDCountryCode.ES, PlayerPrefs.GetInt("LanguageSave"));
         Assert.Equal(new[] { !bgm, !sound, !push }, new[] { DM.m_bBGMFlag, DM.m_bSoundFlag, DM.m_bPushNotificationFlag });   // saved
         Assert.Contains("CharacterTitleLabel: Héroe", Program.LabelTexts(GameObject.Find("HUD")));
-        Play.Do("call GameMain PreferencesOpen");
+        Play.Do("tap PreferencesOpen");
         EngineHost.Run(1f);
         Assert.Contains("TitleLabel: Ajustes", Labels("PreferencesPopup2"));
         Assert.Contains("LanguageLabel: Español", Labels("PreferencesPopup2"));

@@ -29,20 +29,20 @@ public class StageTests
     static string ToWave120()
     {
         Play.ToMain(Play.Server, Play.Ntp);
-        Play.Do("call GameMain PreferencesOpen");
+        Play.Do("tap PreferencesOpen");
         EngineHost.Run(1);
-        Play.Do("call PreferencesPopup CouponButtonClick");
+        Play.Do("tap PreferencesPopup2(Clone)/CouponButtonClick");
         EngineHost.Run(1);
         Play.Do("label PopupParent/CouponPopup(Clone)/CouponLabel WAVE120");
-        Play.Do("call CouponPopup CouponOkClick");
+        Play.Do("tap CouponPopup(Clone)/CouponOkClick");
         EngineHost.Run(2);
         Assert.NotNull(Find("InfiniteStageOpenPopup"));
-        Play.Do("call InfiniteStageOpenPopup ClickOKButton");
+        Play.Do("tap InfiniteStageOpenPopup(Clone)/ClickOKButton");
         EngineHost.Run(1);
-        Play.Do("call BossStageOpenPopup ClickOKButton");
+        Play.Do("tap BossStageOpenPopup(Clone)/ClickOKButton");
         Assert.True(Play.Landed(() => DataManager.instance.BossTicket == 10));
         EngineHost.Run(12);
-        Play.Do("call CouponTextPopup OkButton");
+        Play.Do("tap CouponTextPopup(Clone)/OkButton");
         EngineHost.Run(6);
         Play.Do("tap StartButton");
         EngineHost.Run(8);
@@ -63,10 +63,10 @@ public class StageTests
     public void RebornEarnsPointsThatRecruitAndUpgradeSubHeroes()
     {
         DataManager dm = Start(true);
-        Play.Do("call GameMain ClickRevivalButton");
+        Play.Do("tap ClickRevivalButton");
         EngineHost.Run(1);
         Showing("PointLabel: 108", Shown());
-        Play.Do("call RebornPopup ClickNormalRebornButton");
+        Play.Do("tap RebornPopup(Clone)/ClickNormalRebornButton");
         EngineHost.Run(6);
         Assert.Null(Find("RebornPopup"));
         Assert.Equal(1, dm.m_nNowWave);
@@ -74,20 +74,20 @@ public class StageTests
         Assert.Contains("RebornPointLabel: 108", Hud());
         Assert.Equal(1, dm.mConquerorNowRanking);            // the server's standing of the 108 points posted
 
-        Play.Do("call GameMain ClickRevivalTabButton");
+        Play.Do("tap RevivalTabButton");
         RevivalCellObject[] cells = UnityEngine.Object.FindObjectsOfType<RevivalCellObject>();
         RevivalCellObject warrior = cells.First(c => c.mType == DefineEnum.ConquerorType.Warrior);
         RevivalCellObject magician = cells.First(c => c.mType == DefineEnum.ConquerorType.Magician);
-        magician.ClickUnlockButton();                         // needs the warrior at Lv.5 first: refused
+        Play.Tap(magician, "Unlock");                         // needs the warrior at Lv.5 first: refused
         Assert.False(dm.GetConquerorisOpened(DefineEnum.ConquerorType.Magician));
-        warrior.ClickUnlockButton();                          // 10 points
-        warrior.ClickUpgradeButton();                         // Lv.2 for 5
+        Play.Tap(warrior, "Unlock");                          // 10 points
+        Play.Tap(warrior, "Buy");                             // Lv.2 for 5
         Assert.Equal(2, dm.GetConquerorLevel(DefineEnum.ConquerorType.Warrior));
         Assert.Equal(93, dm.ConquerorPoint);
         Assert.Contains("RebornPointLabel: 93", Hud());
-        warrior.ClickEvolutionButton();
+        Play.Tap(warrior, "Evolution");
         EngineHost.Run(1);
-        Play.Do("call EvolutionPopup ClickEvolutionUpgradeButton");   // evolution needs Lv.5: refused
+        Play.Do("tap EvolutionPopup(Clone)/ClickEvolutionUpgradeButton");   // evolution needs Lv.5: refused
         Showing("TextLabel: " + HDTextLanguage.TextManager.instance.GetText("EvolutionLevelLessText"), Shown());
     }
 
@@ -97,13 +97,13 @@ public class StageTests
     public void BossStageCostsTicketsAndItsResultPaysRewards()
     {
         DataManager dm = Start(true);
-        Play.Do("call GameMain ClickBossStageButton");
+        Play.Do("tap BossStageButtonSprite");
         EngineHost.Run(1);
         List<string> list = Shown();
         Showing("BossTicketLabel: : 10", list);
         Showing("Lock/LockLabel: " + string.Format(HDTextLanguage.TextManager.instance.GetText("BossStageCell_LockText"), 200), list);
         Assert.Equal(3, list.Count(s => s.Contains("/CellTitle: ")));             // ceil(120 / 100) + 1 stages
-        UnityEngine.Object.FindObjectsOfType<BossStageCellObject>().First(c => c.mStageIndex == 1).ClickEnterBossStage();
+        Play.Tap(UnityEngine.Object.FindObjectsOfType<BossStageCellObject>().First(c => c.mStageIndex == 1), "Open");
         Assert.Equal(5, dm.BossTicket);
         Assert.Equal(DefineEnum.GameMode.Boss, dm.eGameMode);
         for (int i = 0; i < 80 && Find("BossResultPopup") == null; i++) EngineHost.Run(3);
@@ -115,12 +115,12 @@ public class StageTests
         Showing("NowScoreLabel: " + string.Format(CommonHeader.GoldFormat, score), list);
         int gold = int.Parse(list.First(s => s.Contains("RewardLabels_9: ")).Split(' ').Last().Replace(",", ""));
         long before = dm.m_nGold;
-        Play.Do("call BossResultPopup ClickOkButton");
+        Play.Do("tap BossResultPopup(Clone)/ClickOkButton");
         EngineHost.Run(1);
         Assert.Equal(before + gold, dm.m_nGold);
         Assert.Equal(score, dm.vWorldBossStageData[0].nBestScore);
         Showing("CellPanel/BossStageCellObject(Clone)/PrevTitle: " + string.Format(CommonHeader.GoldFormat, score), Shown());
-        Play.Do("call BossStagePopup ClickClose");
+        Play.Do("tap BossStagePopup(Clone)/ClickClose");
         EngineHost.Run(1);
         Assert.Equal(DefineEnum.GameMode.Single, dm.eGameMode);
     }
@@ -161,7 +161,7 @@ public class StageTests
         Func<bool> fallen = () => DataManager.instance.HeroManager[0].Stat.HP <= 0 && gm.DieTImeBackgroundObject.activeSelf && gm.FreeRevivalButton.activeSelf != (dm.m_nFreeRevivalCount > 0);
         for (int i = 0; i < 40 && !fallen(); i++) EngineHost.Run(1);
         Assert.True(fallen());
-        Play.Do("call GameMain FreeRevival");
+        Play.Do("tap FreeRevivalButton");
         Assert.Equal(DefineEnum.GameState.PLAY, dm.m_eGameState);
         Assert.Equal(1, dm.m_nFreeRevivalCount);
         Assert.Equal(wave, dm.m_nNowWave);                    // back on the wave where the hero fell
@@ -178,7 +178,7 @@ public class StageTests
         Assert.True(gm.RevivalToMagicStoneButton.activeSelf);
         int gems = dm.m_nMagicStone;                          // the achievements' rewards so far
         Assert.True(gems >= 5);
-        Play.Do("call GameMain RevivalToMagicStoneButtonClick");   // 5 gems
+        Play.Do("tap RevivalToMagicStoneButton");             // 5 gems
         EngineHost.Run(1);
         Assert.Equal(DefineEnum.GameState.PLAY, dm.m_eGameState);
         Assert.Equal(gems - 5, dm.m_nMagicStone);
