@@ -57,8 +57,8 @@ public static class Scenes
         Len(gm, "NewButton", 6);
         foreach (string f in new[] { "SkillButtonObject", "IDSkillButtonObject" })        // SkillType: 10 skills
             foreach (GameObject b in Field(gm, f, "", 10)) Click(Field(Get(b, "SkillButton"), "SkillButtonSprite", "UIButton"), Get(b, "SkillButton"), "UseSkill");
-        foreach (string f in new[] { "BuffButton", "BuffButtonLabel", "BuffButtonTimeLabel", "InfiniteButtonLabels",
-                                     "InfiniteBuffButtonTimeLabels", "BuffAddPopup", "BuffAddPopupLabel" }) Len(gm, f, 5);
+        foreach (string f in new[] { "BuffButtonLabel", "BuffButtonTimeLabel", "InfiniteButtonLabels",
+                                     "InfiniteBuffButtonTimeLabels", "BuffAddPopup", "BuffAddPopupLabel" }) Len(gm, f, 5);   // BuffButton: below, with its taps
         Len(gm, "WaveLimitLockObject", 14); Len(gm, "LockObjects", 12);
         foreach (string f in new[] { "LeftTouchLabel", "RightTouchLabel", "LeftTouchObject", "RightTouchObject" }) Len(gm, f, 2);
         // Objects whose sprite size the code reads (GetComponent<UISprite>()) or whose tween it plays.
