@@ -195,10 +195,12 @@ public class BattleTests
         float left = DM.m_vStoreBuffData[1].fTime;
         Play.Do("call GameMain BuffButtonClick1");
         Play.Do("call BuffAdPopup ViewAd");
-        Assert.True(DM.m_vStoreBuffData[1].fTime >= left + CommonHeader.GetInstance().AdBuffTime);
+        EngineHost.Run(0.1f);                                     // the ad reports when it has played (the buff runs on)
+        Assert.True(DM.m_vStoreBuffData[1].fTime >= left - 0.2f + CommonHeader.GetInstance().AdBuffTime);
         float speed = DM.GameSpeed;
         Play.Do("call GameMain BuffButtonClick3");
         Play.Do("call BuffAdPopup ViewAd");
+        EngineHost.Run(0.1f);
         Assert.Equal(2f, DM.GameSpeed);
         Assert.NotEqual(speed, DM.GameSpeed);
 

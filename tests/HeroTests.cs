@@ -122,8 +122,8 @@ public class HeroTests
         {
             Assert.Equal("", Play.Do("tap " + Equip + "#1/Ad"));
             Assert.Equal("", Play.Do("call EquipAdPopup AdPlayClick"));
+            EngineHost.Run(1f);                                  // the ad has played: its reward, then the popup's close
             Play.Do("call EquipAdPopup ClosePopup");
-            EngineHost.Run(1f);
         }
         int need = DM.GetEquipToIndex((int)armor).nMaterialNeedCount;
         Assert.Equal(2 * CommonHeader.GetInstance().EquipAdAfterAddItemCount, DM.GetDroptItemCount((int)armor));

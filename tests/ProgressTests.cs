@@ -174,8 +174,8 @@ public class ProgressTests
             Play.Do("call EquipCellScript AdUpgrade");
             EngineHost.Run(0.3f);
             Play.Do("call EquipAdPopup AdPlayClick");
+            EngineHost.Run(0.5f);                               // the ad's reward comes when it has played
             Play.Do("call EquipAdPopup ClosePopup");
-            EngineHost.Run(0.5f);
         }
         for (int i = 35; i <= 39; i++) Assert.Equal(i < 39, DM.vGPAchievementInfo[i].bCompleteFlag);
 

@@ -149,7 +149,7 @@ public class StageTests
     }
 
     // Job 13, the hero's revival: at wave 120 the level-1 hero falls; the first revival is free (once: it stays used
-    // after a restart), the next one costs 5 gems.
+    // after a restart), the next one costs 5 gems; one more by an ad, after which the back key still answers.
     [Fact]
     public void FallenHeroRevivesFreeOnceThenForGems()
     {
@@ -183,6 +183,18 @@ public class StageTests
         Assert.Equal(DefineEnum.GameState.PLAY, dm.m_eGameState);
         Assert.Equal(gems - 5, dm.m_nMagicStone);
         Assert.Equal(wave, dm.m_nNowWave);
+        for (int i = 0; i < 40 && !fallen(); i++)             // the offers that came with the fall pause the game
+        {
+            if (DormeBex.PopupManager.instance.PopupOpenCount() > 0) Play.Do("key escape");
+            EngineHost.Run(1);
+        }
+        Assert.True(fallen());
+        Play.Do("tap RevivalToAdButton");                     // the ad's result comes a frame later
+        EngineHost.Run(0.1f);
+        Assert.Equal(DefineEnum.GameState.PLAY, dm.m_eGameState);
+        Assert.Equal(wave, dm.m_nNowWave);
+        for (int i = 0; i < 10 && Find("ExitPopup") == null; i++) { Play.Do("key escape"); EngineHost.Run(0.1f); }
+        Assert.NotNull(Find("ExitPopup"));                    // the back key still answers: the wait indicator is off
     }
 
     // Job 16: each cleared new wave adds to the stage score and posts it (Web_RegistRanking); the HUD's navigator shows

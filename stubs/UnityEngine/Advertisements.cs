@@ -1,6 +1,7 @@
-// Stand-in for Unity Ads (UnityEngine.Advertisements): an ad is always ready and "shows" at once, reporting Finished
-// through ShowOptions.resultCallback (so ad rewards run).
+// Stand-in for Unity Ads (UnityEngine.Advertisements): an ad is always ready and is counted as shown at once; like a real
+// ad, which plays first, it reports Finished through ShowOptions.resultCallback no sooner than the next frame.
 using System;
+using System.Collections.Generic;
 
 namespace UnityEngine.Advertisements
 {
@@ -16,10 +17,20 @@ namespace UnityEngine.Advertisements
         public static bool isInitialized { get; private set; }
         // Stand-in: how many ads were shown (for tests).
         public static int shownCount { get; private set; }
+        // Results still to report, each with the frame its ad was shown in.
+        static readonly List<KeyValuePair<int, Action>> s_results = new List<KeyValuePair<int, Action>>();
 
         static Advertisement()
         {
-            EngineHost.Resetting += () => { isInitialized = false; shownCount = 0; };
+            EngineHost.Resetting += () => { isInitialized = false; shownCount = 0; s_results.Clear(); };
+            EngineHost.OnUpdate += Report;
+        }
+
+        static void Report()
+        {
+            List<KeyValuePair<int, Action>> due = s_results.FindAll(r => Time.frameCount > r.Key);
+            s_results.RemoveAll(r => Time.frameCount > r.Key);
+            foreach (KeyValuePair<int, Action> r in due) r.Value();
         }
 
         public static void Initialize(string gameId, bool testMode = false)
@@ -34,7 +45,9 @@ namespace UnityEngine.Advertisements
         {
             shownCount++;
             Debug.Log("[Advertisement] Show " + (placementId ?? "default") + " -> Finished");
-            if (showOptions != null && showOptions.resultCallback != null) showOptions.resultCallback(ShowResult.Finished);
+            if (showOptions == null || showOptions.resultCallback == null) return;
+            Action<ShowResult> callback = showOptions.resultCallback;
+            s_results.Add(new KeyValuePair<int, Action>(Time.frameCount, () => callback(ShowResult.Finished)));
         }
     }
 }
