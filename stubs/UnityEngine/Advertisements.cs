@@ -17,8 +17,8 @@ namespace UnityEngine.Advertisements
         public static bool isInitialized { get; private set; }
         // Stand-in: how many ads were shown (for tests).
         public static int shownCount { get; private set; }
-        // Results still to report, each with the frame its ad was shown in.
-        static readonly List<KeyValuePair<int, Action>> s_results = new List<KeyValuePair<int, Action>>();
+        // Results still to report, each with the frame its ad was shown in (in the order shown).
+        static readonly Queue<KeyValuePair<int, Action<ShowResult>>> s_results = new Queue<KeyValuePair<int, Action<ShowResult>>>();
 
         static Advertisement()
         {
@@ -28,9 +28,7 @@ namespace UnityEngine.Advertisements
 
         static void Report()
         {
-            List<KeyValuePair<int, Action>> due = s_results.FindAll(r => Time.frameCount > r.Key);
-            s_results.RemoveAll(r => Time.frameCount > r.Key);
-            foreach (KeyValuePair<int, Action> r in due) r.Value();
+            while (s_results.Count > 0 && s_results.Peek().Key < Time.frameCount) s_results.Dequeue().Value(ShowResult.Finished);
         }
 
         public static void Initialize(string gameId, bool testMode = false)
@@ -45,9 +43,8 @@ namespace UnityEngine.Advertisements
         {
             shownCount++;
             Debug.Log("[Advertisement] Show " + (placementId ?? "default") + " -> Finished");
-            if (showOptions == null || showOptions.resultCallback == null) return;
-            Action<ShowResult> callback = showOptions.resultCallback;
-            s_results.Add(new KeyValuePair<int, Action>(Time.frameCount, () => callback(ShowResult.Finished)));
+            if (showOptions != null && showOptions.resultCallback != null)
+                s_results.Enqueue(new KeyValuePair<int, Action<ShowResult>>(Time.frameCount, showOptions.resultCallback));
         }
     }
 }
