@@ -65,6 +65,23 @@ public class RewardTests
             Assert.Equal(gold + 5000, DM.m_nGold);
             ClosePopups();
         }
+
+        // The pre-registration reward: the character tab's top cell sends its coupon at the tenth tap, once.
+        stones = DM.m_nMagicStone;
+        for (int i = 0; i < 9; i++) Play.Do("tap CharacterCellObjectUp(Clone)/ClickPreBook");
+        EngineHost.Run(2f);
+        Assert.Equal(stones, DM.m_nMagicStone);
+        Play.Do("tap CharacterCellObjectUp(Clone)/ClickPreBook");
+        EngineHost.Run(2f);
+        Assert.Contains("TextLabel: Magic stones 100\\nWeapon material 10", Play.Do("show TextLabel"));
+        Assert.True(DM.PrebookFlag);
+        ClosePopups();
+        Program.Quit();
+        ToMain(null, Play.DataDir);
+        for (int i = 0; i < 10; i++) Play.Do("tap CharacterCellObjectUp(Clone)/ClickPreBook");
+        EngineHost.Run(2f);
+        Assert.DoesNotContain("TextPopup", Play.Do("show popup"));
+        Assert.Equal(stones + 100, DM.m_nMagicStone);
     }
 
     // Job 17, connect and auto reward: at the start the game asks the server (Web_AutoReward) whether rewards wait and
@@ -215,11 +232,13 @@ public class RewardTests
         Assert.Equal(9, DM.nNowMissionIndex);
 
         gold = DM.m_nGold;
-        Play.Do("call TreasureScript ClickTreasure");
+        Play.Do("tap Treasure(Clone)");
         EngineHost.Run(1f);
         Assert.Contains("GoldGoldLabel: 20000", Program.LabelTexts(GameObject.Find("TreasurePopup(Clone)")));
-        Assert.True(GameObject.Find("TreasurePopup(Clone)").GetComponent<TreasurePopup>().MagicStoneButton.activeSelf);
-        Play.Do("call TreasurePopup MagicStoneClick");
+        TreasurePopup chest = GameObject.Find("TreasurePopup(Clone)").GetComponent<TreasurePopup>();
+        Assert.True(chest.MagicStoneButton.activeSelf && chest.GetButton.activeSelf && chest.ADButton.activeSelf);
+        Assert.False(chest.GetButton2.activeSelf || chest.ADButton2.activeSelf);   // those two stand in when stones fall short
+        Play.Do("tap TreasurePopup(Clone)/MagicStoneButton");
         Assert.True(Play.RunUntil(() => DM.m_nGold >= gold + 100000, 20f));
         Assert.Equal(5, DM.m_nMagicStone);
     }

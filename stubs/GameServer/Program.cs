@@ -27,6 +27,7 @@ public static class GameServer
         { "DAILYGIFT", new Dictionary<string, long> { { "Gold", 1000 }, { "GoldBuff", 1800 } } }, // buff time in seconds
         { "WAVE100", new Dictionary<string, long> { { "Wave", 100 } } }, // moves the player to wave 100 (the game restarts)
         { "WAVE120", new Dictionary<string, long> { { "Wave", 120 } } },   // skips ahead: Web_Coupon moves the player to that wave
+        { "PREBOOK0308", new Dictionary<string, long> { { "MagicStone", 100 }, { "SwordMaterial", 10 } } },   // the pre-registration reward (ClickPreBook)
     };
     // Codes that sign/autoreward hands to every player until that player has used them.
     static readonly string[] AutoRewards = { "DAILYGIFT" };
