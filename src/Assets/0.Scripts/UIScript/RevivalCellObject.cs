@@ -200,6 +200,13 @@ public class RevivalCellObject : CellBase {
                     sb.Append(string.Format(HDTextLanguage.TextManager.instance.GetText(mInfo.strConquerorAbilityText), CommonHeader.ConquerorPaladinEvolutionAbility[mData.nConquerorEvolutionLevel])); 
                     sb.Append("[-]"); 
                     break; 
+                case ConquerorType.Alchemist: 
+                    sb.Append("[FFFFFF]"); 
+                    sb.Append(string.Format(HDTextLanguage.TextManager.instance.GetText(mInfo.strConquerorAbilityText), DM.GetConquerorUIAbility(mType, mData.nConquerorNowLevel))); 
+                    sb.Append("[-][f7410d](x"); 
+                    sb.Append(DM.GetConquerorEvolutionAbility(mType, mData.nConquerorEvolutionLevel)); 
+                    sb.Append(")[-]"); 
+                    break; 
                 default: 
                     sb.Append("[FFFFFF]"); 
                     sb.Append(string.Format(HDTextLanguage.TextManager.instance.GetText(mInfo.strConquerorAbilityText), (int)DM.GetConquerorUIAbility(mType, mData.nConquerorNowLevel))); 
