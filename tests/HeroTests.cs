@@ -98,6 +98,12 @@ public class HeroTests
         bool auto = DM.AutoSkillCheckFlag;
         Play.Do("call GameMain AutoSkillCheck");
         Assert.Equal(!auto, DM.AutoSkillCheckFlag);
+
+        // The AI's skill upgrade buys the cheapest affordable skill each round: skill 0 then skill 1, never past the gold.
+        DM.m_nGold = DM.m_vHeroSkillData[0].nSkillUpCost + DM.m_vHeroSkillData[1].nSkillUpCost;
+        Assert.Equal("", Play.Do("call DataManager SkillAutoUpgrade"));
+        Assert.Equal(new[] { 2, 2 }, new[] { DM.m_vHeroSkillData[0].nSkillLevel, DM.m_vHeroSkillData[1].nSkillLevel });
+        Assert.Equal(0, DM.m_nGold);
     }
 
     // Job 6: forging needs the materials (refused without); an ad gives materials; forging raises the equipment and the

@@ -462,6 +462,7 @@ public partial class DataManager : MonoBehaviour
 		int SkillNeedUpPrice = 0;
 		while (isSkillUpgradePossible())
 		{
+			SkillNeedUpPrice = 0;
 			for (int i = 0; i < m_vHeroSkillData.Count; i++)
 			{
 				if (m_vHeroSkillData[i].bSkillUnlockStateFlag && m_vHeroSkillData[i].nSkillUpCost <= m_nGold)
@@ -584,7 +585,7 @@ public partial class DataManager : MonoBehaviour
 				stepIndex = i + 1;
 			}
 		}
-		return vAchievementTitleInfo[stepIndex];
+		return vAchievementTitleInfo[Mathf.Min(stepIndex, vAchievementTitleInfo.Count - 1)];
 	}
 
 	public bool GetAttackPossibleMonster()
