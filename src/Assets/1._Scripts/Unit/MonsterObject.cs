@@ -388,6 +388,9 @@ public class MonsterObject : MonoBehaviour {
         Invincibility = false;
         isTrigger = false;
         ConqeurorCreateMonsterFlag = false;
+        isRevival = false;
+        isSuicideBombingFlag = false;
+        isAngryAttack = false;
         sMonsterStat = stat;
         Stat.AttSpeed = stat.fAttSpeed;
         Stat.CoolTime = stat.fCoolTime;
