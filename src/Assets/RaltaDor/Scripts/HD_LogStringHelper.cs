@@ -210,7 +210,7 @@ public class LogStringHelper
             case LogValues.SKILL_UPGRADE_DEFENCE:
                 return "skill";
             case LogValues.SKILL_UPGRADE_FREEZE:
-                return "skil";
+                return "skill";
             case LogValues.SKILL_UPGRADE_GOLD:
                 return "skill";
             case LogValues.SKILL_UPGRADE_SMASH:
