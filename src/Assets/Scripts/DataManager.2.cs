@@ -295,7 +295,7 @@ public partial class DataManager : MonoBehaviour {
 		int waveIndex = 0;
 		int monsterIndex = 0;
 		
-		if (BossStageIndex * 100 == 1000) {
+		if ((BossStageIndex * 100) % 1000 == 0) {
 			waveIndex = 1000;
 		} else {
 			waveIndex = (BossStageIndex * 100) % 1000;
