@@ -123,7 +123,7 @@ public partial class DataManager : MonoBehaviour
 
     public void ConquerorUpgrade(ConquerorType eType, int LevelUp = 1)
     {
-        if (GetConquerorUpgradePossible(eType))
+        if (GetConquerorUpgradePossible(eType, LevelUp))
         {
             m_vConquerorDataList[eType].nConquerorNowLevel += LevelUp;
         }
