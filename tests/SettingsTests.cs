@@ -120,6 +120,8 @@ public class SettingsTests
         Assert.False(File.Exists(back));                        // 3 saves so far
         EngineHost.Run(45f);
         Assert.True(File.Exists(back));
+        foreach (var reward in DM.m_vPlayRewardData) reward.bRewardCompleteFlag = true;   // every play-time reward taken
+        foreach (var stage in DM.vWorldBossStageData.Values) stage.nBestScore = 100;      // every boss stage played
         Program.Quit();
         long gold = DM.m_nGold;
         int wave = DM.m_nNowWave;
@@ -128,6 +130,8 @@ public class SettingsTests
 
         Play.ToMain(null, null, dir);
         Assert.Equal(new object[] { gold, wave, tutorial }, new object[] { DM.m_nGold, DM.m_nNowWave, DM.m_bTutorialProgress[0] });
+        Assert.All(DM.m_vPlayRewardData, reward => Assert.True(reward.bRewardCompleteFlag));
+        Assert.All(DM.vWorldBossStageData.Values, stage => Assert.Equal(100, stage.nBestScore));
         long backupGold = SavedGold(File.ReadAllBytes(back));
 
         byte[] save = Convert.FromBase64String(PlayerPrefs.GetString("SaveData"));

@@ -391,14 +391,16 @@ public partial class DataManager : MonoBehaviour
                 for(int i = 0; i < vHealerFairyInfo.Count; i++)
                     writer.Write((int)vHealerFairyInfo[i].ePurchaseState);  //! 엘프 구매 여부
 				//! PlayTimeReward관련 세이브
+				int nPlayRewardIndex = m_vPlayRewardData.Count;
 				for (int i = 0; i < m_vPlayRewardData.Count; i++)
 				{
 					if (m_vPlayRewardData[i].bRewardCompleteFlag == false)
 					{
-						writer.Write(i);
+						nPlayRewardIndex = i;
 						break;
 					}
 				}
+				writer.Write(nPlayRewardIndex);
 
 				for (int i = 0; i < m_vPlayRewardData.Count; i++)
 				{
@@ -504,14 +506,16 @@ public partial class DataManager : MonoBehaviour
 
                 writer.Write(BossTicket);
                 writer.Write((int)CreateTicketTime);
+                int nWorldBossStageIndex = vWorldBossStageData.Count;
                 for(int i = 0; i < vWorldBossStageData.Count; i++)
                 {
                     if(vWorldBossStageData[i].nBestScore == 0)
                     {
-                        writer.Write(i);
+                        nWorldBossStageIndex = i;
                         break;
                     }
                 }
+                writer.Write(nWorldBossStageIndex);
 
                 for(int i = 0; i < vWorldBossStageData.Count; i++)
                 {
