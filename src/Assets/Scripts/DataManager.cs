@@ -405,7 +405,7 @@ public partial class DataManager:MonoBehaviour
     {
         long GoldRev = (long)gold;//무조건 long 타입임 소수점 오류 날까바 다 타입을 바꿈
         int ResultLevelRev  = 0;
-        while (GoldRev > 0)
+        while (GoldRev > 0 && GoldRev >= GetHeroStatToUpgradeCostData(type, ResultLevelRev))
         {
             GoldRev -= GetHeroStatToUpgradeCostData(type, ResultLevelRev);
             ResultLevelRev++;
@@ -452,7 +452,7 @@ public partial class DataManager:MonoBehaviour
    
         for (; CurrentLevel < FinalLevel; CurrentLevel++)
         {
-            CostResult += GetHeroStatToUpgradeCostData(type, CurrentLevel);
+            CostResult += GetHeroStatToUpgradeCostData(type, CurrentLevel - FinalLevel + level);
         }
         return CostResult;
     }
