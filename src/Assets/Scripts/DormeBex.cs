@@ -210,7 +210,7 @@ namespace DormeBex
 
 			case PopupAnimationType.Toast:
 			case PopupAnimationType.BossToast:
-				while(time < m_TweenScale.duration)
+				while(time < m_TweenAlpha.duration)
 				{
 					time += Time.fixedDeltaTime;
 					yield return null;
