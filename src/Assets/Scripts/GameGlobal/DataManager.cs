@@ -72,7 +72,7 @@ public partial class DataManager:MonoBehaviour {
 			HeroManager[0].Stat.Recovery += HeroManager[0].Stat.Recovery * GetArtifactAbility(DefineEnum.ArtifactType.FairyHealUp) * 0.01f;
 
 			HeroManager[0].Stat.Att += (long)(HeroManager[0].Stat.Att * GetEquipAbility(0));
-			if (m_eGameResultType != DefineEnum.GameResultType.WIN)
+			if (eGameMode == DefineEnum.GameMode.Boss || eGameMode == DefineEnum.GameMode.InfiniteDungeon || m_eGameResultType != DefineEnum.GameResultType.WIN || first)
 			{
 				HeroManager[0].Stat.HP += (long)(HeroManager[0].Stat.HP * GetEquipAbility(1));
 				HeroManager[0].Stat.HPMax = HeroManager[0].Stat.HP;
