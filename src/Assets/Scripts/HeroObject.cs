@@ -733,6 +733,12 @@ public class HeroObject : MonoBehaviour
             yield return null;
         }
 
+        if (Stat.CharacterState == DefineEnum.CharacterState.DIE ||
+            Stat.CharacterState == DefineEnum.CharacterState.DYING)
+        {
+            yield break;
+        }
+
         if (DataManager.instance.GetAttackPossibleMonster() == true)
         {
             Stat.CharacterState = DefineEnum.CharacterState.ATTACK;
