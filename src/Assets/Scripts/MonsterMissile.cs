@@ -57,7 +57,7 @@ public class MonsterMissile : MonoBehaviour
             MonsterObject.InvincibilityStart();
         }
 
-        DataManager.instance.AttackHeroToMonsterMissile(m_fDamage, MonsterObject.Invincibility);
+        DataManager.instance.AttackHeroToMonsterMissile(m_fDamage, MonsterObject != null && MonsterObject.Invincibility);
 
         switch (eParentMonsterType)
         {
