@@ -70,6 +70,9 @@ namespace HDNetwork
 			if (failed) {
 				sendWWW.Dispose();
 				DataManager.instance.bSignFlag = true;
+				if(baseData != null) {
+					baseData.Receive(-1, string.Empty, string.Empty);
+				}
 				yield break;
 			}
 
