@@ -151,7 +151,7 @@ public class EquipmentMaterialPopup : PopupBase
 		float delay=0.0f;
 		for(int i=100000;i>0;i/=10)
 		{
-			if(nResultCount/i != 0)
+			if(nResultCount/i != 0 || i==1)
 			{
 				for(int j=0;j<nBaseCount;j++)
 				{
