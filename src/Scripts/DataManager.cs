@@ -308,7 +308,7 @@ public partial class DataManager : MonoBehaviour
 			
 			vFairyLevelData.Add(data);
 
-			if(eFiaryType != data.nFairyType || nFiarySkillType != data.nFairySkillType)
+			if(i == 0 || eFiaryType != data.nFairyType || nFiarySkillType != data.nFairySkillType)
 			{
 				eFiaryType = data.nFairyType;
 				nFiarySkillType = data.nFairySkillType;
