@@ -639,7 +639,7 @@ public partial class DataManager : MonoBehaviour
 				switch(type)
 				{
 				case DefineEnum.FairyAbilityType.AddHeal10Percent:
-					float addFairyAbility = GetFairyLevelAbility(DefineEnum.FairyType.Attaker,vHealerFairyInfo[i].nFairyIndex);
+					float addFairyAbility = GetFairyLevelAbility(DefineEnum.FairyType.Attaker,vAttackerFairyInfo[i].nFairyIndex);
 					addFairyAttacker(type,addFairyAbility);
 					break;
 				case DefineEnum.FairyAbilityType.Revival:
