@@ -34,7 +34,7 @@ public class EquipGamblePopup : PopupBase
 		HDTextLanguage.TextManager.instance.SetFont(WasteButtonLabel);
 		HDTextLanguage.TextManager.instance.SetFont(MentLabel);
 		
-		eType = (EquipmentType)UnityEngine.Random.Range(0,3);
+		eType = (EquipmentType)UnityEngine.Random.Range(0,4);
 		
 		GambleData = DataManager.instance.GetEquipLocalData(eType, m_nEquipIndex);
 		
