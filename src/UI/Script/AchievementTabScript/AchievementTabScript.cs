@@ -291,7 +291,7 @@ public class AchievementTabScript : MonoBehaviour {
 
 	//업적셀 위치 재조정.
 	private void CellRePosition() {
-		for (int i = 3; i < CellObjectList.Count; i++) {
+		for (int i = 1; i < CellObjectList.Count; i++) {
 			CellObjectList[i].transform.localPosition = new Vector3(0f, CellObjectList[i - 1].transform.localPosition.y - CellObjectList[i - 1].GetComponent<UIWidget>().height * 0.5f - CellObjectList[i].GetComponent<UIWidget>().height * 0.5f - 7, 0f);
 		}
 	}
