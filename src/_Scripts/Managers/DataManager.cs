@@ -748,7 +748,7 @@ public partial class DataManager : MonoBehaviour {
             return;
 
         int tIndex = vMonsterStat.Count;
-        for (; tCreateLevel - tCurrentLevel != 0; --tCreateLevel) {
+        for (; tCreateLevel - tCurrentLevel != 0; --tCreateLevel, tIndex = vMonsterStat.Count) {
             int tIndex2 = vMonsterStat.Count;
             for (int i = 0; i < (int)DefineEnum.MONSTER_TYPE.LAST; ++i) {
                 DefineStruct.MonsterStat tStat = new DefineStruct.MonsterStat();
@@ -800,7 +800,7 @@ public partial class DataManager : MonoBehaviour {
             return;
 
         int tIndex = vMonsterStat.Count;
-        for (; tCreateLevel - tCurrentLevel != 0; --tCreateLevel) {
+        for (; tCreateLevel - tCurrentLevel != 0; --tCreateLevel, tIndex = vMonsterStat.Count) {
             int tIndex2 = vMonsterStat.Count;
             for (int i = 0; i < (int)DefineEnum.MONSTER_TYPE.LAST; ++i) {
                 DefineStruct.MonsterStat tStat = new DefineStruct.MonsterStat();
