@@ -4,7 +4,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Battle, touch and buffs (issue 11), played through the host's scenes from a fresh start: the intro story read to its
+// Battle, touch and buffs, played through the host's scenes from a fresh start: the intro story read to its
 // end, then "Challenge wave N" (StartButton), the touch buttons and the buff buttons as a player uses them.
 public class BattleTests
 {
@@ -32,7 +32,7 @@ public class BattleTests
         if (Active("PackagePopup(Clone)")) Play.Do("call PackagePopup ExitButton");
     }
 
-    // Job 2: wave 1 spawns the Wave table's monsters with the Monster table's stats; they walk in, the hero's blows (Spine
+    // Wave 1 spawns the Wave table's monsters with the Monster table's stats; they walk in, the hero's blows (Spine
     // hit events) kill them, their coins pay gold, the kills count toward the wave, and the cleared wave leads to wave 2.
     [Fact]
     public void WavesSpawnFromTheTablesKillsPayAndAClearedWaveLeadsToTheNext()
@@ -63,7 +63,7 @@ public class BattleTests
         Assert.False(DM.GM.WaveLimitLockObject[1].activeSelf);
     }
 
-    // Job 2, the wave flow's rules: auto-advance is refused to a new player (before wave 6); past it (a saved game) it
+    // The wave flow's rules: auto-advance is refused to a new player (before wave 6); past it (a saved game) it
     // starts the next wave 3 s after a clear with no tap, and AutoNextOff between waves turns it off again.
     [Fact]
     public void AutoAdvanceIsLockedForANewPlayerAndLaterRunsTheNextWaveByItself()
@@ -86,7 +86,7 @@ public class BattleTests
         Assert.Equal(DefineEnum.GameState.WAIT, DM.m_eGameState);
     }
 
-    // Job 2, the wave buttons: past wave 20 a won wave shows "Retry", which plays the wave just won again; a saved game
+    // The wave buttons: past wave 20 a won wave shows "Retry", which plays the wave just won again; a saved game
     // at wave 100 plays wave 100 on "Challenge wave 100" (StartButton). The loss: the hero dies to that wave, beyond him,
     // the wave is lost and steps back one; the revival offers show for 5 s, then "Challenge" plays wave 99 (won); "Previous"
     // during the next loss (wave 100 again) restarts at once.
@@ -138,7 +138,7 @@ public class BattleTests
         Assert.False(gm.RevivalToAdButton.activeSelf);
     }
 
-    // Job 3: a press on the attack button shoots the attacker fairy's missile, which hits a walking monster for the
+    // A press on the attack button shoots the attacker fairy's missile, which hits a walking monster for the
     // hero's sword-energy attack before the hero meets it; a tap on heal heals a wounded hero by his recovery; the magic potion is refused without
     // magic stones, then fills the hero's HP for 3 stones and gets cheaper.
     [Fact]
@@ -172,7 +172,7 @@ public class BattleTests
         Assert.Equal("x2", DM.GM.PosionLabel.text);
     }
 
-    // Job 3, the buffs: a buff button opens BuffAdPopup; the ad (the ads stand-in finishes it) starts the buff: auto fairy
+    // Buffs: a buff button opens BuffAdPopup; the ad (the ads stand-in finishes it) starts the buff: auto fairy
     // attack hits the monsters with no tap, speed x2 doubles the game speed; another ad for a running buff lengthens it.
     // The touch type button switches between tap and hold.
     [Fact]
@@ -209,7 +209,7 @@ public class BattleTests
         Assert.Equal(DefineEnum.GameTouchType.Push, DM.m_eGameTouchType);
     }
 
-    // Job 27: the background layers follow the wave (a darker tint wave by wave over the world's sheet), a blow shows its
+    // The background layers follow the wave (a darker tint wave by wave over the world's sheet), a blow shows its
     // damage number over the monster (EffectManager's HudEffect under DamageEffectPanel), and the battle plays its sounds
     // (the game BGM, the monster's hit) through SoundManager.
     [Fact]

@@ -3,7 +3,7 @@ using DefineEnum;
 using UnityEngine;
 using Xunit;
 
-// Issue 12, second half: fairies and pets (job 7), runes (job 8), artifacts (job 9), each from the start through the
+// Fairies and pets, runes, artifacts, each from the start through the
 // host's commands; magic stones come from the game's cheat panel (+1000 a press).
 public class CollectionTests
 {
@@ -37,7 +37,7 @@ public class CollectionTests
 
     static string Text(string key) { return HDTextLanguage.TextManager.instance.GetText(key); }
 
-    // Job 7: the pet cell opens the attack fairies; one is bought for magic stones, upgraded, and fights: the attack
+    // The pet cell opens the attack fairies; one is bought for magic stones, upgraded, and fights: the attack
     // bonus of its level; the pet cell shows it. A fairy too dear sends to the store and changes nothing.
     [Fact]
     public void FairiesAreBoughtUpgradedAndChanged()
@@ -167,7 +167,7 @@ public class CollectionTests
         Assert.True(DM.m_nGold < gold);
     }
 
-    // Job 8: runes that a monster drops are kept (RuneObject flies to the HUD at the wave's end); the rune popup spends
+    // Runes that a monster drops are kept (RuneObject flies to the HUD at the wave's end); the rune popup spends
     // them on a level that raises the hero's critical chance. Without enough runes the level-up does nothing.
     [Fact]
     public void RunesDroppedAreKeptAndLevelUp()
@@ -222,7 +222,7 @@ public class CollectionTests
         Assert.InRange(counts.Sum(), (int)CommonHeader.GetInstance().RuneGamblePercent.x, (int)CommonHeader.GetInstance().RuneGamblePercent.y);
     }
 
-    // Job 9: an advanced (magic stone) gamble gives an artifact, shown on a touch, and "buy more" another at the sale price;
+    // An advanced (magic stone) gamble gives an artifact, shown on a touch, and "buy more" another at the sale price;
     // equipped from the inventory into the first slot, it gives its ability. A slot opens for stones, not without enough.
     [Fact]
     public void ArtifactsAreGambledEquippedAndGiveTheirAbility()

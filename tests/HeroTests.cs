@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// Issue 12, first half: character stats (job 4), skills (job 5), equipment (job 6), played from the start through the
+// Character stats, skills, equipment, played from the start through the
 // host's scenes: the tab's handler as its button calls it, then taps on the cells' buttons (`Name#N`: the N-th cell).
 public class HeroTests
 {
@@ -16,7 +16,7 @@ public class HeroTests
 
     static List<string> Labels(string path) { return Program.LabelTexts(GameObject.Find(path)); }
 
-    // Job 4: a stat level bought for its gold (Hero_Upgrade), the cell and the hero in battle follow; HP likewise.
+    // A stat level bought for its gold (Hero_Upgrade), the cell and the hero in battle follow; HP likewise.
     [Fact]
     public void CharacterStatLevelsUpForGoldAndTheHeroFollows()
     {
@@ -63,7 +63,7 @@ public class HeroTests
         Assert.Equal(gold, DM.m_nGold);
     }
 
-    // Job 5: a skill upgraded for gold (Skill_Upgrade); a locked skill (Skill_Des) has no upgrade and its button does
+    // A skill upgraded for gold (Skill_Upgrade); a locked skill (Skill_Des) has no upgrade and its button does
     // nothing until its stat level is reached; the unlocked skill's button uses it and its cool time runs; auto skill toggles.
     [Fact]
     public void SkillsUpgradeAndTheirButtonsUseThem()
@@ -106,7 +106,7 @@ public class HeroTests
         Assert.Equal(0, DM.m_nGold);
     }
 
-    // Job 6: forging needs the materials (refused without); an ad gives materials; forging raises the equipment and the
+    // Forging needs the materials (refused without); an ad gives materials; forging raises the equipment and the
     // hero's stat by Equipment; magic stones forge too, refused (to the store) without them.
     [Fact]
     public void EquipmentForgesWithMaterialsAdsAndMagicStones()

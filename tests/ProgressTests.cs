@@ -4,8 +4,8 @@ using UnityEngine;
 using Xunit;
 using Cond = DefineEnum.AchievementConditionType;
 
-// Issue 14, through the host's scenes as a player reaches them: achievements and special missions (job 11), the story
-// (job 12), achievement titles and Google achievements (job 28).
+// Through the host's scenes as a player reaches them: achievements and special missions, the story, achievement
+// titles and Google achievements.
 public class ProgressTests
 {
     static DataManager DM { get { return DataManager.instance; } }
@@ -122,7 +122,7 @@ public class ProgressTests
         Assert.Equal(1f, DM.StoryGoldBonus(), 3);
         Assert.Equal(Text("StoryCompleteMent2"), UnityEngine.Object.FindObjectOfType<StoryCellObject>().ConditionCountLabel.text);
 
-        // Job 12: a saved game at wave 10, the hero levelled with its gold: wave 10 won, "Challenge wave 11" first plays chapter
+        // A saved game at wave 10, the hero levelled with its gold: wave 10 won, "Challenge wave 11" first plays chapter
         // 1's scene (Map_Change scenario 2 -> the Story table's Story3) and the game waits, paused, until it is read.
         var pm = DormeBex.PopupManager.instance;
         for (int i = 0; i < 30 && pm.PopupOpenCount() > 0; i++) { Play.Do("key escape"); EngineHost.Run(0.5f); }   // the ads' popups
@@ -141,7 +141,7 @@ public class ProgressTests
         Assert.Equal(1f, Time.timeScale);
         Assert.True(Play.Landed(() => DM.m_eGameState == DefineEnum.GameState.PLAY && DM.m_nNowWave == 11));
 
-        // Job 19: with a best wave past 19 (a saved game's), a won wave asks for a review by itself, once; "No" thanks.
+        // With a best wave past 19 (a saved game's), a won wave asks for a review by itself, once; "No" thanks.
         DM.mHighRevivalWave = 20;
         Assert.True(Play.Landed(() => Popup("KindReviewPopup") != null));
         Assert.Contains("TextLabel: " + Text("Review_q1"), Popup("KindReviewPopup"));
@@ -219,7 +219,7 @@ public class ProgressTests
         button.SendMessage("OnPress", false);
     }
 
-    // Job 11, a special mission played: the first (attack touches 100 times, 5 magic stones; held in "hold" mode, one
+    // A special mission played: the first (attack touches 100 times, 5 magic stones; held in "hold" mode, one
     // each 0.1 s) counts only while a wave is played and only from wave 7 on; done, it shows its toast, and the Achievements tab pays it (MissionRewardPopup)
     // once and moves to the second.
     [Fact]

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// Jobs 17 (rewards) and 18 (coupons), played through the host's scenes against the game-server stand-in in this process.
+// Rewards and coupons, played through the host's scenes against the game-server stand-in in this process.
 public class RewardTests
 {
     static void ToMain(string ntp = null, string dataDir = null)
@@ -30,7 +30,7 @@ public class RewardTests
         EngineHost.Run(0.5f);
     }
 
-    // Job 18: Settings -> Coupon -> the typed code -> Web_Coupon -> the server; CouponTextPopup lists what was given.
+    // Settings -> Coupon -> the typed code -> Web_Coupon -> the server; CouponTextPopup lists what was given.
     // The same code again, and a code the server does not know, are answered with the game's refusal text.
     [Fact]
     public void CouponGivesItsItemsOnceAndRefusesUsedOrWrongCodes()
@@ -84,7 +84,7 @@ public class RewardTests
         Assert.Equal(stones + 100, DM.m_nMagicStone);
     }
 
-    // Job 17, connect and auto reward: at the start the game asks the server (Web_AutoReward) whether rewards wait and
+    // Connect and auto reward: at the start the game asks the server (Web_AutoReward) whether rewards wait and
     // shows the button; ClickConnetReward claims them (Web_GetAutoReward -> each code through Web_Coupon) once.
     [Fact]
     public void ConnectRewardClaimsTheServersWaitingRewardsOnce()
@@ -111,7 +111,7 @@ public class RewardTests
         Assert.Equal(gold + 1000, DM.m_nGold);
     }
 
-    // Job 17, offline money: the save keeps the time server's time; a start after time away offers the comeback gold,
+    // Offline money: the save keeps the time server's time; a start after time away offers the comeback gold,
     // m_nWaveInMaxGoldCount * 0.1 a minute (at most 10 hours). Without a time server nothing is offered.
     [Fact]
     public void OfflineMoneyPaysForTheMinutesAwayByTheTimeServer()
@@ -145,7 +145,7 @@ public class RewardTests
         finally { GameServer.ClockAhead = TimeSpan.Zero; }
     }
 
-    // Job 17, play-time reward: the PlayReward table's first row (5000 gold after 300 s of play) is refused before its
+    // Play-time reward: the PlayReward table's first row (5000 gold after 300 s of play) is refused before its
     // time and paid after it; the next row (magic stones) follows.
     [Fact]
     public void PlayRewardPaysEachRowAfterItsPlayTime()
@@ -172,7 +172,7 @@ public class RewardTests
 
     static bool Active(string path) { GameObject g = GameObject.Find(path); return g != null && g.activeInHierarchy; }
 
-    // Job 17, hurdle, mission and treasure rewards, played: a won wave 1 gives no hurdle reward; a saved game that has
+    // Hurdle, mission and treasure rewards, played: a won wave 1 gives no hurdle reward; a saved game that has
     // reached wave 100 (and has done 8 special missions) gets it (gold, four materials, magic stones) when its next wave
     // ends, once. Waves played on hurt the hero 50 times: the 9th special mission (HeroDamage) pays 5 critical runes
     // (MissionRewardPopup). After a lost wave and 180 s of play the treasure chest comes by itself with a wave's second

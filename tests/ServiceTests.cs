@@ -6,7 +6,7 @@ using HDSound;
 using UnityEngine;
 using Xunit;
 
-// Jobs 24-27 (issue 17, second half): the cheat panel, local notifications, logging/analytics, sound; played through
+// The cheat panel, local notifications, logging/analytics, sound; played through
 // the host's scenes against the game-server stand-in in this process. What the stand-ins log is read from the output.
 public class ServiceTests
 {
@@ -27,7 +27,7 @@ public class ServiceTests
 
     static string Gold { get { return GameObject.Find("m_GoldCountLabel").GetComponent<UILabel>().text; } }
 
-    // Job 24: the cheat panel's buttons, then GameInitButton: the save (PlayerPrefs SaveData) is deleted and the game
+    // The cheat panel's buttons, then GameInitButton: the save (PlayerPrefs SaveData) is deleted and the game
     // starts anew from Logo.
     [Fact]
     public void CheatPanelAddsAndResetsGoldStonesSpeedAndRestartsTheGame()
@@ -69,7 +69,7 @@ public class ServiceTests
         Assert.Equal(1, DM.m_nNowWave);
     }
 
-    // Job 25: the title schedules one notification a day ahead (cancelling the earlier ones); push off in the settings
+    // The title schedules one notification a day ahead (cancelling the earlier ones); push off in the settings
     // cancels it, and push on again schedules nothing until the next start.
     [Fact]
     public void TitleSchedulesADailyNotificationAndPushOffCancelsIt()
@@ -92,7 +92,7 @@ public class ServiceTests
         Assert.DoesNotContain("[Notification]", log);
     }
 
-    // Job 26: Crittercism and Google Analytics start, HDLogger signs in to the log server (the GameServer), screens go
+    // Crittercism and Google Analytics start, HDLogger signs in to the log server (the GameServer), screens go
     // to Analytics, values and events (LogStringHelper's names) to both; a wrong coupon is logged as a failed event.
     [Fact]
     public void LoggerReachesAnalyticsAndTheLogServer()
@@ -124,7 +124,7 @@ public class ServiceTests
         Assert.Contains("&label=coupon%3Afailed%3ANOSUCHCODE&value=0 ok", log);
     }
 
-    // Job 27 (sound): the game's BGM plays from the start; buttons play their eSound; the settings' sound and BGM
+    // Sound: the game's BGM plays from the start; buttons play their eSound; the settings' sound and BGM
     // switches stop them and keep them silent until switched on again.
     [Fact]
     public void SoundPlaysByESoundAndFollowsTheSettings()

@@ -4,7 +4,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Issue 17, first half: settings (job 19), save and load (20), tutorial (22), back key and generic popups (23),
+// Settings, save and load, tutorial, back key and generic popups,
 // each through the host's scenes as a player has them.
 public class SettingsTests
 {
@@ -24,7 +24,7 @@ public class SettingsTests
         Assert.Equal("Main", EngineHost.ActiveScene);
     }
 
-    // Job 19: PreferencesOpen -> sound, BGM and push toggles; cloud save (and a load refused as older than the game
+    // PreferencesOpen -> sound, BGM and push toggles; cloud save (and a load refused as older than the game
     // now running); VOC (the untouched hint refused, a typed message sent); language Español -> the game restarts
     // with the texts changed and the options kept (saved).
     [Fact]
@@ -78,7 +78,7 @@ public class SettingsTests
         Assert.Contains("LanguageLabel: Español", Labels("PreferencesPopup2"));
     }
 
-    // Job 19: the cloud save taken to a new phone (a fresh data folder, same Play account): the load is taken, saved
+    // The cloud save taken to a new phone (a fresh data folder, same Play account): the load is taken, saved
     // locally and the game restarts with it.
     [Fact]
     public void CloudSaveLoadsOnANewPhone()
@@ -106,7 +106,7 @@ public class SettingsTests
         Assert.Equal(gold, DM.m_nGold);
     }
 
-    // Job 20: the save (PlayerPrefs "SaveData", every 10 s and at quit) and the backup SuperSaveData.Back (every
+    // The save (PlayerPrefs "SaveData", every 10 s and at quit) and the backup SuperSaveData.Back (every
     // 7th save) come back on a new start; a damaged save starts anew, and the Title's backup button loads the backup;
     // SaveDataPopup uploads the backup.
     [Fact]
@@ -170,7 +170,7 @@ public class SettingsTests
         return r.ReadInt64();
     }
 
-    // Job 22: a first play shows the Part1 bubbles (at the wave, and on the story list's first row, which the tutorial
+    // A first play shows the Part1 bubbles (at the wave, and on the story list's first row, which the tutorial
     // finds as "StoryCellObject(Clone): 0") in the chosen language; they stay until "Challenge wave 1" (StartButton) is
     // tapped, so a new start shows them again, and that tap ends them. Each of the first waves won (GameClearAfterTutorial)
     // stops auto-next and points the hand at a level-up, one cell down per upgrade until the gold is short, then at
@@ -239,7 +239,7 @@ public class SettingsTests
         Assert.DoesNotContain(Text("Tutorial_Part4_1"), Play.Do("show"));
     }
 
-    // Job 23: the back key closes the top popup, else opens ExitPopup; QuestionPopup answers through its callbacks;
+    // The back key closes the top popup, else opens ExitPopup; QuestionPopup answers through its callbacks;
     // a toast shows and goes; a revival for magic stones without them sends to the store (GotoStorePopup). The Exit
     // popup's OK ends the host's session as the end of input does: the commands after it are not run, the save written.
     [Fact]
@@ -296,7 +296,7 @@ public class SettingsTests
         Assert.Equal(DM.m_nGold, SavedGold(Convert.FromBase64String(PlayerPrefs.GetString("SaveData"))));
     }
 
-    // Job 23: a server that wants a newer version answers sign-in with the market: AppUpdatePopup on Title.
+    // A server that wants a newer version answers sign-in with the market: AppUpdatePopup on Title.
     [Fact]
     public void OldVersionGetsTheAppUpdatePopup()
     {

@@ -5,7 +5,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 13-16: reborn and sub-heroes, boss stages, the infinite dungeon and the rankings, played through the host's scenes
+// Reborn and sub-heroes, boss stages, the infinite dungeon and the rankings, played through the host's scenes
 // against the game-server stand-in started in this process.
 public class StageTests
 {
@@ -57,7 +57,7 @@ public class StageTests
     static List<string> Hud() { return Program.LabelTexts(GameObject.Find("HUD")); }
     static void Showing(string labelEnd, List<string> labels) { Assert.Contains(labels, s => s.EndsWith(labelEnd)); }
 
-    // Job 13: the reborn popup offers the points of wave 120 (100 + 1 + 3 + 4 for the three 5-wave steps past 101),
+    // The reborn popup offers the points of wave 120 (100 + 1 + 3 + 4 for the three 5-wave steps past 101),
     // reborn sends the player to wave 1 with them, posts them to the reborn ranking, and the sub-hero tab spends them.
     [Fact]
     public void RebornEarnsPointsThatRecruitAndUpgradeSubHeroes()
@@ -91,7 +91,7 @@ public class StageTests
         Showing("TextLabel: " + HDTextLanguage.TextManager.instance.GetText("EvolutionLevelLessText"), Shown());
     }
 
-    // Job 14: the boss stages listed by the highest wave (stage 3 still locked), an entry costs the stage's tickets,
+    // The boss stages listed by the highest wave (stage 3 still locked), an entry costs the stage's tickets,
     // the boss grows a level per time step until the hero falls, and the result pays the rewards and keeps the best score.
     [Fact]
     public void BossStageCostsTicketsAndItsResultPaysRewards()
@@ -125,7 +125,7 @@ public class StageTests
         Assert.Equal(DefineEnum.GameMode.Single, dm.eGameMode);
     }
 
-    // Job 15 and its ranking: the dungeon runs until the hero falls; its kill score becomes the best score, is posted to
+    // The infinite dungeon and its ranking: the dungeon runs until the hero falls; its kill score becomes the best score, is posted to
     // the infinite ranking, and the standing that the server answers is shown in the HUD.
     [Fact]
     public void InfiniteDungeonScoreIsPostedAndItsStandingShown()
@@ -148,7 +148,7 @@ public class StageTests
         Assert.Contains("StageRankingScoreLabel: " + string.Format(CommonHeader.GoldFormat, score), hud);
     }
 
-    // Job 13, the hero's revival: at wave 120 the level-1 hero falls; the first revival is free (once: it stays used
+    // The hero's revival: at wave 120 the level-1 hero falls; the first revival is free (once: it stays used
     // after a restart), the next one costs 5 gems; one more by an ad, after which the back key still answers.
     [Fact]
     public void FallenHeroRevivesFreeOnceThenForGems()
@@ -197,7 +197,7 @@ public class StageTests
         Assert.NotNull(Find("ExitPopup"));                    // the back key still answers: the wait indicator is off
     }
 
-    // Job 16: each cleared new wave adds to the stage score and posts it (Web_RegistRanking); the HUD's navigator shows
+    // Each cleared new wave adds to the stage score and posts it (Web_RegistRanking); the HUD's navigator shows
     // the standing the server answers. Player A clears two waves, then player B one: A stands 1st, B 2nd. Two more
     // starts of A sign in with the uuid that the server gave it, its score's (Web_RegistPushToken sends it back).
     [Fact]

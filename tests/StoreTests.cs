@@ -8,7 +8,7 @@ using UnityEngine.Advertisements;
 using UnityEngine.Purchasing;
 using Xunit;
 
-// The store (JOBS 10) and the ads and banner (JOBS 21), played through the host's scenes. Billing stays unpaid: only
+// The store and the ads and banner, played through the host's scenes. Billing stays unpaid: only
 // one purchase of one test is paid, by the test's own StandInBilling.PayNextPurchase().
 public class StoreTests
 {
@@ -53,7 +53,7 @@ public class StoreTests
 
     static string Server() { return Play.Server; }
 
-    // Job 10: gem products go to billing, which answers unpaid: the failure message, nothing granted. Gold and buffs are
+    // Gem products go to billing, which answers unpaid: the failure message, nothing granted. Gold and buffs are
     // bought for gems; with too few gems the game refuses. The one paid purchase grants exactly the product's gems.
     [Fact]
     public void StoreRefusesUnpaidGemsAndSellsGoldAndBuffsForGems()
@@ -160,7 +160,7 @@ public class StoreTests
         Assert.True(buffs() <= buffTime);
     }
 
-    // Job 21: an ad (Unity Ads through AdsManager/UnityAdsWrapper) that reports Finished gives its reward: the HUD's buff
+    // An ad (Unity Ads through AdsManager/UnityAdsWrapper) that reports Finished gives its reward: the HUD's buff
     // ad and the store's ad buff; HDLogger's events reach the game server's logger. After 30 minutes of play a tab
     // change shows the promotion banner, whose tap is logged and whose close hides it.
     [Fact]
