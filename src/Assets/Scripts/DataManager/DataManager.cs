@@ -206,37 +206,37 @@ public partial class DataManager : MonoBehaviour {
                         switch (m_vSpecialMissionList[nNowMissionIndex].eMissionType)
                         {
                             case DefineEnum.SpecialMissionType.TouchAttack:
-                                DormeBex.PopupManager.instance.CreateToast(string.Format(HDTextLanguage.TextManager.instance.GetText("MissionToastText_TouchAttack"), (int)100));
+                                DormeBex.PopupManager.instance.CreateToast(string.Format(HDTextLanguage.TextManager.instance.GetText("MissionToastText_TouchAttack"), 100));
                                 break;
                             case DefineEnum.SpecialMissionType.TouchHeal:
-                                DormeBex.PopupManager.instance.CreateToast(string.Format(HDTextLanguage.TextManager.instance.GetText("MissionToastText_TouchHeal"), (int)100));
+                                DormeBex.PopupManager.instance.CreateToast(string.Format(HDTextLanguage.TextManager.instance.GetText("MissionToastText_TouchHeal"), 100));
                                 break;
                             case DefineEnum.SpecialMissionType.WaveClear:
-                                DormeBex.PopupManager.instance.CreateToast(string.Format(HDTextLanguage.TextManager.instance.GetText("MissionToastText_WaveClear"), (int)100));
+                                DormeBex.PopupManager.instance.CreateToast(string.Format(HDTextLanguage.TextManager.instance.GetText("MissionToastText_WaveClear"), 100));
                                 break;
                             case DefineEnum.SpecialMissionType.CharUpgrade:
-                                DormeBex.PopupManager.instance.CreateToast(string.Format(HDTextLanguage.TextManager.instance.GetText("MissionToastText_CharUpgrade"), (int)100));
+                                DormeBex.PopupManager.instance.CreateToast(string.Format(HDTextLanguage.TextManager.instance.GetText("MissionToastText_CharUpgrade"), 100));
                                 break;
                             case DefineEnum.SpecialMissionType.Rune:
-                                DormeBex.PopupManager.instance.CreateToast(string.Format(HDTextLanguage.TextManager.instance.GetText("MissionToastText_Rune"), (int)100));
+                                DormeBex.PopupManager.instance.CreateToast(string.Format(HDTextLanguage.TextManager.instance.GetText("MissionToastText_Rune"), 100));
                                 break;
                             case DefineEnum.SpecialMissionType.EquipMaterial:
-                                DormeBex.PopupManager.instance.CreateToast(string.Format(HDTextLanguage.TextManager.instance.GetText("MissionToastText_EquipMaterial"), (int)100));
+                                DormeBex.PopupManager.instance.CreateToast(string.Format(HDTextLanguage.TextManager.instance.GetText("MissionToastText_EquipMaterial"), 100));
                                 break;
                             case DefineEnum.SpecialMissionType.MonsterHunt:
-                                DormeBex.PopupManager.instance.CreateToast(string.Format(HDTextLanguage.TextManager.instance.GetText("MissionToastText_Monster"), (int)100));
+                                DormeBex.PopupManager.instance.CreateToast(string.Format(HDTextLanguage.TextManager.instance.GetText("MissionToastText_Monster"), 100));
                                 break;
                             case DefineEnum.SpecialMissionType.HeroAttack:
-                                DormeBex.PopupManager.instance.CreateToast(string.Format(HDTextLanguage.TextManager.instance.GetText("MissionToastText_HeroAttack"), (int)100));
+                                DormeBex.PopupManager.instance.CreateToast(string.Format(HDTextLanguage.TextManager.instance.GetText("MissionToastText_HeroAttack"), 100));
                                 break;
                             case DefineEnum.SpecialMissionType.HeroDamage:
-                                DormeBex.PopupManager.instance.CreateToast(string.Format(HDTextLanguage.TextManager.instance.GetText("MissionToastText_HeroDamage"), (int)100));
+                                DormeBex.PopupManager.instance.CreateToast(string.Format(HDTextLanguage.TextManager.instance.GetText("MissionToastText_HeroDamage"), 100));
                                 break;
                             case DefineEnum.SpecialMissionType.BossHunt:
-                                DormeBex.PopupManager.instance.CreateToast(string.Format(HDTextLanguage.TextManager.instance.GetText("MissionToastText_BossHunt"), (int)100));
+                                DormeBex.PopupManager.instance.CreateToast(string.Format(HDTextLanguage.TextManager.instance.GetText("MissionToastText_BossHunt"), 100));
                                 break;
                             case DefineEnum.SpecialMissionType.SkillUse:
-                                DormeBex.PopupManager.instance.CreateToast(string.Format(HDTextLanguage.TextManager.instance.GetText("MissionToastText_SkillUse"), (int)100));
+                                DormeBex.PopupManager.instance.CreateToast(string.Format(HDTextLanguage.TextManager.instance.GetText("MissionToastText_SkillUse"), 100));
                                 break;
                         }
                     }
@@ -250,37 +250,37 @@ public partial class DataManager : MonoBehaviour {
                         switch (m_vSpecialMissionList[nNowMissionIndex].eMissionType)
                         {
                             case DefineEnum.SpecialMissionType.TouchAttack:
-                                DormeBex.PopupManager.instance.CreateToast(string.Format(HDTextLanguage.TextManager.instance.GetText("MissionToastText_TouchAttack"), (int)50));
+                                DormeBex.PopupManager.instance.CreateToast(string.Format(HDTextLanguage.TextManager.instance.GetText("MissionToastText_TouchAttack"), 50));
                                 break;
                             case DefineEnum.SpecialMissionType.TouchHeal:
-                                DormeBex.PopupManager.instance.CreateToast(string.Format(HDTextLanguage.TextManager.instance.GetText("MissionToastText_TouchHeal"), (int)50));
+                                DormeBex.PopupManager.instance.CreateToast(string.Format(HDTextLanguage.TextManager.instance.GetText("MissionToastText_TouchHeal"), 50));
                                 break;
                             case DefineEnum.SpecialMissionType.WaveClear:
-                                DormeBex.PopupManager.instance.CreateToast(string.Format(HDTextLanguage.TextManager.instance.GetText("MissionToastText_WaveClear"), (int)50));
+                                DormeBex.PopupManager.instance.CreateToast(string.Format(HDTextLanguage.TextManager.instance.GetText("MissionToastText_WaveClear"), 50));
                                 break;
                             case DefineEnum.SpecialMissionType.CharUpgrade:
-                                DormeBex.PopupManager.instance.CreateToast(string.Format(HDTextLanguage.TextManager.instance.GetText("MissionToastText_CharUpgrade"), (int)50));
+                                DormeBex.PopupManager.instance.CreateToast(string.Format(HDTextLanguage.TextManager.instance.GetText("MissionToastText_CharUpgrade"), 50));
                                 break;
                             case DefineEnum.SpecialMissionType.Rune:
-                                DormeBex.PopupManager.instance.CreateToast(string.Format(HDTextLanguage.TextManager.instance.GetText("MissionToastText_Rune"), (int)50));
+                                DormeBex.PopupManager.instance.CreateToast(string.Format(HDTextLanguage.TextManager.instance.GetText("MissionToastText_Rune"), 50));
                                 break;
                             case DefineEnum.SpecialMissionType.EquipMaterial:
-                                DormeBex.PopupManager.instance.CreateToast(string.Format(HDTextLanguage.TextManager.instance.GetText("MissionToastText_EquipMaterial"), (int)50));
+                                DormeBex.PopupManager.instance.CreateToast(string.Format(HDTextLanguage.TextManager.instance.GetText("MissionToastText_EquipMaterial"), 50));
                                 break;
                             case DefineEnum.SpecialMissionType.MonsterHunt:
-                                DormeBex.PopupManager.instance.CreateToast(string.Format(HDTextLanguage.TextManager.instance.GetText("MissionToastText_Monster"), (int)50));
+                                DormeBex.PopupManager.instance.CreateToast(string.Format(HDTextLanguage.TextManager.instance.GetText("MissionToastText_Monster"), 50));
                                 break;
                             case DefineEnum.SpecialMissionType.HeroAttack:
-                                DormeBex.PopupManager.instance.CreateToast(string.Format(HDTextLanguage.TextManager.instance.GetText("MissionToastText_HeroAttack"), (int)50));
+                                DormeBex.PopupManager.instance.CreateToast(string.Format(HDTextLanguage.TextManager.instance.GetText("MissionToastText_HeroAttack"), 50));
                                 break;
                             case DefineEnum.SpecialMissionType.HeroDamage:
-                                DormeBex.PopupManager.instance.CreateToast(string.Format(HDTextLanguage.TextManager.instance.GetText("MissionToastText_HeroDamage"), (int)50));
+                                DormeBex.PopupManager.instance.CreateToast(string.Format(HDTextLanguage.TextManager.instance.GetText("MissionToastText_HeroDamage"), 50));
                                 break;
                             case DefineEnum.SpecialMissionType.BossHunt:
-                                DormeBex.PopupManager.instance.CreateToast(string.Format(HDTextLanguage.TextManager.instance.GetText("MissionToastText_BossHunt"), (int)50));
+                                DormeBex.PopupManager.instance.CreateToast(string.Format(HDTextLanguage.TextManager.instance.GetText("MissionToastText_BossHunt"), 50));
                                 break;
                             case DefineEnum.SpecialMissionType.SkillUse:
-                                DormeBex.PopupManager.instance.CreateToast(string.Format(HDTextLanguage.TextManager.instance.GetText("MissionToastText_SkillUse"), (int)50));
+                                DormeBex.PopupManager.instance.CreateToast(string.Format(HDTextLanguage.TextManager.instance.GetText("MissionToastText_SkillUse"), 50));
                                 break;
                         }
                     }
