@@ -38,8 +38,8 @@ public partial class DataManager : MonoBehaviour
 			{
 				DefineStruct.ArtifactGrade pGrade = new DefineStruct.ArtifactGrade();
 
-				pGrade.mStartValue = (int)br.ReadInt32() * 0.001f;
-				pGrade.mAccValue = (int)br.ReadInt32() * 0.001f;
+				pGrade.mStartValue = br.ReadInt32() * 0.001f;
+				pGrade.mAccValue = br.ReadInt32() * 0.001f;
 				pGrade.mMaxLevel = br.ReadInt32();
 				pGrade.mSpriteName = pInfo.strArtifactSpriteName;
 				pInfo.vData.Add((DefineEnum.ArtifactGradeType)j, pGrade);
@@ -70,7 +70,7 @@ public partial class DataManager : MonoBehaviour
 			{
 				if ((int)mArtifactInfoList[(DefineEnum.ArtifactType)j].vData[(DefineEnum.ArtifactGradeType)i].mStartValue != -1000)
 				{
-					mArtifactStorageList.Add(mArtifactStorageList.Count, (int)(j * 5 + i));
+					mArtifactStorageList.Add(mArtifactStorageList.Count, j * 5 + i);
 				}
 	 		}
 		}
@@ -157,7 +157,7 @@ public partial class DataManager : MonoBehaviour
 			DefineStruct.ConquerorUpgradeInfo pInfo = new DefineStruct.ConquerorUpgradeInfo();	
 			pInfo.nConquerorLevel = br.ReadInt32();
 			pInfo.nNeedConquerorPoint = br.ReadInt32();
-			pInfo.nConquerorAbility = (int)br.ReadInt32() * 0.001f;
+			pInfo.nConquerorAbility = br.ReadInt32() * 0.001f;
 			pInfo.nConquerorCoolTime = br.ReadInt32();
 
 			Child.vData.Add(pInfo.nConquerorLevel, pInfo);
@@ -246,15 +246,15 @@ public partial class DataManager : MonoBehaviour
 			pInfo.nIndex = br.ReadInt32();
 			pInfo.eType = (DefineEnum.MonsterType)br.ReadInt32();
 			pInfo.nAtt = br.ReadInt32();
-			pInfo.fAttSpeed = (int)br.ReadInt32() * 0.001f;
-			pInfo.fCoolTime = (int)br.ReadInt32() * 0.001f;
+			pInfo.fAttSpeed = br.ReadInt32() * 0.001f;
+			pInfo.fCoolTime = br.ReadInt32() * 0.001f;
 			pInfo.nHp = br.ReadInt32();
 			pInfo.nDef = br.ReadInt32();
 			pInfo.nCtp = br.ReadInt32();
 			pInfo.nCt = br.ReadInt32();
 			pInfo.nDex = br.ReadInt32();
-			pInfo.nMove = (int)br.ReadInt32() * 0.001f;
-			pInfo.nMoveAniSpeed = (int)br.ReadInt32() * 0.001f;
+			pInfo.nMove = br.ReadInt32() * 0.001f;
+			pInfo.nMoveAniSpeed = br.ReadInt32() * 0.001f;
 			pInfo.nDropItemIndex = br.ReadInt32();
 			pInfo.nDropItemCount = br.ReadInt32();
 			pInfo.nDropItemPercent = br.ReadInt32();
@@ -263,7 +263,7 @@ public partial class DataManager : MonoBehaviour
 			pInfo.nShowMin = br.ReadInt32();
 			pInfo.nShowMax = br.ReadInt32();
 			
-			pInfo.fMonsterScale = (int)br.ReadInt32() * 0.001f;
+			pInfo.fMonsterScale = br.ReadInt32() * 0.001f;
 			
 			short nLen = br.ReadInt16();
 			pInfo.strMonsterName = encod.GetString(br.ReadBytes(nLen));     
@@ -286,9 +286,9 @@ public partial class DataManager : MonoBehaviour
 			nLen = br.ReadInt16();
 			pInfo.strHeroMent = encod.GetString(br.ReadBytes(nLen));     
 
-			pInfo.AttRevisionValue = (int)br.ReadInt32() * 0.001f;
-			pInfo.HpRevisionValue = (int)br.ReadInt32() * 0.001f; 
-			pInfo.GoldRevisionValue = (int)br.ReadInt32() * 0.001f;    
+			pInfo.AttRevisionValue = br.ReadInt32() * 0.001f;
+			pInfo.HpRevisionValue = br.ReadInt32() * 0.001f; 
+			pInfo.GoldRevisionValue = br.ReadInt32() * 0.001f;    
 
 			pInfo.nNeedTicketValue = br.ReadInt32();
 

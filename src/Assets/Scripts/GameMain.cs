@@ -2150,7 +2150,7 @@ public partial class GameMain : MonoBehaviour
 				&& DM.HeroManager[0].Stat.CharacterState != DefineEnum.CharacterState.DIE)
 				{
 					int Heal = (int)DM.GetHeroStatToLevel(DefineEnum.HeroStatType.Heal);
-					DM.HeroManager[0].Stat.HP += (int)Heal;
+					DM.HeroManager[0].Stat.HP += Heal;
 					if (DM.HeroManager[0].Stat.HP > DM.HeroManager[0].Stat.HPMax)
 					{
 						DM.HeroManager[0].Stat.HP = DM.HeroManager[0].Stat.HPMax;

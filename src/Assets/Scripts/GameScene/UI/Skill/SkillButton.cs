@@ -709,8 +709,8 @@ public class SkillButton : MonoBehaviour
         {
             SkillButtonShadow.gameObject.SetActive(true);
             SkillButtonLockLabel.gameObject.SetActive(false);
-            SkillButtonSprite.spriteName = "skill"+((int)m_nSkillIndex+1);
-            SkillButtonSprite.GetComponent<UIButton>().normalSprite = "skill" + ((int)m_nSkillIndex + 1);
+            SkillButtonSprite.spriteName = "skill"+(m_nSkillIndex+1);
+            SkillButtonSprite.GetComponent<UIButton>().normalSprite = "skill" + (m_nSkillIndex + 1);
         }
         else
         {
