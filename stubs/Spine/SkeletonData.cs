@@ -189,7 +189,7 @@ namespace Spine
 					data.height = Num(parts[2]);
 					continue;
 				}
-				Animation anim = new Animation(parts[0], parts.Length > 1 ? Math.Max(0f, Num(parts[1])) : 1f);
+				Animation anim = new Animation(parts[0], parts.Length > 1 ? Math.Max(0f, Num(parts[1])) : AnimationState.UnknownAnimationDuration);
 				for (int i = 2; i < parts.Length; i++)
 				{
 					// event-name@time[:int]

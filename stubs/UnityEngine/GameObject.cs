@@ -152,8 +152,7 @@ namespace UnityEngine
                 MethodInfo m = Engine.FindMethod(c.GetType(), methodName, true);
                 if (m == null) continue;
                 any = true;
-                ParameterInfo[] ps = m.GetParameters();
-                Engine.Call(c, m, ps.Length == 0 ? null : new object[] { value });
+                Engine.Call(c, m, m.GetParameters().Length == 0 ? null : new object[] { value });
             }
             return any;
         }

@@ -325,12 +325,12 @@ namespace UnityEngine
             throw new MissingMemberException(target.GetType().Name, member);
         }
 
-        static float F(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
-        static float[] Fs(string s, int min)
+        static float ParseFloat(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
+        static float[] ParseFloats(string s, int min)
         {
             string[] p = s.Split(',');
             var r = new float[Math.Max(min, p.Length)];
-            for (int i = 0; i < p.Length; i++) r[i] = F(p[i].Trim());
+            for (int i = 0; i < p.Length; i++) r[i] = ParseFloat(p[i].Trim());
             return r;
         }
         static bool VectorLike(Type t) { return t == typeof(Vector2) || t == typeof(Vector3) || t == typeof(Vector4) || t == typeof(Quaternion) || t == typeof(Color) || t == typeof(Color32) || t == typeof(Rect); }
@@ -342,18 +342,18 @@ namespace UnityEngine
             if (t.IsEnum) return Enum.Parse(t, v, true);
             if (t == typeof(bool)) return v == "1" || v.Equals("true", StringComparison.OrdinalIgnoreCase);
             if (t.IsPrimitive || t == typeof(decimal)) return System.Convert.ChangeType(v, t, CultureInfo.InvariantCulture);
-            if (t == typeof(Vector2)) { float[] a = Fs(v, 2); return new Vector2(a[0], a[1]); }
-            if (t == typeof(Vector3)) { float[] a = Fs(v, 3); return new Vector3(a[0], a[1], a[2]); }
-            if (t == typeof(Vector4)) { float[] a = Fs(v, 4); return new Vector4(a[0], a[1], a[2], a[3]); }
-            if (t == typeof(Quaternion)) { float[] a = Fs(v, 3); return a.Length == 4 ? new Quaternion(a[0], a[1], a[2], a[3]) : Quaternion.Euler(a[0], a[1], a[2]); }
+            if (t == typeof(Vector2)) { float[] a = ParseFloats(v, 2); return new Vector2(a[0], a[1]); }
+            if (t == typeof(Vector3)) { float[] a = ParseFloats(v, 3); return new Vector3(a[0], a[1], a[2]); }
+            if (t == typeof(Vector4)) { float[] a = ParseFloats(v, 4); return new Vector4(a[0], a[1], a[2], a[3]); }
+            if (t == typeof(Quaternion)) { float[] a = ParseFloats(v, 3); return a.Length == 4 ? new Quaternion(a[0], a[1], a[2], a[3]) : Quaternion.Euler(a[0], a[1], a[2]); }
             if (t == typeof(Color) || t == typeof(Color32))
             {
-                float[] a = Fs(v, 3);
+                float[] a = ParseFloats(v, 3);
                 bool bytes = a[0] > 1 || a[1] > 1 || a[2] > 1;
                 var c = bytes ? new Color(a[0] / 255f, a[1] / 255f, a[2] / 255f, a.Length > 3 ? a[3] / 255f : 1) : new Color(a[0], a[1], a[2], a.Length > 3 ? a[3] : 1);
                 return t == typeof(Color) ? (object)c : (Color32)c;
             }
-            if (t == typeof(Rect)) { float[] a = Fs(v, 4); return new Rect(a[0], a[1], a[2], a[3]); }
+            if (t == typeof(Rect)) { float[] a = ParseFloats(v, 4); return new Rect(a[0], a[1], a[2], a[3]); }
             bool list = t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>);
             if (t.IsArray || list)
             {
