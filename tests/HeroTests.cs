@@ -99,6 +99,16 @@ public class HeroTests
         Play.Do("call GameMain AutoSkillCheck");
         Assert.Equal(!auto, DM.AutoSkillCheckFlag);
 
+        // Auto skill on and no monster in reach: the area skill's button is refused, and no skill use is counted.
+        if (!DM.AutoSkillCheckFlag) Play.Do("call GameMain AutoSkillCheck");
+        DM.m_vHeroSkillData[(int)DefineEnum.SkillType.AreaOfEffectAttack].bSkillUnlockStateFlag = true;
+        var monsters = new List<MonsterObject>(DM.MonsterManager);
+        DM.MonsterManager.Clear();
+        long used = DM.GetAchievementNowCount(DefineEnum.AchievementConditionType.SkillUse);
+        Play.Do("tap SkillButtonObject_6/SkillButtonSprite");
+        DM.MonsterManager.AddRange(monsters);
+        Assert.Equal(used, DM.GetAchievementNowCount(DefineEnum.AchievementConditionType.SkillUse));
+
         // The AI's skill upgrade buys the cheapest affordable skill each round: skill 0 then skill 1, never past the gold.
         DM.m_nGold = DM.m_vHeroSkillData[0].nSkillUpCost + DM.m_vHeroSkillData[1].nSkillUpCost;
         Assert.Equal("", Play.Do("call DataManager SkillAutoUpgrade"));

@@ -108,9 +108,6 @@ public class SkillButton : MonoBehaviour
 
         ResetFlag = false;
 
-        DataManager.instance.UpAddAchievementCount(AchievementConditionType.SkillUse);
-        DataManager.instance.FairyTipTimeReset(FairyTipType.SkillUse);
-
         switch ((SkillType)m_nSkillIndex)
         {
             case DefineEnum.SkillType.AttackUp:
@@ -227,6 +224,9 @@ public class SkillButton : MonoBehaviour
                 this.m_fCoolTime = CommonHeader.GetInstance().IamJustHungryAlltheTime;
                 break;
         }
+
+        DataManager.instance.UpAddAchievementCount(AchievementConditionType.SkillUse);
+        DataManager.instance.FairyTipTimeReset(FairyTipType.SkillUse);
 
         if (DataManager.instance.m_bHideFlag)
         {
