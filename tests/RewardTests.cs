@@ -164,7 +164,7 @@ public class RewardTests
         Play.Do("tap PlayRewardButtonObject");
         Assert.Contains("NowRewardLabel: 5000 gold", Play.Do("show NowReward"));
         Play.Do("call PlayRewardPopup GetButtonClick");
-        EngineHost.Run(20f);                             // the coins fly to the counter
+        Play.Landed(() => DM.m_nGold == gold + 5000);    // the coins fly to the counter on the wall clock
         Assert.Equal(gold + 5000, DM.m_nGold);
         Assert.Equal(1, DM.NowPlayRewardIndex);
         Assert.Contains("NowRewardLabel: 5 magic stones", Play.Do("show NowReward"));

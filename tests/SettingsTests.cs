@@ -86,6 +86,7 @@ public class SettingsTests
         Play.ToMain(Server(), Play.Ntp);
         Play.Do("tap HUD/StartButton");
         EngineHost.Run(20f);
+        Play.Landed(() => SavedGold(Convert.FromBase64String(PlayerPrefs.GetString("SaveData"))) > 50000);   // the first kills' coins saved
         Play.Do("call GameMain PreferencesOpen");
         EngineHost.Run(1f);
         Play.Do("call PreferencesPopup SaveDataClick");
